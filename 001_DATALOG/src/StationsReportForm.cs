@@ -178,6 +178,17 @@ namespace DATALOG
             return 0;
         }
 
+        private long get_datetime_from_string(String text)
+        {
+            DateTime date_time;
+
+            if (!DateTime.TryParseExact(text, "dd-MMM-yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture,
+                System.Globalization.DateTimeStyles.None, out date_time))
+                date_time = DateTime.Parse(text);
+
+            return date_time.Ticks / TimeSpan.TicksPerSecond;
+        }
+
         private int load_data_into_station_charts()
         {
             if (irradiance_records.Length == 0)
@@ -362,6 +373,14 @@ namespace DATALOG
             temp_label.Text = label_text;
 
             Controls.Add(temp_label);
+        }
+
+        private void display_report_date()
+        {
+            DateTime date = new DateTime(irradiance_records[0].time_stamp * TimeSpan.TicksPerSecond);
+
+            display_label("Report Date: " + date.ToString("dd-MMM-yyyy") + "   Detector: " + detector_nickname,
+                10, false, 0, -1);
         }
 
         private void display_calculated_data_labels(int total_stations)
