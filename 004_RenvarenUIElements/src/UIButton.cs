@@ -215,8 +215,7 @@ namespace Renvaren.UIElements
 
 		private bool ShouldSerializePressedContentOffset()
 		{
-			// The offset is persisted only when it differs from one pixel scaled for DPI; the
-			// field itself starts at 0.
+			// The offset is persisted only when it differs from its default, one pixel scaled for DPI.
 			return m_pressedContentOffset != Constants.DPIScaleX(1);
 		}
 
@@ -367,7 +366,7 @@ namespace Renvaren.UIElements
 			this.m_textAlignment = Alignment.MiddleCenter;
 		}
 
-		private int m_pressedContentOffset = 0;
+		private int m_pressedContentOffset = Constants.DPIScaleX(1);
 		static bool bOldCheck;
 	}
 }

@@ -704,7 +704,7 @@ namespace Renvaren.UIElements
                         if (_marqueePosition < -marqueeSize)
                         {
                             _marqueeDirection *= -1;
-                            _marqueePosition -= (marqueeSize + _marqueePosition);
+                            _marqueePosition = -2 * marqueeSize - _marqueePosition;
                         }
                         else if (_marqueePosition >= size)
                         {
@@ -1529,34 +1529,37 @@ namespace Renvaren.UIElements
 		}
 
 		/// <summary>
-		/// The bar rectangle used for partial repaints is the content area minus margins (including
-		/// the fill border) and then padding.
+		/// The bar rectangle used for partial repaints is, as OnPaint draws it, the content area
+		/// minus margins and then padding inside the background border.
 		/// </summary>
 		private Rectangle GetBarRectangle()
 		{
-			Rectangle barRect = m_BarMargins.ToRectangle(ContentRectangle, (m_progressFill != null) ? m_progressFill.BorderThickness : 0);
-			return this.m_BarPadding.ToRectangle(barRect);
+			Rectangle barRect = m_BarMargins.ToRectangle(ContentRectangle);
+			return this.m_BarPadding.ToRectangle(barRect, UIBrushBase.IsNull(m_progressBackground) ? 0 : m_progressBackground.BorderThickness);
 		}
 
 		private bool GetBarRectangle(int pos, Rectangle barRect, ref Rectangle bar)
 		{
+			// CalculateBarRectangle measures m_value, so pos stands in for it meanwhile.
+			int value = m_value;
+			bool res = true;
+			m_value = pos;
 			if (_barStyle == ProgressBarBarStyle.Continuous || _barStyle == ProgressBarBarStyle.ContinuousBlocks)
 			{
 				bar = barRect;
-				if (!CalculateBarRectangle(ref bar, true))
-					return false;
+				res = CalculateBarRectangle(ref bar, true);
 			}
 			else if (_barStyle == ProgressBarBarStyle.MarqueeBlocks || _barStyle == ProgressBarBarStyle.MarqueeContinuous)
 			{
-				return GetMarqueeBarRectangle(barRect, ref bar);
+				res = GetMarqueeBarRectangle(barRect, ref bar);
 			}
 			else
 			{
 				bar = barRect;
 				CalculateBarRectangle(ref bar, false);
 			}
-
-			return true;
+			m_value = value;
+			return res;
 		}
 
 		/// <summary>

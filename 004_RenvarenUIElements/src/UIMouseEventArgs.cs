@@ -1,0 +1,46 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Renvaren.UIElements
+{
+	/// <summary>
+	/// Data for the mouse events of an element.
+	/// </summary>
+	public class UIMouseEventArgs : EventArgs
+	{
+		public UIMouseEventArgs(UIElement element)
+		{
+			m_element = element;
+		}
+
+		internal UIMouseEventArgs(UIElement element, MouseButtons button, Point location)
+		{
+			m_element = element;
+			m_button = button;
+			m_location = location;
+			Rectangle rc = element.ContentRectangle;
+			m_contentLocation = new Point(location.X - rc.X, location.Y - rc.Y);
+		}
+
+		public UIElement Element { get { return m_element; } }
+		public MouseButtons Button { get { return m_button; } }
+		/// <summary>The point relative to the element's top-left corner.</summary>
+		public Point Location { get { return m_location; } }
+		/// <summary>The point relative to the element's content rectangle.</summary>
+		public Point ContentLocation { get { return m_contentLocation; } }
+
+		/// <summary>True when the release does not complete a click, e.g. it is outside the element.</summary>
+		public bool UpEventCanceled
+		{
+			get { return m_upEventCanceled; }
+			internal set { m_upEventCanceled = value; }
+		}
+
+		private UIElement m_element;
+		private MouseButtons m_button;
+		private Point m_location;
+		private Point m_contentLocation;
+		private bool m_upEventCanceled;
+	}
+}

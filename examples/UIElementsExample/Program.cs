@@ -1,0 +1,85 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Renvaren.Drawing;
+using Renvaren.UIElements;
+using Renvaren.UIElements.Controls;
+
+namespace UIElementsExample
+{
+	/// <summary>One window with the library's controls, each hosted in a UIElementControl.</summary>
+	static class Program
+	{
+		[STAThread]
+		static void Main()
+		{
+			Application.EnableVisualStyles();
+			Application.Run(CreateForm());
+		}
+
+		internal static Form CreateForm()
+		{
+			Form form = new Form();
+			form.Text = "Renvaren UI elements";
+			form.ClientSize = new Size(420, 300);
+
+			Bitmap dot = new Bitmap(16, 16);
+			using (Graphics g = Graphics.FromImage(dot))
+				g.FillEllipse(Brushes.SteelBlue, 1, 1, 14, 14);
+			UILabel label = new UILabel();
+			label.Text = "A label with an image; its long text wraps onto a second line\r\nand ends here.";
+			label.Image = dot;
+			label.ImageAlignment = Alignment.MiddleLeft;
+			label.AutoEllipsis = true;
+			Add(form, label, 10, 10, 400, 40);
+
+			UIProgressBar bar = new UIProgressBar();
+			bar.Value = 40;
+			bar.TextFormat = "{0:P0} done";
+			Add(form, bar, 10, 60, 300, 24);
+
+			UISpinButton minus = new UISpinButton();
+			minus.AdornmentType = AdornmentType.Minus;
+			minus.SpinChanged += delegate(object s, UISpinChangedEventArgs e) { bar.Increment(-e.Increment); };
+			Add(form, minus, 320, 60, 40, 24);
+			UISpinButton plus = new UISpinButton();
+			plus.AdornmentType = AdornmentType.UpArrow;
+			plus.SpinChanged += delegate(object s, UISpinChangedEventArgs e) { bar.Increment(e.Increment); };
+			Add(form, plus, 370, 60, 40, 24);
+
+			UIButton button = new UIButton();
+			button.Text = "Step";
+			button.Click += delegate { bar.PerformStep(); label.Text = "Stepped to " + bar.Value; };
+			Add(form, button, 10, 100, 90, 28);
+			UIButton toggle = new UIButton();
+			toggle.Text = "Toggle";
+			toggle.AutoCheck = true;
+			Add(form, toggle, 110, 100, 90, 28);
+			UICheckBox check = new UICheckBox();
+			check.Text = "Show text";
+			check.Check = true;
+			check.Click += delegate { bar.ShowText = check.IsPressed; };
+			Add(form, check, 210, 100, 100, 28);
+
+			UIProgressBar marquee = new UIProgressBar();
+			marquee.BarStyle = ProgressBarBarStyle.MarqueeBlocks;
+			marquee.ShowText = false;
+			marquee.StartMarquee();
+			Add(form, marquee, 10, 140, 300, 20);
+			UIProgressBar blocks = new UIProgressBar();
+			blocks.BarStyle = ProgressBarBarStyle.ContinuousBlocks;
+			blocks.Orientation = Orientation.Vertical;
+			blocks.Value = 70;
+			blocks.ShowText = false;
+			Add(form, blocks, 320, 100, 24, 120);
+			return form;
+		}
+
+		static void Add(Form form, UIControl element, int x, int y, int w, int h)
+		{
+			UIElementControl host = new UIElementControl(element);
+			host.Bounds = new Rectangle(x, y, w, h);
+			form.Controls.Add(host);
+		}
+	}
+}
