@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Renvaren.Drawing;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
 using Xunit;
@@ -193,6 +194,26 @@ public class UIElementsTests
     }
 
     // The rules the jobs rest on.
+
+    [Fact]
+    public void MeasureStringBreaksLinesAtCrLfAndWrapsAtWidth()
+    {
+        using (var bmp = new Bitmap(1, 1))
+        using (var g = Graphics.FromImage(bmp))
+        {
+            Font f = Control.DefaultFont;
+            Size one = GraphicsEx.MeasureString(g, "Hello", f, false);
+            Assert.InRange(GraphicsEx.MeasureString(g, "Hello\r\nWorld", f, false).Height, 2 * one.Height - 1, 2 * one.Height + 1);
+            Assert.InRange(GraphicsEx.MeasureString(g, "Hello\rWorld", f, false).Height, 2 * one.Height - 1, 2 * one.Height + 1);
+
+            const string text = "one two three four five six";
+            Size line = GraphicsEx.MeasureString(g, text, f, false);
+            Assert.Equal(one.Height, line.Height);
+            Size wrapped = GraphicsEx.MeasureString(g, text, f, line.Width / 2, false);
+            Assert.True(wrapped.Width <= line.Width / 2 && wrapped.Height >= 2 * one.Height);
+            Assert.True(GraphicsEx.MeasureString(g, "Hello   ", f, true).Width > one.Width);
+        }
+    }
 
     [Fact]
     public void FlagsNeedAllBitsAndReportChanges()

@@ -1,7 +1,5 @@
 using System.Collections;
-using System.Drawing;
 using System.IO;
-using System.Windows.Forms;
 using System.Xml;
 using Renvaren.Drawing;
 using Renvaren.UIElements;
@@ -46,25 +44,5 @@ public class UISerializationTests
         var button = Assert.IsType<UIButton>(read[0]);
         var spin = Assert.IsType<UISpinButton>(read[1]);
         Assert.Equal(("A", true, 1, AdornmentType.Plus, 40), (button.Text, button.AutoCheck, button.PressedContentOffset, spin.AdornmentType, spin.RepeatRate));
-    }
-
-    [Fact]
-    public void MeasureStringBreaksLinesAtCrLfAndWrapsAtWidth()
-    {
-        using (var bmp = new Bitmap(1, 1))
-        using (var g = Graphics.FromImage(bmp))
-        {
-            Font f = Control.DefaultFont;
-            Size one = GraphicsEx.MeasureString(g, "Hello", f, false);
-            Assert.InRange(GraphicsEx.MeasureString(g, "Hello\r\nWorld", f, false).Height, 2 * one.Height - 1, 2 * one.Height + 1);
-            Assert.InRange(GraphicsEx.MeasureString(g, "Hello\rWorld", f, false).Height, 2 * one.Height - 1, 2 * one.Height + 1);
-
-            const string text = "one two three four five six";
-            Size line = GraphicsEx.MeasureString(g, text, f, false);
-            Assert.Equal(one.Height, line.Height);
-            Size wrapped = GraphicsEx.MeasureString(g, text, f, line.Width / 2, false);
-            Assert.True(wrapped.Width <= line.Width / 2 && wrapped.Height >= 2 * one.Height);
-            Assert.True(GraphicsEx.MeasureString(g, "Hello   ", f, true).Width > one.Width);
-        }
     }
 }

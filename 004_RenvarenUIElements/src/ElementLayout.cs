@@ -24,7 +24,6 @@ namespace Renvaren.UIElements
 		}
 
 		public HAlignment HorizontalAlignment { get { return m_h; } }
-		public VAlignment VerticalAlignment { get { return m_v; } }
 		public Thickness Margin { get { return m_margin; } }
 		public Size Size { get { return m_size; } }
 

@@ -31,10 +31,10 @@ namespace Renvaren.UIElements
 			m_bottom = bottom;
 		}
 
-		public int Left { get { return m_left; } set { m_left = value; } }
+		public int Left { get { return m_left; } }
 		public int Top { get { return m_top; } set { m_top = value; } }
-		public int Right { get { return m_right; } set { m_right = value; } }
-		public int Bottom { get { return m_bottom; } set { m_bottom = value; } }
+		public int Right { get { return m_right; } }
+		public int Bottom { get { return m_bottom; } }
 
 		/// <summary>The common width of the four sides, or -1 when they differ.</summary>
 		public int All

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -36,12 +37,13 @@ namespace Renvaren.UIElements
 			get { return CheckImage(true); }
 		}
 
-		/// <summary>The image shown for a checked or unchecked state.</summary>
-		internal virtual Image CheckImage(bool isChecked)
+		/// <summary>The image shown for a checked or unchecked state, drawn once per type.</summary>
+		internal Image CheckImage(bool isChecked)
 		{
-			if (s_images == null)
-				s_images = new Image[] { DrawBox(false), DrawBox(true) };
-			return s_images[isChecked ? 1 : 0];
+			Image[] images;
+			if (!s_images.TryGetValue(GetType(), out images))
+				s_images[GetType()] = images = new Image[] { DrawCheckImage(false), DrawCheckImage(true) };
+			return images[isChecked ? 1 : 0];
 		}
 
 		internal override void SetDefaultAppearance(UIElementAppearance p, Renvaren.UIElements.Themes.UIStyle style)
@@ -64,7 +66,7 @@ namespace Renvaren.UIElements
 			OnDrawImageAndText(e, rect, DisplayText, CheckImage(IsPressed));
 		}
 
-		private static Image DrawBox(bool isChecked)
+		internal virtual Image DrawCheckImage(bool isChecked)
 		{
 			int n = Constants.DPIScaleX(13);
 			Bitmap bmp = new Bitmap(n, n);
@@ -82,7 +84,7 @@ namespace Renvaren.UIElements
 			return bmp;
 		}
 
-		private static Image[] s_images;
+		private static Dictionary<Type, Image[]> s_images = new Dictionary<Type, Image[]>();
 	}
 
 	/// <summary>
@@ -94,13 +96,6 @@ namespace Renvaren.UIElements
 		public Image CheckedButtonImage
 		{
 			get { return CheckImage(true); }
-		}
-
-		internal override Image CheckImage(bool isChecked)
-		{
-			if (s_images == null)
-				s_images = new Image[] { DrawButton(false), DrawButton(true) };
-			return s_images[isChecked ? 1 : 0];
 		}
 
 		protected override bool PerformCheck()
@@ -121,7 +116,7 @@ namespace Renvaren.UIElements
 			return true;
 		}
 
-		private static Image DrawButton(bool isChecked)
+		internal override Image DrawCheckImage(bool isChecked)
 		{
 			int n = Constants.DPIScaleX(13);
 			Bitmap bmp = new Bitmap(n, n);
@@ -135,8 +130,6 @@ namespace Renvaren.UIElements
 			}
 			return bmp;
 		}
-
-		private static Image[] s_images;
 	}
 
 	/// <summary>
@@ -144,14 +137,7 @@ namespace Renvaren.UIElements
 	/// </summary>
 	public class UISwitchButton : UICheckBox
 	{
-		internal override Image CheckImage(bool isChecked)
-		{
-			if (s_images == null)
-				s_images = new Image[] { DrawSwitch(false), DrawSwitch(true) };
-			return s_images[isChecked ? 1 : 0];
-		}
-
-		private static Image DrawSwitch(bool isChecked)
+		internal override Image DrawCheckImage(bool isChecked)
 		{
 			int w = Constants.DPIScaleX(36), h = Constants.DPIScaleY(18);
 			Bitmap bmp = new Bitmap(w, h);
@@ -165,7 +151,5 @@ namespace Renvaren.UIElements
 			}
 			return bmp;
 		}
-
-		private static Image[] s_images;
 	}
 }

@@ -81,7 +81,7 @@ namespace Renvaren.UIElements
 
 		internal bool ShouldSerializeFont()
 		{
-			return m_baseAppearance.Text.Font != m_baseAppearance.Default(ElementState.Normal).m_text.Font;
+			return m_baseAppearance.Text.Font != m_baseAppearance.Text.m_defFont;
 		}
 
 		[Browsable(false)]
@@ -105,7 +105,7 @@ namespace Renvaren.UIElements
 
 		internal bool ShouldSerializeForeColor()
 		{
-			return m_baseAppearance.Text.ForeColor != m_baseAppearance.Default(ElementState.Normal).m_text.ForeColor;
+			return m_baseAppearance.Text.ForeColor != m_baseAppearance.Text.m_defForeColor;
 		}
 
 		protected virtual void OnForeColorChanged()
@@ -314,10 +314,8 @@ namespace Renvaren.UIElements
 			el.DoLayoutUpdate();
 		}
 
-		internal override UIElement ElementFromPoint(Point pt)
+		internal override UIElement ChildFromPoint(Point pt)
 		{
-			if (!IsEnabledVisible || !new Rectangle(Point.Empty, Size).Contains(pt))
-				return null;
 			for (int i = m_elements.Count - 1; i >= 0; i--)
 			{
 				UIElement el = m_elements[i];
@@ -325,7 +323,7 @@ namespace Renvaren.UIElements
 				if (hit != null)
 					return hit;
 			}
-			return base.ElementFromPoint(pt);
+			return null;
 		}
 
 		internal override void OnArrangeChildren()

@@ -84,7 +84,7 @@ namespace Renvaren.UIElements
 			m_container = container;
 			m_control = this as UIControl;
 			m_parent = parent;
-			SetAutoSizeInvalid();
+			m_desiredSizeValid = false;
 		}
 
 		/// <summary>The host that paints this element, found through the parents.</summary>
@@ -93,12 +93,8 @@ namespace Renvaren.UIElements
 			get
 			{
 				for (UIElement el = this; el != null; el = el.m_parent)
-				{
 					if (el.m_container != null)
 						return el.m_container;
-					if (el.m_control != null && el.m_control != el && el.m_control.m_container != null)
-						return el.m_control.m_container;
-				}
 				return null;
 			}
 		}
@@ -250,8 +246,10 @@ namespace Renvaren.UIElements
 				r = area;
 			else
 				r = new Rectangle(m_bounds.Location, sz);
+			// SetBounds arranges the children when the size changes.
+			if (r.Size == m_bounds.Size)
+				OnArrangeChildren();
 			SetBounds(r);
-			OnArrangeChildren();
 		}
 
 		internal virtual void OnArrangeChildren()
@@ -431,11 +429,17 @@ namespace Renvaren.UIElements
 
 		#region Input
 		/// <summary>The element under pt (relative to this element), skipping TransparentMouse ones.</summary>
-		internal virtual UIElement ElementFromPoint(Point pt)
+		internal UIElement ElementFromPoint(Point pt)
 		{
-			if (!IsEnabledVisible || HasFlags(ElementInternalFlags.TransparentMouse) || !new Rectangle(Point.Empty, m_bounds.Size).Contains(pt))
+			if (!IsEnabledVisible || !new Rectangle(Point.Empty, m_bounds.Size).Contains(pt))
 				return null;
-			return this;
+			UIElement hit = ChildFromPoint(pt);
+			return hit != null || HasFlags(ElementInternalFlags.TransparentMouse) ? hit : this;
+		}
+
+		internal virtual UIElement ChildFromPoint(Point pt)
+		{
+			return null;
 		}
 
 		public event EventHandler Click;

@@ -54,10 +54,7 @@ namespace Renvaren.UIElements
 				if (s.m_background != null)
 					m_defaults[i].m_background = s.m_background.Clone();
 				if (s.m_text != null)
-				{
 					s.m_text.SaveDefault();
-					m_defaults[i].m_text = s.m_text.Clone();
-				}
 			}
 		}
 
@@ -204,7 +201,7 @@ namespace Renvaren.UIElements
 
 		private Color m_foreColor;
 		private Font m_font;
-		private Color m_defForeColor;
-		private Font m_defFont;
+		internal Color m_defForeColor;
+		internal Font m_defFont;
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Windows.Forms;
 
 namespace Renvaren.UIElements
 {
@@ -11,20 +10,15 @@ namespace Renvaren.UIElements
 	{
 		public UIMouseEventArgs(UIElement element)
 		{
-			m_element = element;
 		}
 
-		internal UIMouseEventArgs(UIElement element, MouseButtons button, Point location)
+		internal UIMouseEventArgs(UIElement element, Point location)
 		{
-			m_element = element;
-			m_button = button;
 			m_location = location;
 			Rectangle rc = element.ContentRectangle;
 			m_contentLocation = new Point(location.X - rc.X, location.Y - rc.Y);
 		}
 
-		public UIElement Element { get { return m_element; } }
-		public MouseButtons Button { get { return m_button; } }
 		/// <summary>The point relative to the element's top-left corner.</summary>
 		public Point Location { get { return m_location; } }
 		/// <summary>The point relative to the element's content rectangle.</summary>
@@ -37,8 +31,6 @@ namespace Renvaren.UIElements
 			internal set { m_upEventCanceled = value; }
 		}
 
-		private UIElement m_element;
-		private MouseButtons m_button;
 		private Point m_location;
 		private Point m_contentLocation;
 		private bool m_upEventCanceled;
