@@ -316,12 +316,13 @@ namespace Renvaren.UIElements
 			get { return Enabled && ElementIsVisible; }
 		}
 
+		/// <summary>The focused element of a host that has the keyboard focus.</summary>
 		internal bool Focused
 		{
 			get
 			{
 				UIElementControl host = Host;
-				return host != null && host.FocusedElement == this;
+				return host != null && host.FocusedElement == this && host.Focused;
 			}
 		}
 
@@ -467,6 +468,11 @@ namespace Renvaren.UIElements
 		{
 		}
 
+		/// <summary>The mouse moved while the element holds the pressed mouse.</summary>
+		protected internal virtual void OnMouseMove(UIMouseEventArgs e)
+		{
+		}
+
 		protected internal virtual void OnClick(UIMouseEventArgs e)
 		{
 			if (Click != null)
@@ -478,6 +484,10 @@ namespace Renvaren.UIElements
 		}
 
 		protected virtual void OnKeyUp(KeyEventArgs e)
+		{
+		}
+
+		protected internal virtual void OnKeyPress(KeyPressEventArgs e)
 		{
 		}
 		#endregion

@@ -21,7 +21,7 @@ namespace UIElementsExample
 		{
 			Form form = new Form();
 			form.Text = "Renvaren UI elements";
-			form.ClientSize = new Size(420, 300);
+			form.ClientSize = new Size(420, 380);
 
 			Bitmap dot = new Bitmap(16, 16);
 			using (Graphics g = Graphics.FromImage(dot))
@@ -72,6 +72,26 @@ namespace UIElementsExample
 			blocks.Value = 70;
 			blocks.ShowText = false;
 			Add(form, blocks, 320, 100, 24, 120);
+
+			UITextBoxControl box = new UITextBoxControl();
+			box.DefaultText = "Type, then Enter";
+			box.MaxLength = 30;
+			box.Buttons.Add(new UIButton { Text = "x", Size = new Size(20, 20) });
+			box.ButtonClick += delegate { box.Text = ""; };
+			box.AcceptButton = button;
+			box.Bounds = new Rectangle(10, 170, 300, 24);
+			UITextBoxControl notes = new UITextBoxControl();
+			notes.Multiline = true;
+			notes.Text = "A multiline box: its long lines wrap at the right edge, and Enter starts a new line.";
+			notes.Bounds = new Rectangle(10, 200, 300, 60);
+			button.Click += delegate { if (box.Text != "") label.Text = box.Text; };
+			UIAnimatedLabelControl ticker = new UIAnimatedLabelControl();
+			ticker.Text = "A long news line that scrolls from right to left through the label, over and over.";
+			ticker.AnimationSpeed = 4000;
+			ticker.Bounds = new Rectangle(10, 270, 300, 24);
+			toggle.Click += delegate { if (!ticker.StopAnimation()) ticker.StartAnimation(); };
+			form.Controls.AddRange(new Control[] { box, notes, ticker });
+			form.Shown += delegate { ticker.StartAnimation(); };
 			return form;
 		}
 
