@@ -52,7 +52,7 @@ namespace Renvaren.UIElements
 			get	{return m_indexShift;}
 			set
 			{
-				if (m_indexShift >= 0 && m_indexShift < m_itemCount)
+				if (value >= 0 && value < m_itemCount)
 					m_indexShift = value;
 			}
 		}
@@ -116,7 +116,7 @@ namespace Renvaren.UIElements
 			// future gives zero or a negative index that no row reaches.
 			m_todayIndex = (DateTime.Now - m_firstDate).Days;
 			// Item count is the whole days between the dates, so 1 to 31 January gives 30 items.
-			return (base.SetItemCount(0, (lastDate - m_firstDate).Days, 1) && oldFirstDate != m_firstDate);
+			return (base.SetItemCount(0, (lastDate - m_firstDate).Days, 1) || oldFirstDate != m_firstDate);
 		}
 
 		public int DateToIndex(DateTime tm)

@@ -173,6 +173,7 @@ namespace Renvaren.UIElements
 						UIControl old_template = this.m_templates[(int)i];
 						if (old_template != null)
 						{
+							Renvaren.UIElements.Themes.UIStyle s = old_template.Style;
 							// remove template
 							this.m_templates[(int)i] = null;
 							// remove children
@@ -196,8 +197,7 @@ namespace Renvaren.UIElements
 									old_template = this.AlternateDataTemplate;
 									break;
 							}
-							Renvaren.UIElements.Themes.UIStyle s;
-							if ((s = old_template.Style) != null)
+							if (s != null)
 								s.ApplyStyle(old_template);
 						}
 					}

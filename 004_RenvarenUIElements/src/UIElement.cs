@@ -109,6 +109,9 @@ namespace Renvaren.UIElements
 				{
 					Point pp = m_parent.HostLocation;
 					p.Offset(pp.X, pp.Y);
+					UIScrollView sv = m_parent as UIScrollView;
+					if (sv != null)
+						p.Offset(-sv.ScrollPosition.X, -sv.ScrollPosition.Y);
 				}
 				return p;
 			}
@@ -464,6 +467,11 @@ namespace Renvaren.UIElements
 		}
 
 		protected internal virtual void OnMouseUp(UIMouseEventArgs e)
+		{
+		}
+
+		/// <summary>The mouse moved while this element holds the press.</summary>
+		internal virtual void OnMouseMove(UIMouseEventArgs e)
 		{
 		}
 

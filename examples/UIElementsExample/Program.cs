@@ -21,7 +21,7 @@ namespace UIElementsExample
 		{
 			Form form = new Form();
 			form.Text = "Renvaren UI elements";
-			form.ClientSize = new Size(420, 300);
+			form.ClientSize = new Size(900, 330);
 
 			Bitmap dot = new Bitmap(16, 16);
 			using (Graphics g = Graphics.FromImage(dot))
@@ -72,12 +72,38 @@ namespace UIElementsExample
 			blocks.Value = 70;
 			blocks.ShowText = false;
 			Add(form, blocks, 320, 100, 24, 120);
+
+			string[] items = new string[30];
+			for (int i = 0; i < items.Length; i++)
+				items[i] = "Item " + (i + 1);
+			UIListView list = new UIListView();
+			list.StringData = items;
+			list.SelectedIndexChanged += delegate { label.Text = "List: " + list.SelectedValue; };
+			AddControl(form, new UIListViewControl(list), 430, 10, 130, 150);
+			UIColorListControl colors = new UIColorListControl();
+			colors.SelectedIndexChanged += delegate { label.Text = "Colour list: " + colors.SelectedColorName; };
+			AddControl(form, colors, 570, 10, 320, 150);
+			UIColorRollerControl roller = new UIColorRollerControl();
+			roller.ShowRollerTitles = true;
+			roller.Title = "Colour";
+			roller.EnableLoopScroll = true;
+			roller.SelectedIndexChanged += delegate { label.Text = "Colour roller: " + roller.SelectedColorName; };
+			AddControl(form, roller, 430, 170, 200, 150);
+			UIDateTimeRollerControl date = new UIDateTimeRollerControl("dd MMM yyyy HH:mm");
+			date.MinuteInterval = 5;
+			foreach (UIRoller r in date.Rollers)
+				r.SelectedIndexChanged += delegate { label.Text = "Date: " + date.Value.ToString("dd MMM yyyy HH:mm"); };
+			AddControl(form, date, 640, 170, 250, 150);
 			return form;
 		}
 
 		static void Add(Form form, UIControl element, int x, int y, int w, int h)
 		{
-			UIElementControl host = new UIElementControl(element);
+			AddControl(form, new UIElementControl(element), x, y, w, h);
+		}
+
+		static void AddControl(Form form, Control host, int x, int y, int w, int h)
+		{
 			host.Bounds = new Rectangle(x, y, w, h);
 			form.Controls.Add(host);
 		}

@@ -36,6 +36,28 @@ namespace Renvaren.UIElements.Themes
 			return bmp;
 		}
 
+		/// <summary>The wheel shading behind rollers; its height is the rollers' default height.</summary>
+		public Bitmap RollerBkgnd
+		{
+			get
+			{
+				if (m_rollerBkgnd == null)
+				{
+					int h = Constants.DPIScaleY(150);
+					m_rollerBkgnd = new Bitmap(4, h);
+					for (int y = 0; y < h; y++)
+					{
+						double d = (y - h / 2.0) / (h / 2.0);
+						int c = 255 - (int)(110 * d * d);
+						for (int x = 0; x < 4; x++)
+							m_rollerBkgnd.SetPixel(x, y, Color.FromArgb(c, c, c));
+					}
+				}
+				return m_rollerBkgnd;
+			}
+		}
+
+		private Bitmap m_rollerBkgnd;
 		private UIDefaultColors m_colors = new UIDefaultColors();
 		private UIDefaultFonts m_fonts = new UIDefaultFonts();
 	}
