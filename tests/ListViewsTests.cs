@@ -202,6 +202,20 @@ public class ListViewsTests
     }
 
     [Fact]
+    public void HostScrollsAChildIntoViewAndHitsItThere()
+    {
+        var view = new UIScrollView();
+        var host = Sized(new UIElementControl(view), 100, 100);
+        var far = new UIButton();
+        view.AddElement(far);
+        far.SetBounds(new Rectangle(10, 250, 50, 20));
+        host.EnsureVisible(far);
+        Assert.Equal(new Point(0, 170), view.ScrollPosition);
+        Point l = far.HostLocation;
+        Assert.Same(far, host.ElementFromPoint(new Point(l.X + 5, l.Y + 5)));
+    }
+
+    [Fact]
     public void RollerWrapsAroundOnlyWithLoopScroll()
     {
         var r = new UIRoller { StringData = new[] { "a", "b", "c", "d" } };

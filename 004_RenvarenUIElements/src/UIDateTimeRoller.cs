@@ -436,7 +436,7 @@ namespace Renvaren.UIElements
 		private DateTime m_value = DateTime.Now;
 		private DateTime m_defaultValue = DateTime.Today;
 		private int m_minuteInterval = 1;
-		private Color m_defaultValueColor = Color.RoyalBlue;
+		private Color m_defaultValueColor = Color.Green;
 		private Color m_saturdayColor = Color.SteelBlue;
 		private Color m_sundayColor = Color.Red;
 		private Color m_selectedForeColor = Color.Black;

@@ -41,10 +41,17 @@ namespace Renvaren.UIElements
 		{
 		}
 
-		/// <summary>The size of the scrolled document.</summary>
+		/// <summary>The size of the scrolled document: the view, or as far as the children reach.</summary>
 		internal virtual Size ContentSize
 		{
-			get { return ContentRectangle.Size; }
+			get
+			{
+				Rectangle c = ContentRectangle;
+				Size s = c.Size;
+				foreach (UIElement el in m_elements)
+					s = new Size(Math.Max(s.Width, el.Bounds.Right - c.X), Math.Max(s.Height, el.Bounds.Bottom - c.Y));
+				return s;
+			}
 		}
 
 		/// <summary>Whether the vertical position wraps instead of stopping at the ends.</summary>
