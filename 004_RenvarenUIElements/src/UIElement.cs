@@ -109,6 +109,9 @@ namespace Renvaren.UIElements
 				{
 					Point pp = m_parent.HostLocation;
 					p.Offset(pp.X, pp.Y);
+					UIScrollView sv = m_parent as UIScrollView;
+					if (sv != null)
+						p.Offset(-sv.ScrollPosition.X, -sv.ScrollPosition.Y);
 				}
 				return p;
 			}
