@@ -74,7 +74,7 @@ public class ListViewsTests
         var c = Sized(new UIColorListControl(), 320, 150);
         UIColorList list = c.ColorListElement;
         var changes = new List<int>();
-        c.SelectedIndexChanged += (s, e) => changes.Add(e.NewIndex);
+        c.SelectedIndexChanged += (s, e) => changes.Add(list.SelectedIndex);
         ClickCell(c, list, 2);
         Assert.Equal("Gray", c.SelectedColorName);
         Assert.Equal(Color.Gray.ToArgb(), c.SelectedColor.ToArgb());
@@ -170,14 +170,14 @@ public class ListViewsTests
         var c = Sized(new UIListViewControl(list), 130, 150);
         var log = new List<string>();
         bool cancel = false;
-        c.SelectedIndexChanging += (s, e) => { log.Add("ing" + e.NewIndex); e.Cancel = cancel; };
-        c.SelectedIndexChanged += (s, e) => log.Add(e.OldIndex + ">" + e.NewIndex + " " + e.ChangeAction);
+        c.SelectedIndexChanging += (s, e) => { log.Add("ing" + list.SelectedIndex); e.Cancel = cancel; };
+        c.SelectedIndexChanged += (s, e) => log.Add(list.SelectedIndex + " " + e.ChangeAction);
         ClickCell(c, list, 2);
         ClickCell(c, list, 2);
         cancel = true;
         ClickCell(c, list, 4);
         Assert.Equal(2, list.SelectedIndex);
-        Assert.Equal(new[] { "ing2", "-1>2 Mouse", "ing4" }, log);
+        Assert.Equal(new[] { "ing-1", "2 Mouse", "ing2" }, log);
     }
 
     [Fact]

@@ -144,11 +144,6 @@ public class TextBoxTests
         box.Paste("xyz\r\nmore", true);        // one line, cut to the room left
         Assert.Equal("aXYDE", box.Text);
         Assert.Equal("XY", box.SelectedText);
-        box.CharacterCasing = UITextBoxCharacterCasing.Numeric;
-        box.Text = "";
-        box.Type("a1b2");
-        box.Paste("3c4");
-        Assert.Equal("1234", box.Text);
 
         box.Text = "iiii";
         int plain = Count(box.Shot(), Dark);
@@ -178,11 +173,11 @@ public class TextBoxTests
         var box = new Box { Text = "abc" };
         var clear = new UIButton { Text = "x", Size = new Size(20, 20) };
         box.Buttons.Add(clear);
-        UIButton clicked = null;
-        box.ButtonClick += (s, e) => { clicked = e.Button; box.Text = ""; };
+        int clicks = 0;
+        box.ButtonClick += (s, e) => { clicks++; box.Text = ""; };
         Assert.Equal(new Rectangle(176, 3, 20, 18), clear.Bounds);
         box.Drag(185, 185, 12);
-        Assert.Same(clear, clicked);
+        Assert.Equal(1, clicks);
         Assert.Equal("", box.Text);
         Assert.Same(box.UIControl, box.FocusedElement);
         box.Buttons.Clear();

@@ -19,16 +19,11 @@ namespace Renvaren.UIElements
 	{
 		public SelectedIndexChangedEventArgs(int newIndex, int oldIndex, ChangeAction action)
 		{
-			m_new = newIndex;
-			m_old = oldIndex;
 			m_action = action;
 		}
 
-		public int NewIndex { get { return m_new; } }
-		public int OldIndex { get { return m_old; } }
 		public ChangeAction ChangeAction { get { return m_action; } }
 
-		private int m_new, m_old;
 		private ChangeAction m_action;
 	}
 
@@ -37,16 +32,6 @@ namespace Renvaren.UIElements
 	/// <summary>Raised before the selection changes; setting Cancel keeps the old row.</summary>
 	public class SelectedIndexChangingEventArgs : CancelEventArgs
 	{
-		public SelectedIndexChangingEventArgs(int newIndex, int oldIndex)
-		{
-			m_new = newIndex;
-			m_old = oldIndex;
-		}
-
-		public int NewIndex { get { return m_new; } }
-		public int OldIndex { get { return m_old; } }
-
-		private int m_new, m_old;
 	}
 
 	public delegate void SelectedIndexChangingEventHandler(object sender, SelectedIndexChangingEventArgs e);
@@ -517,7 +502,7 @@ namespace Renvaren.UIElements
 			int old = m_selectedIndex;
 			if (index == old || index >= ItemCount)
 				return;
-			SelectedIndexChangingEventArgs ce = new SelectedIndexChangingEventArgs(index, old);
+			SelectedIndexChangingEventArgs ce = new SelectedIndexChangingEventArgs();
 			if (SelectedIndexChanging != null)
 				SelectedIndexChanging(this, ce);
 			if (ce.Cancel)

@@ -13,8 +13,6 @@ namespace Renvaren.UIElements
 		Normal,
 		Upper,
 		Lower,
-		/// <summary>Only digits are taken.</summary>
-		Numeric,
 	}
 
 	public enum UITextBoxDefaultTextVisibleMode
@@ -37,14 +35,6 @@ namespace Renvaren.UIElements
 
 	public class UITextBoxButtonEventArgs : EventArgs
 	{
-		public UITextBoxButtonEventArgs(UIButton button)
-		{
-			m_button = button;
-		}
-
-		public UIButton Button { get { return m_button; } }
-
-		private UIButton m_button;
 	}
 
 	public delegate void UITextBoxButtonEventHandler(object sender, UITextBoxButtonEventArgs e);
@@ -64,11 +54,6 @@ namespace Renvaren.UIElements
 		public int Add(UIButton button)
 		{
 			return List.Add(button);
-		}
-
-		public void Remove(UIButton button)
-		{
-			List.Remove(button);
 		}
 
 		protected override void OnInsertComplete(int index, object value)
@@ -427,8 +412,6 @@ namespace Renvaren.UIElements
 				s = s.ToUpper();
 			else if (m_casing == UITextBoxCharacterCasing.Lower)
 				s = s.ToLower();
-			else if (m_casing == UITextBoxCharacterCasing.Numeric)
-				s = string.Concat(Array.FindAll(s.ToCharArray(), char.IsDigit));
 			int start = SelectionStart;
 			string text = Text;
 			if (m_maxLength > 0 && s.Length > m_maxLength - (text.Length - SelectionLength))
@@ -650,7 +633,7 @@ namespace Renvaren.UIElements
 		private void OnButtonClick(object sender, EventArgs e)
 		{
 			if (ButtonClick != null)
-				ButtonClick(this, new UITextBoxButtonEventArgs((UIButton)sender));
+				ButtonClick(this, new UITextBoxButtonEventArgs());
 		}
 
 		/// <summary>Places the buttons side by side at the right end of the content.</summary>
