@@ -293,7 +293,7 @@ namespace Renvaren.UIElements.Templates
 	public class UIColorItem : UIControl, IDataTemplate
 	{
 		public UIColorItem()
-			: this(new Size(Constants.DPIScaleX(30), 0), true)
+			: this(Constants.DPIScaleSize(30, 0), true)
 		{
 		}
 

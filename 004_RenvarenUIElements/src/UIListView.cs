@@ -99,7 +99,7 @@ namespace Renvaren.UIElements
 			if (type == TemplateType.Alternate)
 				return null;
 			UILabel l = new UILabel();
-			l.TextPadding = new Thickness(Constants.DPIScaleX(4), 0, Constants.DPIScaleX(4), 0);
+			l.TextPadding = Constants.DPIScaleThickness(4, 0, 4, 0);
 			l.AutoEllipsis = true;
 			l.WordWrap = false;
 			if (type == TemplateType.Selected)

@@ -269,8 +269,7 @@ namespace Renvaren.UIElements
 
 			protected override void OnInsertComplete(int index, object value)
 			{
-				m_owner.m_elements.Insert(index, (UIRoller)value);
-				((UIRoller)value).SetContainer(m_owner.m_control, m_owner);
+				m_owner.AddElement((UIRoller)value);
 				Changed();
 			}
 
