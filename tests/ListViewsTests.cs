@@ -257,7 +257,7 @@ public class ListViewsTests
         Assert.Equal(366, days.ItemCount);
         Assert.Equal("Today", days.GetItemText(183));
         Assert.Equal(DateTime.Now.AddDays(1).ToString("MMM d"), days.GetItemText(184));
-        days.SelectedIndex = 190;
+        days.SetSelectedIndex(190, ChangeAction.Mouse, true, 0);
         Assert.Equal(m.MinDate.AddDays(190).Date, m.Value.Date);
 
         var list = new DateTimeList();

@@ -489,11 +489,10 @@ namespace Renvaren.UIElements
 		#endregion
 
 		#region Selection
-		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		[Browsable(false)]
 		public int SelectedIndex
 		{
 			get { return m_selectedIndex; }
-			set { SetSelectedIndex(value, ChangeAction.Code, true, 0); }
 		}
 
 		/// <summary>Selects index unless it is the selected one or a SelectedIndexChanging handler cancels.</summary>
