@@ -672,7 +672,7 @@ namespace LightMonitor
         {
             bool dateTimeFilename;
             int status = 0;
-            core mycore = null;
+            core mycore = new core();
             SaveFileDialog savedlg;
             string filename;
 
@@ -1053,7 +1053,7 @@ namespace LightMonitor
         {
             bool dateTimeFilename;
             int status = 0;
-            core mycore = null;
+            core mycore = new core();
             SaveFileDialog savedlg;
             string filename;
 
