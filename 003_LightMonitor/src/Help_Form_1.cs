@@ -12,7 +12,7 @@ namespace LightMonitor
             ClientSize = new Size(560, 440);
             Controls.Add(new TextBox
             {
-                Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical,
+                Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, TabStop = false,
                 Text = "FLASH SETUP\r\n" +
                     "Flash Capture Trigger: Trigger In starts sampling on the trigger input's signal transition; Trigger Out sends a " +
                     "trigger and samples after the delay; Light Level starts when the reading reaches the Minimum Light Level (a Factor " +
