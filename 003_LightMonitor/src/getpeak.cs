@@ -6,10 +6,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 
 namespace LightMonitor
 {
-    /// <summary>
-    /// The Repeating Profile capture: repeated peaks of one or more devices, shown on the tab's chart,
-    /// data table and integral, number and frequency boxes.
-    /// </summary>
+    // The Repeating Profile capture: repeated peaks shown on the tab's chart, table and integral, number and frequency boxes.
     public class getpeak
     {
         private rtg meter;
@@ -29,13 +26,9 @@ namespace LightMonitor
             this.frequency_tb = frequency_tb;
         }
 
-        /// <summary>
-        /// For each device, capture_count times: waits until the current rises to its starting level times
-        /// multiplier (or falls to it when multiplier is below 1), at most timeout_secs (0 = no limit), then
-        /// captures capture_time_ms of profile and downloads it. The peaks taken are shown against the time
-        /// since the first trigger, with their integral, number and frequency (from the first trigger to the
-        /// last). Returns 0 ok, 1 saturation, 2 rise or fall timeout, 3 any other data error.
-        /// </summary>
+        // Each device, capture_count times: waits (at most timeout_secs, 0 = no limit) for the current to rise to its
+        // starting level times multiplier (fall, when below 1), then captures capture_time_ms of profile.
+        // Returns 0 ok, 1 saturation, 2 rise or fall timeout, 3 any other data error.
         public int capture_peak(string[] devices, double multiplier, int timeout_secs, int capture_count, int capture_time_ms)
         {
             int status = 0;
@@ -60,6 +53,7 @@ namespace LightMonitor
                             status = 2;
                             break;
                         }
+                        Module1.Sleep(1);
                     }
                     if (status != 0)
                     {
