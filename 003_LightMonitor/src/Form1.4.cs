@@ -39,7 +39,6 @@ namespace LightMonitor
             pr_rtg = new rtg();
             pr_rtgom_id = pr_rtg.refresh_device_names();
             initialize_device_tree(true);
-            capture_checked_device_list();
             restore_default_configuration();
             read_software_configuration();
             pr_devices_initialized = true;
