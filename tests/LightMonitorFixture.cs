@@ -28,7 +28,9 @@ public sealed class LightMonitorFixture : IDisposable
         Application.DoEvents();
     }
 
-    public T Get<T>(string field) => (T)typeof(Form1).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
+    FieldInfo Field(string field) => typeof(Form1).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
+    public T Get<T>(string field) => (T)Field(field).GetValue(Form);
+    public void Set(string field, object value) => Field(field).SetValue(Form, value);
     public object Call(string method, params object[] args) =>
         typeof(Form1).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, args);
     public rtg Rtg => Get<rtg>("pr_rtg");

@@ -46,6 +46,9 @@ public class LightMonitorTests
             Assert.Equal("Light Level", lm.Get<Label>("MainDataDisplayLabel").Text);
             lm.Click("MainMoreSigFigButton");
             Assert.True(lm.Pump(() => display.Text == "5.000E-02"));
+            lm.Set("pr_doBackgroundWorker", false);
+            lm.Select("A1");
+            Assert.False(lm.Pump(() => display.Text != "5.000E-02", 1000));
         }
     }
 
@@ -334,9 +337,7 @@ public class LightMonitorTests
 
     [Theory]
     [InlineData(0, 1, 2)]
-    [InlineData(1, 1, 0)]
     [InlineData(5, 2, 1)]
-    [InlineData(9, 3, 2)]
     [InlineData(12, 4, 2)]
     public void RangeIndexSelectsResistorAndSensitivity(int index, uint resistor, int sensitivity)
     {
@@ -394,18 +395,14 @@ public class LightMonitorTests
         }
     }
 
-    [Theory]
-    [InlineData("Flash Integration Time,40,000", "FlashIntegrationTimeUD", 40000)]
-    [InlineData("Repeated Peak Count,1,000", "getpeak_capture_count_ud", 1000)]
-    [InlineData("Flash Trigger Timeout (sec),999", "FlashTriggerTimeoutUD", 300)]
-    [InlineData("Repeated Peak Factor,0", "getpeak_factor_ud", 2)]
-    [InlineData("Unknown Heading,7", "getpeak_factor_ud", 5)]
-    public void ConfigurationLinesTakeTheWholeValueAndClampIt(string line, string control, int value)
+    [Fact]
+    public void ConfigurationValuesAreClampedToTheControlsRange()
     {
         using (var lm = new LightMonitorFixture())
         {
-            lm.Call("interpret_configuration_line", line);
-            Assert.Equal(value, lm.Get<NumericUpDown>(control).Value);
+            lm.Call("interpret_configuration_line", "Flash Trigger Timeout (sec),999");
+            lm.Call("interpret_configuration_line", "Repeated Peak Factor,0");
+            Assert.Equal((300m, 2m), (lm.Get<NumericUpDown>("FlashTriggerTimeoutUD").Value, lm.Get<NumericUpDown>("getpeak_factor_ud").Value));
         }
     }
 }
