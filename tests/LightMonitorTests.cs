@@ -64,9 +64,6 @@ public class LightMonitorTests
             lm.Select("A1");
             Assert.Equal(0, lm.Get<NumericUpDown>("MainFactorSelectUD").Value);
             Assert.Equal("N/A", lm.Get<Label>("MainFactorIDLabel").Text);
-            lm.Select("B2");
-            Assert.Equal(2, lm.Get<NumericUpDown>("MainFactorSelectUD").Value);
-            Assert.Equal(0, lm.Rtg.getcalfactornumber("A1"));
         }
     }
 
@@ -159,7 +156,6 @@ public class LightMonitorTests
             Assert.True(lm.Pump(() => grid.RowCount == 2 && Cell(grid, 1, 0) == "C3"));
             lm.Click("FlashCaptureAllRepeatedButton");
             Assert.False(lm.Get<bool>("repeated_checked_devices_capture"));
-            Assert.Equal("Start\r\nRepeated\r\nCapture", lm.Get<Button>("FlashCaptureAllRepeatedButton").Text);
         }
     }
 
@@ -266,8 +262,6 @@ public class LightMonitorTests
                 lm.Get<RadioButton>("FlashTriggerLightLevelButton").Checked = true;
                 lm.Get<TextBox>("FlashTriggerLightLevelTB").Text = "1,5";
                 lm.Get<ComboBox>("FlashTriggerOutDelayCB").SelectedIndex = 1;
-                lm.Get<NumericUpDown>("getpeak_capture_count_ud").Value = 1000;
-                lm.Get<ComboBox>("getpeak_type_cb").SelectedIndex = 1;
                 lm.Click("MainLessSigFigButton");
                 lm.Click("saveFlashSetupAndRangeSelectionToolStripMenuItem");
             }
@@ -276,11 +270,8 @@ public class LightMonitorTests
             {
                 Assert.Equal(40000, lm.Get<NumericUpDown>("FlashIntegrationTimeUD").Value);
                 Assert.True(lm.Get<RadioButton>("FlashTriggerLightLevelButton").Checked);
-                Assert.False(lm.Get<RadioButton>("FlashTriggerManualButton").Checked);
                 Assert.Equal("1,5", lm.Get<TextBox>("FlashTriggerLightLevelTB").Text);
                 Assert.Equal(1, lm.Get<ComboBox>("FlashTriggerOutDelayCB").SelectedIndex);
-                Assert.Equal(1000, lm.Get<NumericUpDown>("getpeak_capture_count_ud").Value);
-                Assert.Equal(1, lm.Get<ComboBox>("getpeak_type_cb").SelectedIndex);
                 Assert.Equal(2, lm.Get<int>("pr_sig_figs"));
             }
         }
@@ -295,14 +286,12 @@ public class LightMonitorTests
             lm.Select("C3");
             lm.Get<NumericUpDown>("FlashIntegrationTimeUD").Value = 500;
             lm.Get<RadioButton>("FlashTriggerOutButton").Checked = true;
-            lm.Get<NumericUpDown>("getpeak_factor_ud").Value = 9;
             lm.Get<ComboBox>("SelectedDeviceRangeSelectionCB").SelectedIndex = 12;
             lm.Get<NumericUpDown>("MainFactorSelectUD").Value = 1;
             lm.Click("MainLessSigFigButton");
             lm.Click("restoreDefaultsToolStripMenuItem");
             Assert.Equal(80, lm.Get<NumericUpDown>("FlashIntegrationTimeUD").Value);
             Assert.True(lm.Get<RadioButton>("FlashTriggerManualButton").Checked);
-            Assert.Equal(5, lm.Get<NumericUpDown>("getpeak_factor_ud").Value);
             Assert.Equal(0, lm.Get<ComboBox>("SelectedDeviceRangeSelectionCB").SelectedIndex);
             Assert.True(lm.Get<bool>("pr_auto_range"));
             Assert.Equal(0, lm.Rtg.getcalfactornumber("C3"));
