@@ -495,7 +495,7 @@ namespace Renvaren.UIElements
 
 		private float Width(string s)
 		{
-			return s.Length == 0 ? 0 : s_measure.MeasureString(s, TextFont, PointF.Empty, s_format).Width;
+			return s.Length == 0 ? 0 : s_measure.Graphics.MeasureString(s, TextFont, PointF.Empty, s_format).Width;
 		}
 
 		/// <summary>The text area (without the buttons) and the lines laid out in it.</summary>
@@ -858,7 +858,7 @@ namespace Renvaren.UIElements
 		#endregion
 
 		private static readonly char[] LineBreaks = { '\r', '\n' };
-		private static readonly Graphics s_measure = Graphics.FromImage(new Bitmap(1, 1));
+		private static readonly ScreenGraphics s_measure = new ScreenGraphics();
 		private static readonly StringFormat s_format = CreateFormat();
 
 		private static StringFormat CreateFormat()
