@@ -43,9 +43,7 @@ namespace Renvaren.UIElements
 		public ColorObject ColorObject
 		{
 			get { return m_selectedColorObject; }
-			// Sets ColorLabel.Color before the null check, so this setter expects a content
-			// element to exist.
-			set { this.m_selectedColorObject = value; this.ColorLabel.Color = m_selectedColorObject.Color; if (this.ColorLabel != null) this.ColorLabel.Text = m_selectedColorObject.ToString(); this.Invalidate(); }
+			set { this.m_selectedColorObject = value; if (this.ColorLabel != null) { this.ColorLabel.Color = m_selectedColorObject.Color; this.ColorLabel.Text = m_selectedColorObject.ToString(); } this.Invalidate(); }
 		}
 
 		/// <summary>

@@ -21,7 +21,7 @@ namespace UIElementsExample
 		{
 			Form form = new Form();
 			form.Text = "Renvaren UI elements";
-			form.ClientSize = new Size(900, 330);
+			form.ClientSize = new Size(900, 380);
 
 			Bitmap dot = new Bitmap(16, 16);
 			using (Graphics g = Graphics.FromImage(dot))
@@ -114,6 +114,15 @@ namespace UIElementsExample
 			foreach (UIRoller r in date.Rollers)
 				r.SelectedIndexChanged += delegate { label.Text = "Date: " + date.Value.ToString("dd MMM yyyy HH:mm"); };
 			AddControl(form, date, 640, 170, 250, 150);
+
+			UIColorPickerControl picker = new UIColorPickerControl();
+			picker.Color = Color.RoyalBlue;
+			picker.DropDownClosed += delegate { label.Text = "Colour picker: " + picker.ComboBoxElement.Text; };
+			AddControl(form, picker, 220, 340, 200, 26);
+			UIRollerPickerControl fruit = new UIRollerPickerControl();
+			fruit.StringData = new[] { "Apple", "Banana", "Cherry", "Grape", "Lemon", "Orange", "Pear", "Plum" };
+			fruit.DropDownClosed += delegate { label.Text = "Roller picker: " + fruit.Text; };
+			AddControl(form, fruit, 10, 340, 200, 26);
 			return form;
 		}
 
