@@ -108,7 +108,7 @@ namespace Renvaren.UIElements
         public Color RollerForeColor { get { return this.DropDownRoller.ForeColor; } set { this.DropDownRoller.ForeColor = value; } }
         protected virtual bool ShouldSerializeRollerForeColor()
         {
-            return this.DateTimeForm.ShouldSerializeForeColor();
+            return this.DropDownRoller.ShouldSerializeForeColor();
         }
 
         [Category("Appearance - Roller"), System.Xml.Serialization.XmlAttribute]
@@ -412,7 +412,7 @@ namespace Renvaren.UIElements
         }
         protected override void OnMouseDownOutsideDropDown(System.Windows.Forms.MouseEventArgs e)
         {
-            UIDateTimeForm f = new UIDateTimeForm();
+            UIDateTimeForm f = DateTimeForm;
             if (f != null)
                 f.OnClickOuside(EventArgs.Empty);
             DroppedDown = false;

@@ -493,6 +493,12 @@ namespace Renvaren.UIElements
 		protected internal virtual void OnKeyPress(KeyPressEventArgs e)
 		{
 		}
+
+		/// <summary>Whether the element takes a key that the host would otherwise use to move the focus.</summary>
+		internal virtual bool IsInputKey(Keys keyData)
+		{
+			return false;
+		}
 		#endregion
 
 		#region Scaling

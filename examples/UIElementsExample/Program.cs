@@ -21,7 +21,7 @@ namespace UIElementsExample
 		{
 			Form form = new Form();
 			form.Text = "Renvaren UI elements";
-			form.ClientSize = new Size(900, 330);
+			form.ClientSize = new Size(900, 340);
 
 			Bitmap dot = new Bitmap(16, 16);
 			using (Graphics g = Graphics.FromImage(dot))
@@ -114,6 +114,10 @@ namespace UIElementsExample
 			foreach (UIRoller r in date.Rollers)
 				r.SelectedIndexChanged += delegate { label.Text = "Date: " + date.Value.ToString("dd MMM yyyy HH:mm"); };
 			AddControl(form, date, 640, 170, 250, 150);
+			UIDateTimePicker picker = new UIDateTimePicker();
+			picker.CustomFormat = "dd MMM yyyy HH:mm";
+			picker.ValueChanged += delegate { label.Text = "Date picker: " + picker.Text; };
+			Add(form, picker, 10, 305, 300, 26);
 			return form;
 		}
 

@@ -1,0 +1,145 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Renvaren.UIElements;
+using Renvaren.UIElements.Controls;
+using Xunit;
+
+public class DateTimePickerTests
+{
+    const string Format = "dd MMM yyyy HH:mm";
+
+    static void Mouse(Control c, string ev, int x, int y) =>
+        typeof(Control).GetMethod("OnMouse" + ev, BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+
+    static void Key(Control c, Keys k) =>
+        typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new KeyEventArgs(k) });
+
+    // A press and release in the middle of r (element coordinates) of el, in its host.
+    static void Click(UIElement el, Rectangle r)
+    {
+        Point p = el.HostLocation;
+        int x = p.X + r.X + r.Width / 2, y = p.Y + r.Y + r.Height / 2;
+        Mouse(el.Host, "Down", x, y);
+        Mouse(el.Host, "Up", x, y);
+    }
+
+    static void Click(UIElement el) => Click(el, new Rectangle(Point.Empty, el.Size));
+
+    // The picker as the example window makes it, with value v.
+    static UIDateTimePicker Picker(DateTime v)
+    {
+        var p = new UIDateTimePicker();
+        p.CustomFormat = Format;
+        new UIElementControl(p) { Size = new Size(300, 26) }.PerformLayout();
+        p.Value = v;
+        return p;
+    }
+
+    // Opens the drop-down with a click on the arrow.
+    static UIDateTimeForm Open(UIDateTimePicker p)
+    {
+        Click(p, new Rectangle(p.Width - 10, 0, 10, p.Height));
+        Assert.True(p.DroppedDown);
+        return p.DateTimeForm;
+    }
+
+    static void TurnYear(UIDateTimeForm f)
+    {
+        UIDateTimeValueRoller years = f.DateTimeRoller.GetDateTimeRoller(DateTimeValueType.Year);
+        Rectangle r = years.GetCellBounds(years.SelectedIndex + 1);
+        r.Offset(years.ContentRectangle.Location);
+        Click(years, r);
+        while (years.ScrollStep()) Thread.Sleep(5);
+    }
+
+    [Fact]
+    public void PickerShowsItsValueAndTakesTheRollersValueOnOK()
+    {
+        var v = new DateTime(2024, 3, 5, 14, 30, 0);
+        UIDateTimePicker p = Picker(v);
+        int changes = 0;
+        p.ValueChanged += delegate { changes++; };
+        Assert.Equal(v.ToString(Format), p.Text);
+        Assert.Equal(p.Text, ((UILabel)p.DateTimeLabel).DisplayText);
+
+        UIDateTimeForm f = Open(p);
+        Assert.Equal(v, f.DateTimeRoller.Value);
+        TurnYear(f);
+        Click(f.ButtonBar.Button(FormButtonsType.ButtonOK));
+        Assert.False(p.DroppedDown);
+        Assert.Equal(v.AddYears(1), p.Value);
+        Assert.Equal(v.AddYears(1).ToString(Format), ((UILabel)p.DateTimeLabel).DisplayText);
+        Assert.Equal(1, changes);
+    }
+
+    [Fact]
+    public void NoneTodayCancelAndClickOutside()
+    {
+        var v = new DateTime(2024, 3, 5, 14, 30, 0);
+        UIDateTimePicker p = Picker(v);
+        Click(Open(p).ButtonBar.Button(FormButtonsType.ButtonCustom2));
+        Assert.True(p.IsNone);
+        Assert.Equal("None", p.Text);
+        Assert.Equal(v, p.Value);
+
+        Click(Open(p).ButtonBar.Button(FormButtonsType.ButtonCustom1));
+        Assert.False(p.IsNone);
+        Assert.Equal(DateTime.Today, p.Value.Date);
+        Assert.Equal(v.TimeOfDay, p.Value.TimeOfDay);
+
+        p.Value = v;
+        p.DropDownButtons = DateTimeButtons.Buttons_OKTodayCancel;
+        UIDateTimeForm f = Open(p);
+        Assert.False(f.ButtonBar.Button(FormButtonsType.ButtonCustom2).Visible);
+        TurnYear(f);
+        Click(f.ButtonBar.Button(FormButtonsType.ButtonCancel));
+        Assert.False(p.DroppedDown);
+        Assert.Equal(v, p.Value);
+
+        bool outside = false;
+        f.ClickOuside += delegate { outside = true; };
+        Open(p);
+        TurnYear(f);
+        typeof(UIBaseComboBox).GetMethod("OnMouseDownOutsideDropDown", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(p, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+        Assert.True(outside);
+        Assert.False(p.DroppedDown);
+        Assert.Equal(v, p.Value);
+    }
+
+    [Fact]
+    public void DateTimeLabelFollowsTheFormatAndEditsItsFields()
+    {
+        var v = new DateTime(2024, 1, 31, 9, 5, 0);
+        UIDateTimePicker p = Picker(v);
+        var label = (UIDateTimeLabel)p.DateTimeLabel;
+        p.Format = DateTimePickerFormat.Long;
+        Assert.Equal(v.ToLongDateString(), label.DisplayText);
+        p.Format = DateTimePickerFormat.Time;
+        Assert.Equal(v.ToShortTimeString(), label.DisplayText);
+        p.IsNone = true;
+        p.NoneValueText = "-";
+        Assert.Equal("-", label.DisplayText);
+
+        p.CustomFormat = "yyyy-'W'MM-dd";
+        label.GoToEditMode();
+        Assert.Equal("2024-W01-31", label.DisplayText);
+        Control host = p.Host;
+        Key(host, Keys.Up);
+        Assert.False(p.IsNone);
+        Key(host, Keys.Right);
+        Key(host, Keys.Up);
+        Assert.Equal(new DateTime(2025, 2, 28, 9, 5, 0), p.Value);
+        Mouse(host, "Down", p.Width - 30, 13);
+        Mouse(host, "Up", p.Width - 30, 13);
+        Key(host, Keys.Down);
+        Assert.Equal(new DateTime(2025, 2, 27, 9, 5, 0), p.Value);
+        Key(host, Keys.Escape);
+        Key(host, Keys.Up);
+        Assert.Equal("2025-W02-27", label.DisplayText);
+    }
+}
