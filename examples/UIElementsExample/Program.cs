@@ -123,6 +123,10 @@ namespace UIElementsExample
 			fruit.StringData = new[] { "Apple", "Banana", "Cherry", "Grape", "Lemon", "Orange", "Pear", "Plum" };
 			fruit.DropDownClosed += delegate { label.Text = "Roller picker: " + fruit.Text; };
 			AddControl(form, fruit, 10, 340, 200, 26);
+			UIDateTimePicker datePicker = new UIDateTimePicker();
+			datePicker.CustomFormat = "dd MMM yyyy HH:mm";
+			datePicker.ValueChanged += delegate { label.Text = "Date picker: " + datePicker.Text; };
+			Add(form, datePicker, 430, 340, 250, 26);
 			return form;
 		}
 
