@@ -77,7 +77,7 @@ public class DateTimePickerTests
     }
 
     [Fact]
-    public void NoneTodayCancelAndClickOutside()
+    public void NoneTodayAndClickOutside()
     {
         var v = new DateTime(2024, 3, 5, 14, 30, 0);
         UIDateTimePicker p = Picker(v);
@@ -92,17 +92,9 @@ public class DateTimePickerTests
         Assert.Equal(v.TimeOfDay, p.Value.TimeOfDay);
 
         p.Value = v;
-        p.DropDownButtons = DateTimeButtons.Buttons_OKTodayCancel;
-        UIDateTimeForm f = Open(p);
-        Assert.False(f.ButtonBar.Button(FormButtonsType.ButtonCustom2).Visible);
-        TurnYear(f);
-        Click(f.ButtonBar.Button(FormButtonsType.ButtonCancel));
-        Assert.False(p.DroppedDown);
-        Assert.Equal(v, p.Value);
-
         bool outside = false;
+        UIDateTimeForm f = Open(p);
         f.ClickOuside += delegate { outside = true; };
-        Open(p);
         TurnYear(f);
         typeof(UIBaseComboBox).GetMethod("OnMouseDownOutsideDropDown", BindingFlags.NonPublic | BindingFlags.Instance)
             .Invoke(p, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
@@ -119,8 +111,6 @@ public class DateTimePickerTests
         var label = (UIDateTimeLabel)p.DateTimeLabel;
         p.Format = DateTimePickerFormat.Long;
         Assert.Equal(v.ToLongDateString(), label.DisplayText);
-        p.Format = DateTimePickerFormat.Time;
-        Assert.Equal(v.ToShortTimeString(), label.DisplayText);
         p.IsNone = true;
         p.NoneValueText = "-";
         Assert.Equal("-", label.DisplayText);

@@ -15,18 +15,16 @@ namespace Renvaren.UIElements
 		DropDownList,
 	}
 
-	/// <summary>Which edge of the combo box the drop-down's same edge lines up with.</summary>
+	/// <summary>Left: the drop-down's left edge lines up with the combo box's.</summary>
 	public enum DropDownAlign
 	{
 		Left,
-		Right,
 	}
 
-	/// <summary>Left: below the combo box, above it when there is no room below; Top: above it.</summary>
+	/// <summary>Left: below the combo box, above it when there is no room below.</summary>
 	public enum DropDownPosition
 	{
 		Left,
-		Top,
 	}
 
 	/// <summary>
@@ -65,9 +63,7 @@ namespace Renvaren.UIElements
 				if (value != null)
 				{
 					value.SetFlags(ElementInternalFlags.TransparentMouse, m_dropDownStyle == UIComboBoxStyle.DropDownList);
-					m_elements.Insert(0, value);
-					value.SetContainer(m_control, this);
-					value.Arrange(ContentRectangle);
+					AddElement(value);
 				}
 				Invalidate();
 			}
@@ -195,8 +191,8 @@ namespace Renvaren.UIElements
 			if (host != null)
 				r = host.RectangleToScreen(r);
 			Rectangle screen = Screen.FromRectangle(r).WorkingArea;
-			Point p = new Point(DropDownAlign == DropDownAlign.Right ? r.Right - sz.Width : r.X, r.Bottom);
-			if (DropDownPosition == DropDownPosition.Top || p.Y + sz.Height > screen.Bottom && r.Y - sz.Height >= screen.Top)
+			Point p = new Point(r.X, r.Bottom);
+			if (p.Y + sz.Height > screen.Bottom && r.Y - sz.Height >= screen.Top)
 				p.Y = r.Y - sz.Height;
 			m_droppedDown = true;
 			m_window.DropDown(new Rectangle(p, sz), host != null ? host.FindForm() : null);

@@ -44,7 +44,7 @@ namespace Renvaren.UIElements
 		public event SelectedIndexChangedEventHandler ColorChanged;
 
 		/// <summary>A colour chosen with the mouse or Return goes to the front of the history.</summary>
-		protected virtual void OnColorChanged(SelectedIndexChangedEventArgs e)
+		private void OnColorChanged(SelectedIndexChangedEventArgs e)
 		{
 			if (EnableColorHistory && (e.ChangeAction == ChangeAction.Mouse || e.ChangeAction == ChangeAction.Return) && m_list.SelectedIndex >= 0)
 			{

@@ -61,7 +61,6 @@ namespace Renvaren.UIElements
 			UIListView l = ListView;
 			if (l != null)
 			{
-				l.Size = new Size(Width, l.Height);
 				l.Size = new Size(Width, DropDownHeight(l));
 			}
 			base.OnDroppingDown(args);

@@ -67,31 +67,13 @@ namespace Renvaren.UIElements
 
 		public DateTimeFormatInfo DateTimeFormatInfo
 		{
-			get { return m_dateTimeFormat; }
 			set { m_dateTimeFormat = value; }
 		}
 
-		public DateTimeTitleMode TitleMode
-		{
-			get { return m_titleMode; }
-			set
-			{
-				m_titleMode = value;
-				m_title.Visible = value == DateTimeTitleMode.Default;
-				OnArrangeChildren();
-			}
-		}
+		public DateTimeTitleMode TitleMode { get; set; }
 
 		/// <summary>{0} is the value, {1} the value in the form's format (or NoneValueText).</summary>
-		public string TitleFormat
-		{
-			get { return m_titleFormat; }
-			set
-			{
-				m_titleFormat = value;
-				m_title.Text = TitleText;
-			}
-		}
+		public string TitleFormat { get; set; } = "{1}";
 
 		public string TitleText
 		{
@@ -105,7 +87,7 @@ namespace Renvaren.UIElements
 					case DateTimePickerFormat.Custom: text = m_value.ToString(CustomFormat, m_dateTimeFormat); break;
 					default: text = m_value.ToLongDateString(); break;
 				}
-				return string.Format(m_titleFormat, m_value, m_isNone ? m_noneValueText : text);
+				return string.Format(TitleFormat, m_value, IsNone ? NoneValueText : text);
 			}
 		}
 		#endregion
@@ -119,25 +101,12 @@ namespace Renvaren.UIElements
 			{
 				m_roller.Value = value;
 				m_value = m_roller.Value;
-				m_title.Text = TitleText;
 			}
 		}
 
-		public bool IsNone
-		{
-			get { return m_isNone; }
-			set
-			{
-				m_isNone = value;
-				m_title.Text = TitleText;
-			}
-		}
+		public bool IsNone { get; set; }
 
-		public string NoneValueText
-		{
-			get { return m_noneValueText; }
-			set { m_noneValueText = value; }
-		}
+		public string NoneValueText { get; set; } = "None";
 
 		public DateTimeButtons FormButtons
 		{
@@ -170,14 +139,14 @@ namespace Renvaren.UIElements
 			{
 				case FormButtonsType.ButtonOK:
 					m_value = m_roller.Value;
-					m_isNone = false;
+					IsNone = false;
 					break;
 				case FormButtonsType.ButtonCustom1:
 					Value = DateTime.Today + m_roller.Value.TimeOfDay;
-					m_isNone = false;
+					IsNone = false;
 					break;
 				case FormButtonsType.ButtonCustom2:
-					m_isNone = true;
+					IsNone = true;
 					break;
 			}
 			if (ButtonPressed != null)
@@ -210,11 +179,6 @@ namespace Renvaren.UIElements
 			m_roller.InitializeComponent();
 		}
 
-		private int TitleHeight
-		{
-			get { return m_title.Visible ? m_title.FontHeight + 8 : 0; }
-		}
-
 		protected override Size OnCalculateDesiredContentSize()
 		{
 			int buttons = 0;
@@ -222,13 +186,13 @@ namespace Renvaren.UIElements
 				if (m_bar.Button((FormButtonsType)i).Visible)
 					buttons++;
 			Size roller = m_roller.DefaultSize, bar = m_bar.DefaultSize;
-			return new Size(Math.Max(roller.Width, buttons * (m_bar.ButtonWidth + 4) + 4), TitleHeight + roller.Height + bar.Height);
+			return new Size(Math.Max(roller.Width, buttons * (m_bar.ButtonWidth + 4) + 4), m_title.FontHeight + 8 + roller.Height + bar.Height);
 		}
 
 		internal override void OnArrangeChildren()
 		{
 			Rectangle c = ContentRectangle;
-			int top = TitleHeight, bar = m_bar.DefaultSize.Height;
+			int top = m_title.FontHeight + 8, bar = m_bar.DefaultSize.Height;
 			m_title.SetBounds(new Rectangle(c.X, c.Y, c.Width, top));
 			m_roller.SetBounds(new Rectangle(c.X, c.Y + top, c.Width, c.Height - top - bar));
 			m_bar.SetBounds(new Rectangle(c.X, c.Bottom - bar, c.Width, bar));
@@ -238,12 +202,8 @@ namespace Renvaren.UIElements
 		private UILabel m_title = new UILabel { TextAlignment = Alignment.MiddleCenter, WordWrap = false };
 		private UIDateTimeRoller m_roller = new UIDateTimeRoller();
 		private UIFormButtonBar m_bar = new UIFormButtonBar();
-		private DateTimeTitleMode m_titleMode;
-		private string m_titleFormat = "{1}";
-		private string m_noneValueText = "None";
 		private DateTimeButtons m_formButtons;
 		private DateTimeFormatInfo m_dateTimeFormat = DateTimeFormatInfo.CurrentInfo;
 		private DateTime m_value = DateTime.Now;
-		private bool m_isNone;
 	}
 }

@@ -162,7 +162,7 @@ namespace Renvaren.UIElements
 		{
 			base.OnMouseDown(e);
 			List<Piece> pieces = Pieces();
-			Rectangle[] r = FieldBounds(null, pieces);
+			Rectangle[] r = FieldBounds(pieces);
 			int best = -1;
 			for (int i = 0; i < pieces.Count; i++)
 				if (pieces[i].Field && (best < 0 || Distance(r[i], e.Location.X) < Distance(r[best], e.Location.X)))
@@ -226,40 +226,22 @@ namespace Renvaren.UIElements
 		#endregion
 
 		#region Painting
-		/// <summary>Where the pieces' texts are drawn in the content rectangle; gx may be null.</summary>
-		private Rectangle[] FieldBounds(Graphics gx, List<Piece> pieces)
+		/// <summary>Where the pieces' texts are drawn in the content rectangle.</summary>
+		private Rectangle[] FieldBounds(List<Piece> pieces)
 		{
-			Rectangle[] bounds = new Rectangle[pieces.Count];
-			Graphics g = gx ?? (Host != null ? Host.CreateGraphics() : null);
-			if (g == null)
-				return bounds;
-			try
+			string s = "";
+			List<CharacterRange> ranges = new List<CharacterRange>();
+			foreach (Piece p in pieces)
 			{
-				string s = "";
-				List<CharacterRange> ranges = new List<CharacterRange>();
-				foreach (Piece p in pieces)
-				{
-					ranges.Add(new CharacterRange(s.Length, p.Text.Length));
-					s += p.Text;
-				}
-				using (StringFormat sf = MeasureFormat())
-					for (int i = 0; i < ranges.Count; i += 32)
-					{
-						sf.SetMeasurableCharacterRanges(ranges.GetRange(i, Math.Min(32, ranges.Count - i)).ToArray());
-						Region[] regions = g.MeasureCharacterRanges(s, TextFont, ContentRectangle, sf);
-						for (int j = 0; j < regions.Length; j++)
-						{
-							bounds[i + j] = Rectangle.Round(regions[j].GetBounds(g));
-							regions[j].Dispose();
-						}
-					}
+				ranges.Add(new CharacterRange(s.Length, p.Text.Length));
+				s += p.Text;
 			}
-			finally
+			using (ScreenGraphics g = new ScreenGraphics())
+			using (StringFormat sf = MeasureFormat())
 			{
-				if (gx == null)
-					g.Dispose();
+				sf.SetMeasurableCharacterRanges(ranges.ToArray());
+				return Array.ConvertAll(g.Graphics.MeasureCharacterRanges(s, TextFont, ContentRectangle, sf), r => Rectangle.Round(r.GetBounds(g.Graphics)));
 			}
-			return bounds;
 		}
 
 		private Font TextFont
@@ -288,8 +270,6 @@ namespace Renvaren.UIElements
 		{
 			Graphics g = e.Graphics;
 			string s = DisplayText;
-			if (string.IsNullOrEmpty(s))
-				return;
 			Rectangle cr = ContentRectangle;
 			using (StringFormat sf = MeasureFormat())
 			using (SolidBrush fore = new SolidBrush(DayColor))
@@ -297,7 +277,7 @@ namespace Renvaren.UIElements
 				g.DrawString(s, TextFont, fore, rect, sf);
 				if (m_field < 0)
 					return;
-				Rectangle r = FieldBounds(g, Pieces())[m_field];
+				Rectangle r = FieldBounds(Pieces())[m_field];
 				r.Offset(rect.X - cr.X, rect.Y - cr.Y);
 				using (SolidBrush back = new SolidBrush(m_selectedBackColor))
 				using (SolidBrush selFore = new SolidBrush(m_selectedForeColor))

@@ -8,8 +8,6 @@ namespace Renvaren.UIElements
 	{
 		/// <summary>A line above the rollers, formatted by TitleFormat.</summary>
 		Default,
-		/// <summary>No title line.</summary>
-		None,
 	}
 
 	/// <summary>The buttons a <see cref="UIDateTimeForm"/> shows, from the left.</summary>
@@ -76,7 +74,6 @@ namespace Renvaren.UIElements
 			{
 				m_buttonWidth = value;
 				OnArrangeChildren();
-				Invalidate();
 			}
 		}
 
