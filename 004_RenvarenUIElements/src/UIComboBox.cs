@@ -59,12 +59,9 @@ namespace Renvaren.UIElements
 		protected override void OnDroppingDown(CancelEventArgs args)
 		{
 			UIListView l = ListView;
-			if (l != null)
-			{
-				l.Size = new Size(Width, DropDownHeight(l));
-			}
+			l.Size = new Size(Width, DropDownHeight(l));
 			base.OnDroppingDown(args);
-			if (l != null && DroppedDown)
+			if (DroppedDown)
 			{
 				l.Focus();
 				if (l.SelectedIndex >= 0)

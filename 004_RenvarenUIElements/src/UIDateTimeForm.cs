@@ -48,7 +48,7 @@ namespace Renvaren.UIElements
 		/// <summary>Setting a custom format selects Custom; clearing it goes back from Custom to Long.</summary>
 		public string CustomFormat
 		{
-			get { return m_roller.CustomFormat ?? string.Empty; }
+			get { return m_roller.CustomFormat; }
 			set
 			{
 				m_roller.CustomFormat = value;

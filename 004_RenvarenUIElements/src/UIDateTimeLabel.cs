@@ -165,14 +165,9 @@ namespace Renvaren.UIElements
 			Rectangle[] r = FieldBounds(pieces);
 			int best = -1;
 			for (int i = 0; i < pieces.Count; i++)
-				if (pieces[i].Field && (best < 0 || Distance(r[i], e.Location.X) < Distance(r[best], e.Location.X)))
+				if (pieces[i].Field && (best < 0 || r[i].Left <= e.Location.X))
 					best = i;
 			Select(best);
-		}
-
-		private static int Distance(Rectangle r, int x)
-		{
-			return x < r.Left ? r.Left - x : x > r.Right ? x - r.Right : 0;
 		}
 
 		protected override void OnKeyDown(KeyEventArgs e)
