@@ -186,16 +186,13 @@ namespace Renvaren.UIElements
 			Size sz = content.Size;
 			if (m_window == null)
 				m_window = new DropDownWindow(this, content);
-			UIElementControl host = Host;
-			Rectangle r = new Rectangle(HostLocation, Size);
-			if (host != null)
-				r = host.RectangleToScreen(r);
+			Rectangle r = Host.RectangleToScreen(new Rectangle(HostLocation, Size));
 			Rectangle screen = Screen.FromRectangle(r).WorkingArea;
 			Point p = new Point(r.X, r.Bottom);
 			if (p.Y + sz.Height > screen.Bottom && r.Y - sz.Height >= screen.Top)
 				p.Y = r.Y - sz.Height;
 			m_droppedDown = true;
-			m_window.DropDown(new Rectangle(p, sz), host != null ? host.FindForm() : null);
+			m_window.DropDown(new Rectangle(p, sz), Host.FindForm());
 		}
 
 		protected virtual void OnCloseUp(EventArgs args)
