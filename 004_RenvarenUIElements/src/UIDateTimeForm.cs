@@ -20,6 +20,10 @@ namespace Renvaren.UIElements
 			AddElement(m_title);
 			AddElement(m_roller);
 			AddElement(m_bar);
+			m_roller.MinuteInterval = 5;
+			m_roller.DefaultValueColor = Color.RoyalBlue;
+			m_roller.MinDate = new DateTime(1900, 1, 1);
+			m_roller.MaxDate = new DateTime(2050, 12, 31);
 			for (int i = 0; i < 4; i++)
 			{
 				FormButtonsType type = (FormButtonsType)i;
