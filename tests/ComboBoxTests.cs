@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
 using Xunit;
+using static Input;
 
 public class ComboBoxTests
 {
@@ -16,21 +15,6 @@ public class ComboBoxTests
         c.Size = new Size(200, 26);
         c.PerformLayout();
         return c;
-    }
-
-    static void Mouse(Control c, string ev, int x, int y) =>
-        typeof(Control).GetMethod("OnMouse" + ev, BindingFlags.NonPublic | BindingFlags.Instance)
-            .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
-
-    // A click in the middle of the cell of index, in the coordinates of the list's host.
-    static void ClickCell(UIListView v, int index)
-    {
-        Rectangle r = v.GetCellBounds(index);
-        r.Offset(v.ContentRectangle.Location);
-        r.Offset(v.HostLocation);
-        Mouse(v.Host, "Down", r.X + r.Width / 2, r.Y + r.Height / 2);
-        Mouse(v.Host, "Up", r.X + r.Width / 2, r.Y + r.Height / 2);
-        while (v.ScrollStep()) Thread.Sleep(5);
     }
 
     static List<string> Log(UIBaseComboBoxControl c)

@@ -1,33 +1,15 @@
 using System;
 using System.Drawing;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
 using Xunit;
+using static Input;
 
 public class DateTimePickerTests
 {
     const string Format = "dd MMM yyyy HH:mm";
-
-    static void Mouse(Control c, string ev, int x, int y) =>
-        typeof(Control).GetMethod("OnMouse" + ev, BindingFlags.NonPublic | BindingFlags.Instance)
-            .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
-
-    static void Key(Control c, Keys k) =>
-        typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new KeyEventArgs(k) });
-
-    // A press and release in the middle of r (element coordinates) of el, in its host.
-    static void Click(UIElement el, Rectangle r)
-    {
-        Point p = el.HostLocation;
-        int x = p.X + r.X + r.Width / 2, y = p.Y + r.Y + r.Height / 2;
-        Mouse(el.Host, "Down", x, y);
-        Mouse(el.Host, "Up", x, y);
-    }
-
-    static void Click(UIElement el) => Click(el, new Rectangle(Point.Empty, el.Size));
 
     // The picker as the example window makes it, with value v.
     static UIDateTimePicker Picker(DateTime v)
@@ -50,10 +32,7 @@ public class DateTimePickerTests
     static void TurnYear(UIDateTimeForm f)
     {
         UIDateTimeValueRoller years = f.DateTimeRoller.GetDateTimeRoller(DateTimeValueType.Year);
-        Rectangle r = years.GetCellBounds(years.SelectedIndex + 1);
-        r.Offset(years.ContentRectangle.Location);
-        Click(years, r);
-        while (years.ScrollStep()) Thread.Sleep(5);
+        ClickCell(years, years.SelectedIndex + 1);
     }
 
     [Fact]

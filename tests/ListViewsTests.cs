@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Renvaren.UIElements;
 using Renvaren.UIElements.Controls;
 using Xunit;
+using static Input;
 
 public class ListViewsTests
 {
@@ -16,27 +16,6 @@ public class ListViewsTests
         c.Size = new Size(w, h);
         c.PerformLayout();
         return c;
-    }
-
-    static void Mouse(Control c, string ev, int x, int y) =>
-        typeof(Control).GetMethod("OnMouse" + ev, BindingFlags.NonPublic | BindingFlags.Instance)
-            .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
-
-    // Runs the scroll animation or run-out to its end, as the timer would.
-    static void Settle(UIScrollView v)
-    {
-        while (v.ScrollStep()) Thread.Sleep(5);
-    }
-
-    // A click in the middle of the cell of index, in the host's coordinates.
-    static void ClickCell(Control c, UIListView v, int index)
-    {
-        Rectangle r = v.GetCellBounds(index);
-        r.Offset(v.ContentRectangle.Location);
-        r.Offset(v.HostLocation);
-        Mouse(c, "Down", r.X + r.Width / 2, r.Y + r.Height / 2);
-        Mouse(c, "Up", r.X + r.Width / 2, r.Y + r.Height / 2);
-        Settle(v);
     }
 
     // A slow drag by dy (no run-out), then the view comes to rest.
@@ -63,7 +42,7 @@ public class ListViewsTests
         Drag(c, list, 50, 120, -3 * h);
         Assert.Equal(3 * h, list.ScrollPosition.Y);
         Assert.Equal(-1, list.SelectedIndex);
-        ClickCell(c, list, 5);
+        ClickCell(list, 5);
         Assert.Equal(5, list.SelectedIndex);
         Assert.Equal("Item 6", list.SelectedValue);
     }
@@ -75,7 +54,7 @@ public class ListViewsTests
         UIColorList list = c.ColorListElement;
         var changes = new List<int>();
         c.SelectedIndexChanged += (s, e) => changes.Add(list.SelectedIndex);
-        ClickCell(c, list, 2);
+        ClickCell(list, 2);
         Assert.Equal("Gray", c.SelectedColorName);
         Assert.Equal(Color.Gray.ToArgb(), c.SelectedColor.ToArgb());
         c.SelectColor(Color.FromArgb(250, 5, 250), true, 0);
@@ -125,7 +104,7 @@ public class ListViewsTests
         UIColorRoller r = c.ColorRollerElement;
         Assert.True(r.ContentRectangle.Y > r.TitleTemplate.FontHeight);
         Assert.Equal("Black", c.SelectedColorName);
-        ClickCell(c, r, 1);
+        ClickCell(r, 1);
         Assert.Equal("DimGray", c.SelectedColorName);
         int h = r.CellSize.Height;
         Assert.Equal(h, r.ScrollPosition.Y);
@@ -134,7 +113,7 @@ public class ListViewsTests
         Assert.Equal(3 * h, r.ScrollPosition.Y);
         c.EnableLoopScroll = true;
         c.SelectedColor = Color.Black;
-        ClickCell(c, r, r.GetCellAtPoint(new Point(50, r.FirstRowOffset - h / 2)));
+        ClickCell(r, r.GetCellAtPoint(new Point(50, r.FirstRowOffset - h / 2)));
         Assert.Equal("Violet", c.SelectedColorName);
     }
 
@@ -159,7 +138,7 @@ public class ListViewsTests
         Assert.Equal(2, minutes.SelectedIndex);
         UIDateTimeValueRoller years = c.GetDateTimeRoller(DateTimeValueType.Year);
         Settle(years);
-        ClickCell(c, years, years.SelectedIndex + 1);
+        ClickCell(years, years.SelectedIndex + 1);
         Assert.Equal(new DateTime(2025, 2, 28, 10, 30, 0), c.Value);
     }
 
@@ -172,10 +151,10 @@ public class ListViewsTests
         bool cancel = false;
         c.SelectedIndexChanging += (s, e) => { log.Add("ing" + list.SelectedIndex); e.Cancel = cancel; };
         c.SelectedIndexChanged += (s, e) => log.Add(list.SelectedIndex + " " + e.ChangeAction);
-        ClickCell(c, list, 2);
-        ClickCell(c, list, 2);
+        ClickCell(list, 2);
+        ClickCell(list, 2);
         cancel = true;
-        ClickCell(c, list, 4);
+        ClickCell(list, 4);
         Assert.Equal(2, list.SelectedIndex);
         Assert.Equal(new[] { "ing-1", "2 Mouse", "ing2" }, log);
     }
