@@ -109,34 +109,15 @@ namespace Renvaren.UIElements
 			}
 			DateTime v = m_owner.Value;
 			List<Piece> pieces = new List<Piece>();
-			for (int i = 0; i < f.Length; )
+			foreach (FormatRun run in FormatRun.Parse(f))
 			{
-				char ch = f[i];
-				int n = 1;
-				Piece p = new Piece();
-				if (ch == '\'' || ch == '"')
+				Piece p = new Piece { Token = run.Token, Text = run.Literal };
+				if (run.Token != null)
 				{
-					int end = f.IndexOf(ch, i + 1);
-					n = (end < 0 ? f.Length : end + 1) - i;
-					p.Text = f.Substring(i + 1, Math.Max(0, n - 2));
+					p.Text = v.ToString(run.Token.Length == 1 ? "%" + run.Token : run.Token, fi);
+					p.Field = "yMdhHmst".IndexOf(run.Token[0]) >= 0;
 				}
-				else if (ch == '\\' && i + 1 < f.Length)
-				{
-					n = 2;
-					p.Text = f.Substring(i + 1, 1);
-				}
-				else if (char.IsLetter(ch))
-				{
-					while (i + n < f.Length && f[i + n] == ch)
-						n++;
-					p.Token = f.Substring(i, n);
-					p.Text = v.ToString(n == 1 ? "%" + p.Token : p.Token, fi);
-					p.Field = "yMdhHmst".IndexOf(ch) >= 0;
-				}
-				else
-					p.Text = ch.ToString();
 				pieces.Add(p);
-				i += n;
 			}
 			return pieces;
 		}

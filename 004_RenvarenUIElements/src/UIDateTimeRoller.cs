@@ -19,6 +19,48 @@ namespace Renvaren.UIElements
 		AmPm,
 	}
 
+	/// <summary>A run of a date-time format: one letter repeated (Token), or literal text (Literal).</summary>
+	internal struct FormatRun
+	{
+		public int Start;
+		public string Token;
+		public string Literal;
+
+		/// <summary>Cuts f into letter runs, quoted or escaped literals (without their quotes) and single other characters.</summary>
+		public static List<FormatRun> Parse(string f)
+		{
+			List<FormatRun> runs = new List<FormatRun>();
+			for (int i = 0; i < f.Length; )
+			{
+				char ch = f[i];
+				int n = 1;
+				FormatRun r = new FormatRun { Start = i };
+				if (ch == '\'' || ch == '"')
+				{
+					int end = f.IndexOf(ch, i + 1);
+					n = (end < 0 ? f.Length : end + 1) - i;
+					r.Literal = f.Substring(i + 1, Math.Max(0, n - 2));
+				}
+				else if (ch == '\\' && i + 1 < f.Length)
+				{
+					n = 2;
+					r.Literal = f.Substring(i + 1, 1);
+				}
+				else if (char.IsLetter(ch))
+				{
+					while (i + n < f.Length && f[i + n] == ch)
+						n++;
+					r.Token = f.Substring(i, n);
+				}
+				else
+					r.Literal = ch.ToString();
+				runs.Add(r);
+				i += n;
+			}
+			return runs;
+		}
+	}
+
 	/// <summary>
 	/// One roller of a <see cref="UIDateTimeRoller"/>: the years, months, days, dates, hours,
 	/// minutes, seconds or AM/PM allowed around the owner's value and range.
@@ -346,25 +388,17 @@ namespace Renvaren.UIElements
 				m_format == DateTimePickerFormat.Time ? fi.LongTimePattern : string.IsNullOrEmpty(m_customFormat) ? fi.ShortDatePattern : m_customFormat;
 			List<KeyValuePair<DateTimeValueType, string>> fields = new List<KeyValuePair<DateTimeValueType, string>>();
 			List<int> starts = new List<int>();
-			for (int i = 0; i < f.Length; )
+			foreach (FormatRun run in FormatRun.Parse(f))
 			{
-				char ch = f[i];
-				int n = 1;
-				while (i + n < f.Length && f[i + n] == ch)
-					n++;
-				if (ch == '\'' || ch == '"')
-				{
-					int end = f.IndexOf(ch, i + 1);
-					i = end < 0 ? f.Length : end + 1;
+				if (run.Token == null)
 					continue;
-				}
 				DateTimeValueType type;
 				bool field = true;
-				switch (ch)
+				switch (run.Token[0])
 				{
 					case 'y': type = DateTimeValueType.Year; break;
 					case 'M': type = DateTimeValueType.Month; break;
-					case 'd': type = DateTimeValueType.Day; field = n <= 2; break;
+					case 'd': type = DateTimeValueType.Day; field = run.Token.Length <= 2; break;
 					case 'h': case 'H': type = DateTimeValueType.Hour; break;
 					case 'm': type = DateTimeValueType.Minute; break;
 					case 's': type = DateTimeValueType.Second; break;
@@ -373,10 +407,9 @@ namespace Renvaren.UIElements
 				}
 				if (field && !fields.Exists(p => p.Key == type))
 				{
-					fields.Add(new KeyValuePair<DateTimeValueType, string>(type, f.Substring(i, n)));
-					starts.Add(i);
+					fields.Add(new KeyValuePair<DateTimeValueType, string>(type, run.Token));
+					starts.Add(run.Start);
 				}
-				i += n;
 			}
 			int d = fields.FindIndex(p => p.Key == DateTimeValueType.Day), m = fields.FindIndex(p => p.Key == DateTimeValueType.Month);
 			if (m_merged && d >= 0 && m >= 0 && Math.Abs(d - m) == 1)
