@@ -10,7 +10,7 @@ namespace Renvaren.UIElements
     /// <summary>
     /// Encapsulates sections to show, as a object of SectionItem.
     /// </summary>	
-    [Designer(typeof(Renvaren.UIElements.Design.OptionItemDesigner), typeof(IDesigner))]
+    [Designer("Renvaren.UIElements.Design.OptionItemDesigner", typeof(IDesigner))]
     public class OptionSection : OptionItem
     {
         //ITEM /////////////////////////////////////////////////////
@@ -112,7 +112,7 @@ namespace Renvaren.UIElements
 
                     // With autosize on, wrapping changes the row height, so the height is
                     // recalculated instead of only repainting.
-                    if ((m_flags & InternalOptionItemFlags.Autosize) != 0)
+                    if ((m_flags & InternalOptionItemFlags.AutoHeight) != 0)
                         RefreshAutoHeight();
                     else
                         this.Invalidate();

@@ -67,7 +67,7 @@ namespace Renvaren.UIElements
                             textbox.SetFlags(ElementInternalFlags.Template, true);
                             textbox.Visible = false;
                             textbox.Parent.Focus();
-                            if ((m_flags & InternalOptionItemFlags.Autosize) != 0)
+                            if ((m_flags & InternalOptionItemFlags.AutoHeight) != 0)
                             {
                                 UIOptionView ov = (UIOptionView)textbox.Parent;
                                 if (ov != null)
@@ -76,7 +76,7 @@ namespace Renvaren.UIElements
                                     // flag marks sizes for refresh; the final Invalidate is
                                     // skipped on this path.
                                     if (ov.RecalculateAutoSizes(this))
-                                        this.m_flags |= InternalOptionItemFlags.RefreshSizes;
+                                        this.m_flags |= InternalOptionItemFlags.RecalculateControl;
                                     return;
                                 }
                             }
@@ -145,7 +145,7 @@ namespace Renvaren.UIElements
                         textbox.Text = value;
                     }
 
-                    if ((m_flags & InternalOptionItemFlags.Autosize) != 0)
+                    if ((m_flags & InternalOptionItemFlags.AutoHeight) != 0)
                         RefreshAutoHeight();
                     else
                         Invalidate();

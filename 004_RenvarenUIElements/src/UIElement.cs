@@ -306,11 +306,11 @@ namespace Renvaren.UIElements
 			set { SetFlags(ElementInternalFlags.IsFocusable, value); }
 		}
 
-		/// <summary>Visible and live (not a hidden template stamp).</summary>
+		/// <summary>Visible, whether live or a template stamp that its owner draws.</summary>
 		[Browsable(false)]
 		public bool ElementIsVisible
 		{
-			get { return m_visible && !HasFlags(ElementInternalFlags.Template); }
+			get { return m_visible; }
 		}
 
 		[Browsable(false)]

@@ -21,7 +21,7 @@ namespace UIElementsExample
 		{
 			Form form = new Form();
 			form.Text = "Renvaren UI elements";
-			form.ClientSize = new Size(900, 380);
+			form.ClientSize = new Size(1220, 380);
 
 			Bitmap dot = new Bitmap(16, 16);
 			using (Graphics g = Graphics.FromImage(dot))
@@ -127,6 +127,26 @@ namespace UIElementsExample
 			datePicker.CustomFormat = "dd MMM yyyy HH:mm";
 			datePicker.ValueChanged += delegate { label.Text = "Date picker: " + datePicker.Text; };
 			Add(form, datePicker, 430, 340, 250, 26);
+
+			UIOptionViewControl options = new UIOptionViewControl();
+			OptionSection general = new OptionSection { Text = "General" };
+			general.Items.Add(new OptionLabel(OptionLabelType.Default, "Version", "1.0") { Icon = dot });
+			general.Items.Add(new OptionCheckBox { Text = "Notifications", Checked = true });
+			general.Items.Add(new OptionSwitchButton { Text = "Dark mode" });
+			general.Items.Add(new OptionTextBox { Text = "Anna", DefaultText = "Your name" });
+			general.Items.Add(new OptionLabel("A wrapped row grows to fit its text, however long the text becomes.") { WrapText = true, AutoHeight = true });
+			OptionPage repeat = new OptionPage(OptionLabelType.Default, "Repeat", "Daily");
+			OptionSection every = new OptionSection { Text = "Repeat every" };
+			foreach (string s in new[] { "Daily", "Weekly", "Monthly" })
+				every.Items.Add(new OptionRadioBox { Text = s, Checked = s == "Daily", ModifyParentsLabel = true, AutoBackOnPrevPage = true });
+			repeat.Sections.Add(every);
+			OptionSection schedule = new OptionSection { Text = "Schedule" };
+			schedule.Items.Add(repeat);
+			schedule.Items.Add(new OptionDateTime("Start") { CustomFormat = "dd MMM yyyy HH:mm" });
+			options.Sections.Add(general);
+			options.Sections.Add(schedule);
+			options.ItemChanged += delegate(object s, UIOptionActionEventArgs e) { label.Text = "Option: " + e.Item.Text; };
+			AddControl(form, options, 900, 10, 310, 360);
 			return form;
 		}
 
