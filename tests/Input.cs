@@ -14,6 +14,12 @@ static class Input
     public static void Key(Control c, Keys k) =>
         typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new KeyEventArgs(k) });
 
+    public static void Type(Control c, string s)
+    {
+        foreach (char ch in s)
+            typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new KeyPressEventArgs(ch) });
+    }
+
     // Runs the scroll animation or run-out to its end, as the timer would.
     public static void Settle(UIScrollView v)
     {

@@ -258,7 +258,9 @@ namespace Renvaren.UIElements
 						item.m_position = y;
 						if ((item.m_flags & InternalOptionItemFlags.HeightSpecified) == 0)
 							item.m_height = (item.m_flags & InternalOptionItemFlags.AutoHeight) != 0 ? MeasureHeight(g, item) : m_rowHeight;
-						item.m_flags |= InternalOptionItemFlags.RecalculateControl;
+						UIElement el = item.RightControl;
+						if (el != null)
+							el.Arrange(ItemBounds(item));
 						y += item.m_height;
 					}
 					section.m_height = y - section.m_position;
