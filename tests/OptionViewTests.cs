@@ -90,6 +90,8 @@ public class OptionViewTests
         repeat.Sections.Add(Section("Else", other));
         UIOptionViewControl c = View(300, Section("Schedule", repeat));
         ClickRow(c, repeat);
+        ClickRow(c, other);
+        Assert.True(other.Checked);
         ClickRow(c, weekly);
         Assert.True(weekly.Checked);
         Assert.False(daily.Checked);
@@ -187,8 +189,10 @@ public class OptionViewTests
         Assert.Null(c.Sections[3]);
         Assert.True(V(c).ItemBounds(a).Y > top);
 
+        c.Select(b);
         s.Items.Remove(b);
         Assert.Null(b.ParentCollection);
+        Assert.Null(V(c).SelectedItem);
         Assert.Equal(top, V(c).ItemBounds(a).Y);
     }
 
