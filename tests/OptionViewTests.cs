@@ -129,6 +129,9 @@ public class OptionViewTests
         Assert.True(c.BackToHomePage());
         Assert.Equal(home, c.ScrollPosition);
         Assert.False(c.BackToHomePage());
+        Assert.True(c.EnsureVisible(rows[0]));
+        Assert.InRange(c.ScrollPosition.Y, 1, V(c).ItemBounds(rows[0]).Y);
+        Assert.False(c.EnsureVisible(rows[0]));
         Assert.Equal(new[] { "changing Level 1", "changed Level 1", "changing Level 2", "changed Level 2", "changing Level 2", "changed Level 2",
             "changing Level 2", "changed Level 2", "changing Level 2", "changed Level 2", "changing Level 1", "changed Level 1" }, events);
     }
@@ -181,7 +184,10 @@ public class OptionViewTests
         OptionSection s = Section("G", a);
         UIOptionViewControl c = View(300, s);
         int top = V(c).ItemBounds(a).Y;
+        c.SuspendElementLayout();
         s.Items.Insert(0, b);
+        Assert.Equal(top, V(c).ItemBounds(a).Y);
+        c.ResumeElementLayout(true);
         Assert.Same(b, s.Items[0]);
         Assert.Same(a, s.Items["a"]);
         Assert.Same(OptionLabel.Empty, s.Items[5]);
