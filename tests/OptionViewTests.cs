@@ -45,9 +45,16 @@ public class OptionViewTests
     {
         var check = new OptionCheckBox { Text = "Notifications" };
         var dark = new OptionSwitchButton { Text = "Dark mode", FullRowCheck = false };
-        UIOptionViewControl c = View(300, Section("General", check, dark));
+        var off = new OptionCheckBox { Text = "Disabled", Enabled = false };
+        OptionSection general = Section("General", check, off, dark);
+        var clicked = new List<OptionItem>();
+        general.ItemClicked += (s, e) => clicked.Add(e.Item);
+        UIOptionViewControl c = View(300, general);
         ClickRow(c, check);
         Assert.True(check.Checked);
+        Assert.Same(check, V(c).SelectedItem);
+        ClickRow(c, off);
+        Assert.False(off.Checked);
         Assert.Same(check, V(c).SelectedItem);
 
         ClickRow(c, dark);
@@ -59,6 +66,7 @@ public class OptionViewTests
         Key(c, Keys.Space);
         Assert.Same(check, V(c).SelectedItem);
         Assert.False(check.Checked);
+        Assert.Equal(new OptionItem[] { check, dark, dark, check }, clicked);
     }
 
     [Fact]
