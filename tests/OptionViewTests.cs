@@ -156,6 +156,10 @@ public class OptionViewTests
         Key(c, Keys.End);
         Type(c, "Bob");
         Assert.Equal("AnnaBob", name.Text);
+        V(c).Focus();
+        Assert.False(name.EditMode);
+        ClickRow(c, name);
+        Assert.True(name.EditMode);
 
         ClickRow(c, other);
         Assert.False(name.EditMode);

@@ -438,7 +438,12 @@ namespace Renvaren.UIElements
 		public bool Select(OptionLabel item)
 		{
 			if (item == m_selected)
+			{
+				// A row whose editor lost the focus takes it back.
+				if (item != null && !item.HasVisibleFocusableControl)
+					item.OnSelectionChanged(true);
 				return true;
+			}
 			UIOptionViewSelectionEventArgs e = new UIOptionViewSelectionEventArgs();
 			if (SelectionChanging != null)
 				SelectionChanging(this, e);
