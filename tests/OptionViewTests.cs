@@ -212,6 +212,9 @@ public class OptionViewTests
         Assert.Null(b.ParentCollection);
         Assert.Null(V(c).SelectedItem);
         Assert.Equal(top, V(c).ItemBounds(a).Y);
+        c.Select(a);
+        c.Sections.Remove(s);
+        Assert.Null(V(c).SelectedItem);
     }
 
     [Fact]

@@ -668,6 +668,8 @@ namespace Renvaren.UIElements
 
 		internal void OnSectionRemoved(UIOptionSectionEventArgs e)
 		{
+			if (m_selected != null && m_selected.ParentCollection.m_section == e.OptionSection)
+				m_selected = null;
 			RefreshLayout();
 		}
 
