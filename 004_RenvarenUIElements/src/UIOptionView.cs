@@ -54,15 +54,11 @@ namespace Renvaren.UIElements
 		public UIOptionItemChangingEventArgs(OptionItem item, object oldValue, object newValue)
 			: base(item)
 		{
-			m_oldValue = oldValue;
 			NewValue = newValue;
 		}
 
 		public bool Cancel { get; set; }
-		public object OldValue { get { return m_oldValue; } }
 		public object NewValue { get; set; }
-
-		private object m_oldValue;
 	}
 
 	public delegate void UIOptionItemChangingEventHandler(object sender, UIOptionItemChangingEventArgs e);
