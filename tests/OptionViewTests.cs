@@ -128,11 +128,15 @@ public class OptionViewTests
         Point home = c.ScrollPosition;
         ClickRow(c, level1);
         Assert.Equal(Point.Empty, c.ScrollPosition);
+        Key(c, Keys.Down);
+        Assert.Same(level2, V(c).SelectedItem);
         ClickRow(c, level2);
         ClickRow(c, deep);
         Assert.True(deep.Checked);
 
-        Assert.True(c.BackToPreviousPage());
+        Key(c, Keys.Escape);
+        Key(c, Keys.Down);
+        Assert.Same(level2, V(c).SelectedItem);
         ClickRow(c, level2);
         Assert.True(c.BackToHomePage());
         Assert.Equal(home, c.ScrollPosition);
@@ -140,6 +144,7 @@ public class OptionViewTests
         Assert.True(c.EnsureVisible(rows[0]));
         Assert.InRange(c.ScrollPosition.Y, 1, V(c).ItemBounds(rows[0]).Y);
         Assert.False(c.EnsureVisible(rows[0]));
+        Assert.True(c.Select(level1) && c.ScrollPosition.Y > V(c).ItemBounds(rows[0]).Y);
         Assert.Equal(new[] { "changing Level 1", "changed Level 1", "changing Level 2", "changed Level 2", "changing Level 2", "changed Level 2",
             "changing Level 2", "changed Level 2", "changing Level 2", "changed Level 2", "changing Level 1", "changed Level 1" }, events);
     }
@@ -153,6 +158,7 @@ public class OptionViewTests
         ClickRow(c, name);
         Assert.True(name.EditMode);
         Assert.Same(name.TextBoxElement, c.FocusedElement);
+        Assert.Same(name.TextBoxElement, c.ElementFromPoint(V(c).ItemBounds(name).Location + new Size(30, 5)));
         Key(c, Keys.End);
         Type(c, "Bob");
         Assert.Equal("AnnaBob", name.Text);
@@ -161,7 +167,7 @@ public class OptionViewTests
         ClickRow(c, name);
         Assert.True(name.EditMode);
 
-        ClickRow(c, other);
+        c.Select(other);
         Assert.False(name.EditMode);
         Assert.False(name.TextBoxElement.Visible);
         Assert.Equal("AnnaBob", name.Text);
@@ -212,6 +218,8 @@ public class OptionViewTests
         Assert.Null(b.ParentCollection);
         Assert.Null(V(c).SelectedItem);
         Assert.Equal(top, V(c).ItemBounds(a).Y);
+        s.Items.Add(b);
+        Assert.True(V(c).ItemBounds(b).Y > top);
         c.Select(a);
         c.Sections.Remove(s);
         Assert.Null(V(c).SelectedItem);
@@ -225,6 +233,8 @@ public class OptionViewTests
         UIOptionViewControl c = View(300, Section("G", check, name));
         var changed = new List<OptionItem>();
         c.ItemChanged += (s, e) => changed.Add(e.Item);
+        int selections = 0;
+        c.SelectionChanged += delegate { selections++; };
         c.ItemChanging += (s, e) =>
         {
             if (e.Item == check)
@@ -239,13 +249,11 @@ public class OptionViewTests
         Assert.Equal("BOB", name.Text);
         Assert.Equal(new OptionItem[] { name }, changed);
 
-        int selections = 0;
         c.SelectionChanging += (s, e) => e.Cancel = true;
-        c.SelectionChanged += delegate { selections++; };
         ClickRow(c, name);
         Assert.Same(check, V(c).SelectedItem);
         Assert.False(name.EditMode);
-        Assert.Equal(0, selections);
+        Assert.Equal(1, selections);
     }
 
     [Fact]

@@ -596,7 +596,6 @@ namespace Renvaren.UIElements
 				m_form.Visible = false;
 			m_form = null;
 			m_page = page.m_parent;
-			page.m_parent = null;
 			ShowPage(-1, page.m_lastScrollPos, e);
 			return true;
 		}
