@@ -240,9 +240,9 @@ namespace Renvaren.UIElements
 		private void LayoutRows()
 		{
 			int y = 0;
-			using (Bitmap b = new Bitmap(1, 1))
-			using (Graphics g = Graphics.FromImage(b))
+			using (ScreenGraphics screen = new ScreenGraphics())
 			{
+				Graphics g = screen.Graphics;
 				foreach (OptionSection section in CurrentSections)
 				{
 					y += section.Spacing;
