@@ -10,7 +10,7 @@ namespace Renvaren.UIElements.Controls
     /// User control containing :Renvaren.UIElements.UIColorRoller element.
     /// </summary>
     [Docking(DockingBehavior.Never)]
-    [Designer("Renvaren.UIElements.Controls.Design.UIRollerBaseDesigner")]
+    [Designer(typeof(global::Renvaren.UIElements.Controls.Design.UIRollerBaseDesigner))]
     public class UIColorRollerControl : UIListViewControl
     {
         /// <summary>

@@ -11,7 +11,7 @@ namespace Renvaren.UIElements.Controls
 	using Renvaren.UIElements;
 	using Renvaren.UIElements.Controls;
 
-	[Designer("Renvaren.UIElements.Controls.Design.UIRollerBaseDesigner", typeof(IDesigner))]
+	[Designer(typeof(Renvaren.UIElements.Controls.Design.UIRollerBaseDesigner), typeof(IDesigner))]
 	public class UIDateTimeRollerControl : UIRollerPanelControl
 	{
 		///<summary>

@@ -11,7 +11,7 @@ namespace Renvaren.UIElements.Controls
 	/// <summary>
 	/// Lists images and labels acting as editors of one type. Images and labels are arranged in vertical sections. Sections contain rows of elements. Contains a navigation system to jump from page to page if a page is defined for an input.
 	/// </summary>
-	[Designer("Renvaren.UIElements.Controls.Design.UIOptionViewControlDesigner", typeof(System.ComponentModel.Design.IDesigner)),
+	[Designer(typeof(Renvaren.UIElements.Controls.Design.UIOptionViewControlDesigner), typeof(System.ComponentModel.Design.IDesigner)),
 	System.ComponentModel.DefaultEvent("ButtonStateChanged")]
 	public class UIOptionViewControl : UIElementControl
 	{

@@ -5,9 +5,15 @@ namespace Renvaren.UIElements.Controls
     /// <summary>
     /// Control hosting a <see cref="UIRollerPanel"/>: rollers side by side.
     /// </summary>
+    [Designer(typeof(Renvaren.UIElements.Controls.Design.UIRollerPanelControlDesigner))]
     public class UIRollerPanelControl : UIElementControl
     {
         internal UIRollerPanel m_rollerPanel;
+
+        public UIRollerPanelControl()
+            : this(new UIRollerPanel())
+        {
+        }
 
         public UIRollerPanelControl(UIRollerPanel panel)
             : base(panel)
@@ -22,6 +28,7 @@ namespace Renvaren.UIElements.Controls
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [Editor(typeof(Renvaren.UIElements.Design.UIRollerCollectionEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public UIRollerPanel.UIRollerCollection Rollers
         {
             get { return m_rollerPanel.Rollers; }

@@ -8,7 +8,7 @@ using Renvaren.UIElements.Themes;
 namespace Renvaren.UIElements
 {
 	/// <summary>Represents a base option item for a submenu page.</summary>
-    [DesignerAttribute("Renvaren.UIElements.Design.OptionItemDesigner", typeof(IDesigner))]
+    [DesignerAttribute(typeof(Renvaren.UIElements.Design.OptionItemDesigner), typeof(IDesigner))]
 	public class OptionBasePage : OptionLabel
 	{
 		private Bitmap m_actionImage;

@@ -14,7 +14,7 @@ namespace Renvaren.UIElements
     /// Option row that opens a date/time picker page and shows its value formatted according to
     /// Format and CustomFormat.
     /// </summary>
-    [Designer("Renvaren.UIElements.Design.OptionPageDesigner", typeof(IDesigner))]
+    [Designer(typeof(Renvaren.UIElements.Design.OptionPageDesigner), typeof(IDesigner))]
     public class OptionDateTime : OptionBasePage
     {
         //ITEM /////////////////////////////////////////////////////

@@ -11,7 +11,7 @@ namespace Renvaren.UIElements
 	/// <remarks>The OptionView.Items property is defined as a type of OptionItemCollection.
 	/// The OptionItem is an abstract base class; instead of owning an instance of this class, use one of its derivatives, or create 
 	/// your own derived class.</remarks>
-	[DesignerAttribute("Renvaren.UIElements.Design.OptionItemDesigner", typeof(IDesigner))]
+	[DesignerAttribute(typeof(Renvaren.UIElements.Design.OptionItemDesigner), typeof(IDesigner))]
 	[ToolboxItem(false), DesignTimeVisible(false)]
 	public class OptionItem : System.ComponentModel.Component, IUISerializable
     {

@@ -6,7 +6,7 @@ namespace Renvaren.UIElements
     /// <summary>
     /// Encapsulates items to show, as a collection of OptionItem objects.
     /// </summary>	
-    [System.ComponentModel.Editor("Renvaren.UIElements.Design.OptionItemCollectionEditor", typeof(System.Drawing.Design.UITypeEditor))]
+    [System.ComponentModel.Editor(typeof(Renvaren.UIElements.Design.OptionItemCollectionEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public class OptionItemCollection : CollectionBase, IUISerializable
     {
         /// <summary>

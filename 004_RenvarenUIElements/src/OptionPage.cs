@@ -10,7 +10,7 @@ namespace Renvaren.UIElements
     /// <summary>
     /// Option row that opens a sub-page holding its own sections.
     /// </summary>
-    [Designer("Renvaren.UIElements.Design.OptionPageDesigner", typeof(IDesigner))]
+    [Designer(typeof(Renvaren.UIElements.Design.OptionPageDesigner), typeof(IDesigner))]
     public class OptionPage : OptionBasePage
     {
         //ITEM /////////////////////////////////////////////////////

@@ -10,7 +10,7 @@ namespace Renvaren.UIElements
     /// <summary>
     /// Encapsulates sections to show, as a object of SectionItem.
     /// </summary>	
-    [Designer("Renvaren.UIElements.Design.OptionItemDesigner", typeof(IDesigner))]
+    [Designer(typeof(Renvaren.UIElements.Design.OptionItemDesigner), typeof(IDesigner))]
     public class OptionSection : OptionItem
     {
         //ITEM /////////////////////////////////////////////////////

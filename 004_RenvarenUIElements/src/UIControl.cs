@@ -14,6 +14,7 @@ namespace Renvaren.UIElements
 	/// An element with text, font, colours and background per state taken from the theme, which
 	/// can hold child elements.
 	/// </summary>
+	[Designer(typeof(Renvaren.UIElements.Design.UIControlDesigner))]
 	public class UIControl : UIElement
 	{
 		public UIControl()

@@ -12,7 +12,7 @@ namespace Renvaren.UIElements
 	/// are relative to the parent's top-left corner; ContentRectangle and Invalidate(Rectangle)
 	/// are relative to the element's own top-left corner.
 	/// </summary>
-	[ToolboxItem(false)]
+	[ToolboxItem(false), Designer(typeof(Renvaren.UIElements.Design.UIElementDesigner)), TypeConverter(typeof(Renvaren.UIElements.Design.UIElementConverter))]
 	public class UIElement : Component
 	{
 		public UIElement()
@@ -56,6 +56,7 @@ namespace Renvaren.UIElements
 		public UIControl Parent
 		{
 			get { return m_parent; }
+			set { m_parent = value; }
 		}
 
 		/// <summary>The host control, for an element hosted directly; otherwise null.</summary>
@@ -226,6 +227,12 @@ namespace Renvaren.UIElements
 			m_desiredSizeValid = false;
 			if (AutoSize)
 				DoLayoutUpdate();
+		}
+
+		/// <summary>Places the element again; designers call it by name.</summary>
+		internal void RecalculateBounds()
+		{
+			DoLayoutUpdate();
 		}
 
 		internal void DoLayoutUpdate()

@@ -52,6 +52,7 @@ namespace Renvaren.UIElements
 	/// the data template, the selected-row template or, for odd rows, the alternate template.
 	/// Cells are laid out in rows of as many columns as fit.
 	/// </summary>
+	[Designer(typeof(Renvaren.UIElements.Design.UIListViewDesigner))]
 	public class UIListView : UIScrollView
 	{
 		public enum TemplateType
@@ -91,6 +92,8 @@ namespace Renvaren.UIElements
 		private void SetTemplate(TemplateType type, UIControl value)
 		{
 			m_templates[(int)type] = value;
+			if (value != null)
+				value.RegisterAsTemplate(this);
 			ResetAutoCellSize(true);
 		}
 

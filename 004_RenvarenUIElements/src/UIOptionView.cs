@@ -73,6 +73,7 @@ namespace Renvaren.UIElements
 	/// A settings page: sections of option rows, each with an icon, a title, a label and a control on
 	/// its right. A page row opens its own sections, or the form it returns, as a new page.
 	/// </summary>
+	[Designer(typeof(Renvaren.UIElements.Design.UIOptionViewDesigner))]
 	public class UIOptionView : UIScrollView
 	{
 		public UIOptionView()

@@ -29,6 +29,7 @@ namespace Renvaren.UIElements
 	/// An element whose content is larger than itself and is scrolled by dragging (with kinetic
 	/// run-out and bounce at the edges) or by its scroll bars.
 	/// </summary>
+	[Designer(typeof(Renvaren.UIElements.Design.UIScrollViewDesigner))]
 	public class UIScrollView : UIControl
 	{
 		public UIScrollView()
@@ -153,7 +154,11 @@ namespace Renvaren.UIElements
 				return;
 			m_pos = p;
 			Invalidate();
+			if (ScrollerChanged != null)
+				ScrollerChanged(this, EventArgs.Empty);
 		}
+
+		internal event EventHandler ScrollerChanged;
 
 		internal void ResetScroll()
 		{
@@ -415,5 +420,10 @@ namespace Renvaren.UIElements
 		private ScrollBars m_barsVisibility = ScrollBars.Both;
 		private int m_hBarSize = Constants.DPIScaleY(6);
 		private int m_vBarSize = Constants.DPIScaleX(6);
+	}
+
+	/// <summary>The base of the scroll-bar parts, which are not part of this library; only its converter names it.</summary>
+	public class UIBaseScroller : UIControl
+	{
 	}
 }
