@@ -239,6 +239,7 @@ namespace Renvaren.UIElements
 			}
 		}
 
+		[TypeConverter(typeof(Renvaren.UIElements.Design.DataMemberConverter))]
 		public virtual string DisplayMember
 		{
 			get { return m_displayMember; }
@@ -249,12 +250,14 @@ namespace Renvaren.UIElements
 			}
 		}
 
+		[TypeConverter(typeof(Renvaren.UIElements.Design.DataMemberConverter))]
 		public virtual string ValueMember
 		{
 			get { return m_valueMember; }
 			set { m_valueMember = value; }
 		}
 
+		[TypeConverter(typeof(Renvaren.UIElements.Design.DataMemberConverter))]
 		public virtual string ImageMember
 		{
 			get { return m_imageMember; }

@@ -59,7 +59,7 @@ namespace Renvaren.UIElements.Design
 	{
 		/// <summary>
 		/// Paints the designer's element at its place in the host, then what its designer adds;
-		/// rect limits the painting, an empty rect paints the whole element.
+		/// rect limits the painting, an empty rect paints the whole element. The clip is given back.
 		/// </summary>
 		public static void DrawElement(UIElementDesigner designer, PaintEventArgs e, Rectangle rect)
 		{
@@ -67,7 +67,9 @@ namespace Renvaren.UIElements.Design
 			if (element == null)
 				return;
 			Rectangle bounds = designer.BoundsInContainer;
+			System.Drawing.Drawing2D.GraphicsState state = e.Graphics.Save();
 			element.DrawElement(new UIPaintEventArgs(e.Graphics, rect.IsEmpty ? bounds : rect), bounds.Location);
+			e.Graphics.Restore(state);
 			designer.OnPaintElement(element, e, bounds);
 		}
 	}

@@ -99,13 +99,18 @@ namespace Renvaren.UIElements.Design
 			set { TypeDescriptor.GetProperties(Component)["Layout"].SetValue(Component, value); }
 		}
 
-		/// <summary>The element's bounds in its parent, as the parent's designer places it.</summary>
+		/// <summary>The element's bounds in its parent's content area, as the parent's designer places it.</summary>
 		public Rectangle Bounds
 		{
 			get
 			{
+				Rectangle r = Element.Bounds;
+				if (Element.Parent == null)
+					return r;
+				Point content = Element.Parent.ContentRectangle.Location;
+				r.Offset(-content.X, -content.Y);
 				UIElementDesigner parent = ParentDesigner;
-				return parent == null ? Element.Bounds : parent.ConvertTemplateBounds(this, Element.Bounds, ConvertTemplateBoundsType.ContainerBoundsToDesignPosition);
+				return parent == null ? r : parent.ConvertTemplateBounds(this, r, ConvertTemplateBoundsType.ContainerBoundsToDesignPosition);
 			}
 		}
 
@@ -115,8 +120,12 @@ namespace Renvaren.UIElements.Design
 			get
 			{
 				Rectangle r = Bounds;
-				if (Element.Parent != null)
-					r.Offset(Element.Parent.HostLocation);
+				UIControl parent = Element.Parent;
+				if (parent != null)
+				{
+					r.Offset(parent.HostLocation);
+					r.Offset(parent.ContentRectangle.Location);
+				}
 				return r;
 			}
 		}

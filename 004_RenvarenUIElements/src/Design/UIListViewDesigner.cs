@@ -125,8 +125,8 @@ namespace Renvaren.UIElements.Design
 			set		
 			{
 				IComponent template = this.DataTemplate;
-				ApplyTemplateLayout(value);
 				ReflectionHelper.SetProperty(this.Component, "DataTemplate", value);
+				ApplyTemplateLayout(value);
 				// The replaced template is handed back to this element's parent so it stays in the
 				// tree after leaving its slot.
 				if (template != null)
@@ -149,8 +149,8 @@ namespace Renvaren.UIElements.Design
 			set		
 			{
 				IComponent template = this.AlternateDataTemplate;
-				ApplyTemplateLayout(value);
 				ReflectionHelper.SetProperty(this.Component, "AlternateDataTemplate", value);
+				ApplyTemplateLayout(value);
 				if (template != null)
 					ReflectionHelper.SetProperty(template, "Parent", this.ParentElement);
 			}
@@ -171,8 +171,8 @@ namespace Renvaren.UIElements.Design
 			set
 			{
 				IComponent template = this.SelectedDataTemplate;
-				ApplyTemplateLayout(value);
 				ReflectionHelper.SetProperty(this.Component, "SelectedDataTemplate", value);
+				ApplyTemplateLayout(value);
 				if (template != null)
 					ReflectionHelper.SetProperty(template, "Parent", this.ParentElement);
 			}

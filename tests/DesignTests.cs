@@ -1,0 +1,331 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.ComponentModel.Design.Serialization;
+using System.Drawing;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using Renvaren.UIElements;
+using Renvaren.UIElements.Controls;
+using Renvaren.UIElements.Controls.Design;
+using Renvaren.UIElements.Design;
+using Renvaren.UIElements.Design.UITypeEditor;
+using Xunit;
+
+// Mono's DesignSurface, with a form as its root, stands in for the forms designer.
+public class DesignTests
+{
+    static IDesignerHost Surface()
+    {
+        var surface = new DesignSurface();
+        surface.BeginLoad(typeof(Form));
+        return (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+    }
+
+    // Drops a new component of type T, as the toolbox does: create, then initialise as new.
+    static T Drop<T>(IDesignerHost host, out ComponentDesigner designer, string name = null) where T : IComponent
+    {
+        var c = (T)host.CreateComponent(typeof(T), name);
+        designer = (ComponentDesigner)host.GetDesigner(c);
+        designer.InitializeNewComponent(null);
+        return c;
+    }
+
+    static T Drop<T>(IDesignerHost host) where T : IComponent => Drop<T>(host, out _);
+
+    class Context : ITypeDescriptorContext
+    {
+        public Context(object instance, string property)
+        {
+            Instance = instance;
+            PropertyDescriptor = TypeDescriptor.GetProperties(instance)[property];
+        }
+        public IContainer Container => (Instance as IComponent)?.Site?.Container;
+        public object Instance { get; }
+        public PropertyDescriptor PropertyDescriptor { get; }
+        public object GetService(Type t) => null;
+        public void OnComponentChanged() { }
+        public bool OnComponentChanging() => true;
+    }
+
+    static Type[] Types(IEnumerable items) => items.Cast<object>().Select(i => i.GetType()).ToArray();
+
+    [Fact]
+    public void Option_view_designers_start_with_a_section_of_label_check_box_and_switch_and_list_sections_last_first()
+    {
+        IDesignerHost host = Surface();
+        var control = Drop<UIOptionViewControl>(host, out ComponentDesigner controlDesigner);
+        var view = Drop<UIOptionView>(host, out ComponentDesigner viewDesigner);
+        Assert.IsType<UIOptionViewControlDesigner>(controlDesigner);
+        Assert.IsType<UIOptionViewDesigner>(viewDesigner);
+        foreach (var (sections, designer) in new[] { (control.Sections, controlDesigner), (view.Sections, viewDesigner) })
+        {
+            OptionSection first = sections[0];
+            Assert.Single(sections);
+            Assert.Equal(new[] { typeof(OptionLabel), typeof(OptionCheckBox), typeof(OptionSwitchButton) }, Types(first.Items));
+            Assert.All(first.Items.Cast<IComponent>().Append(first), c => Assert.Same(host.Container, c.Site.Container));
+            var second = (OptionSection)host.CreateComponent(typeof(OptionSection));
+            sections.Add(second);
+            Assert.Equal(new object[] { second, first }, designer.AssociatedComponents.Cast<object>());
+        }
+        Assert.IsType<OptionPageDesigner>(host.GetDesigner(host.CreateComponent(typeof(OptionPage))));
+    }
+
+    [Fact]
+    public void Roller_panel_starts_with_one_hidden_roller_of_its_editor_type_and_rollers_size_only_sideways()
+    {
+        IDesignerHost host = Surface();
+        var panel = Drop<UIRollerPanelControl>(host, out ComponentDesigner designer);
+        var editor = (UIRollerCollectionEditor)TypeDescriptor.GetProperties(panel)["Rollers"].GetEditor(typeof(System.Drawing.Design.UITypeEditor));
+        Assert.Equal(typeof(UIRoller), editor.ItemType);
+        var roller = (UIRoller)Assert.Single(panel.Rollers.Cast<object>());
+        Assert.NotNull(roller.Site);
+        Assert.Same(panel.Rollers, designer.AssociatedComponents);
+
+        foreach (Type type in new[] { typeof(UIDateTimeRollerControl), typeof(UIColorRollerControl) })
+        {
+            var rules = ((UIRollerBaseDesigner)host.GetDesigner(host.CreateComponent(type))).SelectionRules;
+            Assert.Equal(SelectionRules.None, rules & (SelectionRules.TopSizeable | SelectionRules.BottomSizeable));
+            Assert.Equal(SelectionRules.LeftSizeable | SelectionRules.RightSizeable, rules & (SelectionRules.LeftSizeable | SelectionRules.RightSizeable));
+        }
+    }
+
+    [Fact]
+    public void List_view_designer_stacks_its_templates_at_the_top_and_hides_their_placement()
+    {
+        IDesignerHost host = Surface();
+        var list = Drop<UIListView>(host, out ComponentDesigner d);
+        var designer = (UIListViewDesigner)d;
+        list.Size = new Size(200, 100);
+        UILabel a = Drop<UILabel>(host), b = Drop<UILabel>(host), c = Drop<UILabel>(host);
+        a.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Center, new Thickness(0, 7, 0, 0), new Size(0, 20));
+        b.Size = new Size(50, 30);
+        PropertyDescriptorCollection props = TypeDescriptor.GetProperties(list);
+        Assert.Null(props["DataTemplate"].GetValue(list)); // the built-in template is not a designed one
+        props["DataTemplate"].SetValue(list, a);
+        props["AlternateDataTemplate"].SetValue(list, b);
+
+        Assert.Same(a, list.DataTemplate);
+        Assert.Same(list, a.Parent);
+        Rectangle content = list.ContentRectangle;
+        Assert.Equal(new Rectangle(content.Location, new Size(content.Width, 20)), a.Bounds);
+        Assert.Equal(new Rectangle(0, 20, 50, 30), ((UIElementDesigner)host.GetDesigner(b)).Bounds);
+        Assert.Equal(new object[] { a, b }, designer.AssociatedComponents.Cast<object>());
+        TypeDescriptor.Refresh(a);
+        Assert.Null(TypeDescriptor.GetProperties(a)["AutoSize"]);
+        Assert.NotNull(TypeDescriptor.GetProperties(c)["AutoSize"]);
+
+        // A new size lays the templates out again.
+        TypeDescriptor.GetProperties(list)["Size"].SetValue(list, new Size(300, 100));
+        Assert.Equal(list.ContentRectangle.Width, a.Bounds.Width);
+
+        // A replaced template goes back to the list's own parent.
+        props["DataTemplate"].SetValue(list, c);
+        Assert.Null(a.Parent);
+        Assert.Same(list, c.Parent);
+    }
+
+    [Fact]
+    public void List_view_designer_paints_its_templates_stacked_with_dashed_outlines()
+    {
+        IDesignerHost host = Surface();
+        var list = Drop<UIListView>(host, out ComponentDesigner d);
+        var designer = (UIListViewDesigner)d;
+        list.Size = new Size(100, 100);
+        list.BackColor = Color.White;
+        UILabel a = Drop<UILabel>(host), b = Drop<UILabel>(host);
+        a.BackColor = Color.Red;
+        b.BackColor = Color.Blue;
+        a.Size = b.Size = new Size(60, 20);
+        TypeDescriptor.GetProperties(list)["DataTemplate"].SetValue(list, a);
+        TypeDescriptor.GetProperties(list)["AlternateDataTemplate"].SetValue(list, b);
+        using (var bmp = new Bitmap(100, 100))
+        using (Graphics g = Graphics.FromImage(bmp))
+        {
+            var e = new PaintEventArgs(g, new Rectangle(0, 0, 100, 100));
+            Utils.DrawElement(designer, e, Rectangle.Empty);
+            Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(30, 10).ToArgb());
+            Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(30, 30).ToArgb());
+            Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(30, 50).ToArgb());
+            designer.OnPaintAdornments(e);
+            int outline = ControlPaint.Dark(Color.White).ToArgb(), top = list.ContentRectangle.Y;
+            Func<int, int> dashes = y => Enumerable.Range(0, 100).Count(x => bmp.GetPixel(x, y).ToArgb() == outline);
+            Assert.InRange(dashes(top + 20), 30, 59);
+            Assert.Equal(0, dashes(top + 45));
+        }
+    }
+
+    [Fact]
+    public void Panel_designer_adds_dropped_elements_and_outlines_its_content()
+    {
+        IDesignerHost host = Surface();
+        var view = Drop<UIScrollView>(host, out ComponentDesigner d);
+        var designer = (UIScrollViewDesigner)d;
+        view.Size = new Size(80, 60);
+        var label = Drop<UILabel>(host);
+        designer.AddElement(label, null, true);
+        Assert.Same(view, label.Parent);
+        Assert.Equal(new[] { 0, 0, 80, 60 }, designer.SnapLines.Select(l => l.Offset));
+        using (var bmp = new Bitmap(80, 60))
+        using (Graphics g = Graphics.FromImage(bmp))
+        {
+            designer.OnPaintAdornments(new PaintEventArgs(g, new Rectangle(0, 0, 80, 60)));
+            Assert.Equal(Color.Gray.ToArgb(), bmp.GetPixel(0, 1).ToArgb());
+            Assert.Equal(0, bmp.GetPixel(40, 30).ToArgb());
+        }
+    }
+
+    [Fact]
+    public void Element_converters_hide_template_and_owner_set_properties()
+    {
+        IDesignerHost host = Surface();
+        var list = Drop<UIListView>(host);
+        var template = Drop<UILabel>(host);
+        TypeDescriptor.GetProperties(list)["DataTemplate"].SetValue(list, template);
+        TypeConverter converter = TypeDescriptor.GetConverter(typeof(UILabel));
+        Assert.IsType<UIElementConverter>(converter);
+        var owner = new UIOptionView();
+        Assert.False(converter.GetPropertiesSupported(new Context(list, "DataTemplate")));
+        Assert.True(converter.GetPropertiesSupported(new Context(new UIListView { DataTemplate = new UILabel() }, "DataTemplate")));
+
+        // A list's template may be any designed control but the list itself.
+        var templates = TypeDescriptor.GetProperties(list)["DataTemplate"].Converter.GetStandardValues(new Context(list, "DataTemplate"));
+        Assert.Contains(template, templates.Cast<object>());
+        Assert.DoesNotContain(list, templates.Cast<object>());
+
+        PropertyDescriptorCollection props = new UIButtonConverter().GetProperties(null, new UIButton(), null);
+        Assert.Null(props["Text"]);
+        Assert.Null(props["Margin"]);
+        Assert.NotNull(props["Font"]);
+
+        var align = new UITextBoxButtonHorizontalAlignmentConverter(typeof(HAlignment)).GetStandardValues(null);
+        Assert.Equal(new object[] { HAlignment.Left, HAlignment.Right }, align.Cast<object>());
+    }
+
+    [Fact]
+    public void Thickness_converts_to_and_from_text_and_to_its_constructor()
+    {
+        var label = new UILabel();
+        TypeConverter converter = TypeDescriptor.GetConverter(typeof(Thickness));
+        var context = new Context(label, "Padding");
+        CultureInfo culture = CultureInfo.InvariantCulture;
+        var t = (Thickness)converter.ConvertFrom(context, culture, " 1, 2,3 ,4");
+        Assert.Equal(new Thickness(1, 2, 3, 4), t);
+        Assert.Equal("1, 2, 3, 4", converter.ConvertTo(context, culture, t, typeof(string)));
+        Assert.Null(converter.ConvertFrom(context, culture, "  "));
+        Assert.Throws<ArgumentException>(() => converter.ConvertFrom(context, culture, "1, 2, 3"));
+        Assert.ThrowsAny<Exception>(() => converter.ConvertFrom(context, culture, "1, 2, x, 4"));
+
+        var all = (InstanceDescriptor)converter.ConvertTo(context, culture, new Thickness(5), typeof(InstanceDescriptor));
+        Assert.Equal(new object[] { 5 }, all.Arguments.Cast<object>());
+        var each = (InstanceDescriptor)converter.ConvertTo(context, culture, t, typeof(InstanceDescriptor));
+        Assert.Equal(new Thickness(1, 2, 3, 4), each.Invoke());
+
+        Assert.Equal(new[] { "All", "Left", "Top", "Right", "Bottom" }, converter.GetProperties(context, t).Cast<PropertyDescriptor>().Select(p => p.Name));
+        label.Padding = new Thickness(5);
+        Assert.Equal(new Thickness(9), converter.CreateInstance(context, new Hashtable { ["All"] = 9 }));
+        Assert.Equal(new Thickness(1, 2, 3, 4), converter.CreateInstance(context, new Hashtable { ["All"] = 5, ["Left"] = 1, ["Top"] = 2, ["Right"] = 3, ["Bottom"] = 4 }));
+    }
+
+    public class Customer
+    {
+        public string Name { get; set; }
+        public int Age { get; set; }
+        public Customer[] Friends { get; set; }
+    }
+
+    // An element with a data context, as the data converters expect.
+    public class Bound : Component
+    {
+        [DefaultValue(null)]
+        public object DataSource { get; set; }
+        public object DataContext { get; set; }
+        [TypeConverter(typeof(DataSourceMemberConverter))]
+        public string DataSourceMember { get; set; }
+        [TypeConverter(typeof(DataMemberConverter))]
+        public string DisplayMember { get; set; }
+    }
+
+    [Fact]
+    public void Data_member_converters_list_the_members_of_the_source_or_the_data_context()
+    {
+        var customers = new[] { new Customer() };
+        var bound = new Bound { DataContext = new Customer { Friends = customers } };
+        TypeConverter member = TypeDescriptor.GetProperties(bound)["DisplayMember"].Converter;
+        TypeConverter sourceMember = TypeDescriptor.GetProperties(bound)["DataSourceMember"].Converter;
+        Func<TypeConverter, string[]> values = c => c.GetStandardValues(new Context(bound, c == member ? "DisplayMember" : "DataSourceMember")).Cast<string>().ToArray();
+
+        Assert.Equal(new[] { "", "(DataContext)", "Friends" }, values(sourceMember));
+        bound.DataSourceMember = "Friends";
+        Assert.Equal(new[] { "", "Name", "Age", "Friends" }, values(member));
+        bound.DataSourceMember = "(datacontext)";
+        Assert.Equal(new[] { "", "Name", "Age", "Friends" }, values(member));
+        bound.DataSource = customers;
+        Assert.Equal(new[] { "" }, values(sourceMember));
+        Assert.Equal(new[] { "", "Name", "Age", "Friends" }, values(member));
+
+        Assert.Equal("(None)", member.ConvertTo(null, null, "", typeof(string)));
+        Assert.Equal("", member.ConvertFrom(null, null, "(None)"));
+        Assert.Equal("Age", sourceMember.ConvertFrom(null, null, "Age"));
+        var list = new UIListView { DataSource = customers };
+        Assert.Equal(new[] { "", "Name", "Age", "Friends" }, TypeDescriptor.GetProperties(list)["ValueMember"].Converter.GetStandardValues(new Context(list, "ValueMember")).Cast<string>());
+    }
+
+    // A bar and its items, which are not part of this library, as the bar designers expect them.
+    [Designer(typeof(UIBarItemDesigner))]
+    public class BarItem : UILabel
+    {
+    }
+
+    public class BarItems : CollectionBase
+    {
+        public BarItem this[int i] => (BarItem)List[i];
+        public void Add(BarItem item) => List.Add(item);
+    }
+
+    [Designer(typeof(UIBaseButtonBarDesigner))]
+    public class Bar : UIControl
+    {
+        [Editor(typeof(UIBarItemCollectionEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        public BarItems Items { get; } = new BarItems();
+    }
+
+    [Fact]
+    public void Button_bar_starts_with_three_items_named_after_their_sites_and_theme_values_are_their_defaults()
+    {
+        IDesignerHost host = Surface();
+        var bar = Drop<Bar>(host, out ComponentDesigner designer);
+        Assert.Equal(new[] { typeof(BarItem), typeof(BarItem), typeof(BarItem) }, Types(bar.Items));
+        Assert.Equal(Enumerable.Range(0, 3).Select(i => bar.Items[2 - i]), designer.AssociatedComponents.Cast<object>());
+
+        var item = Drop<BarItem>(host, out _, "save");
+        Assert.Equal("save", item.Text);
+        PropertyDescriptorCollection props = TypeDescriptor.GetProperties(item);
+        Assert.True(props["Text"].ShouldSerializeValue(item));
+        PropertyDescriptor fore = props["ForeColor"];
+        Assert.Equal(new BarItem().ForeColor, fore.Attributes.OfType<DefaultValueAttribute>().Single().Value);
+        Assert.False(fore.ShouldSerializeValue(item));
+        fore.SetValue(item, Color.Orange);
+        Assert.True(fore.CanResetValue(item));
+        fore.ResetValue(item);
+        Assert.Equal(new BarItem().ForeColor, item.ForeColor);
+    }
+
+    class ItemsEditor : OptionItemCollectionEditor
+    {
+        public ItemsEditor() : base(typeof(OptionItemCollection)) { }
+        public Type[] Offered => CreateNewItemTypes();
+    }
+
+    [Fact]
+    public void Section_items_editor_offers_every_kind_of_option()
+    {
+        Assert.IsType<OptionItemCollectionEditor>(TypeDescriptor.GetProperties(new OptionSection())["Items"].GetEditor(typeof(System.Drawing.Design.UITypeEditor)));
+        Type[] types = new ItemsEditor().Offered;
+        Assert.Equal(7, types.Distinct().Count());
+        Assert.All(types, t => Assert.IsAssignableFrom<OptionItem>(Activator.CreateInstance(t)));
+    }
+}
