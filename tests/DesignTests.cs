@@ -93,21 +93,28 @@ public class DesignTests
         }
     }
 
+    // A list view of 200 x 100 with two label templates: a stretched one 20 high, then one of 50 x 30.
+    static UIListViewDesigner ListWithTemplates(IDesignerHost host, out UIListView list, out UILabel a, out UILabel b)
+    {
+        list = Drop<UIListView>(host, out ComponentDesigner designer);
+        list.Size = new Size(200, 100);
+        a = Drop<UILabel>(host);
+        b = Drop<UILabel>(host);
+        a.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Center, new Thickness(0, 7, 0, 0), new Size(0, 20));
+        b.Size = new Size(50, 30);
+        TypeDescriptor.GetProperties(list)["DataTemplate"].SetValue(list, a);
+        TypeDescriptor.GetProperties(list)["AlternateDataTemplate"].SetValue(list, b);
+        return (UIListViewDesigner)designer;
+    }
+
     [Fact]
     public void List_view_designer_stacks_its_templates_at_the_top_and_hides_their_placement()
     {
         IDesignerHost host = Surface();
-        var list = Drop<UIListView>(host, out ComponentDesigner d);
-        var designer = (UIListViewDesigner)d;
-        list.Size = new Size(200, 100);
-        UILabel a = Drop<UILabel>(host), b = Drop<UILabel>(host), c = Drop<UILabel>(host);
-        a.Layout = new ElementLayout(HAlignment.Stretch, VAlignment.Center, new Thickness(0, 7, 0, 0), new Size(0, 20));
-        b.Size = new Size(50, 30);
+        UIListViewDesigner designer = ListWithTemplates(host, out UIListView list, out UILabel a, out UILabel b);
+        var c = Drop<UILabel>(host);
         PropertyDescriptorCollection props = TypeDescriptor.GetProperties(list);
-        Assert.Null(props["DataTemplate"].GetValue(list)); // the built-in template is not a designed one
-        props["DataTemplate"].SetValue(list, a);
-        props["AlternateDataTemplate"].SetValue(list, b);
-
+        Assert.Null(props["SelectedDataTemplate"].GetValue(list)); // the built-in template is not a designed one
         Assert.Same(a, list.DataTemplate);
         Assert.Same(list, a.Parent);
         Rectangle content = list.ContentRectangle;
@@ -119,7 +126,7 @@ public class DesignTests
         Assert.NotNull(TypeDescriptor.GetProperties(c)["AutoSize"]);
 
         // A new size lays the templates out again.
-        TypeDescriptor.GetProperties(list)["Size"].SetValue(list, new Size(300, 100));
+        props["Size"].SetValue(list, new Size(300, 100));
         Assert.Equal(list.ContentRectangle.Width, a.Bounds.Width);
 
         // A replaced template goes back to the list's own parent.
@@ -131,30 +138,23 @@ public class DesignTests
     [Fact]
     public void List_view_designer_paints_its_templates_stacked_with_dashed_outlines()
     {
-        IDesignerHost host = Surface();
-        var list = Drop<UIListView>(host, out ComponentDesigner d);
-        var designer = (UIListViewDesigner)d;
-        list.Size = new Size(100, 100);
+        UIListViewDesigner designer = ListWithTemplates(Surface(), out UIListView list, out UILabel a, out UILabel b);
         list.BackColor = Color.White;
-        UILabel a = Drop<UILabel>(host), b = Drop<UILabel>(host);
         a.BackColor = Color.Red;
         b.BackColor = Color.Blue;
-        a.Size = b.Size = new Size(60, 20);
-        TypeDescriptor.GetProperties(list)["DataTemplate"].SetValue(list, a);
-        TypeDescriptor.GetProperties(list)["AlternateDataTemplate"].SetValue(list, b);
-        using (var bmp = new Bitmap(100, 100))
+        using (var bmp = new Bitmap(200, 100))
         using (Graphics g = Graphics.FromImage(bmp))
         {
-            var e = new PaintEventArgs(g, new Rectangle(0, 0, 100, 100));
+            var e = new PaintEventArgs(g, new Rectangle(0, 0, 200, 100));
             Utils.DrawElement(designer, e, Rectangle.Empty);
-            Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(30, 10).ToArgb());
-            Assert.Equal(Color.Blue.ToArgb(), bmp.GetPixel(30, 30).ToArgb());
-            Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(30, 50).ToArgb());
+            Assert.Equal(new[] { Color.Red, Color.Blue, Color.White, Color.White }.Select(k => k.ToArgb()),
+                new[] { bmp.GetPixel(30, 10), bmp.GetPixel(30, 30), bmp.GetPixel(30, 60), bmp.GetPixel(100, 30) }.Select(k => k.ToArgb()));
             designer.OnPaintAdornments(e);
             int outline = ControlPaint.Dark(Color.White).ToArgb(), top = list.ContentRectangle.Y;
-            Func<int, int> dashes = y => Enumerable.Range(0, 100).Count(x => bmp.GetPixel(x, y).ToArgb() == outline);
-            Assert.InRange(dashes(top + 20), 30, 59);
-            Assert.Equal(0, dashes(top + 45));
+            Func<int, int> dashes = y => Enumerable.Range(0, 200).Count(x => bmp.GetPixel(x, y).ToArgb() == outline);
+            Assert.InRange(dashes(top + 19), 60, 198); // the bottom of the first
+            Assert.InRange(dashes(top + 20), 15, 50); // the top of the second
+            Assert.Equal(0, dashes(top + 55));
         }
     }
 
