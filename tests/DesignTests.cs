@@ -159,7 +159,7 @@ public class DesignTests
     }
 
     [Fact]
-    public void Panel_designer_adds_dropped_elements_and_outlines_its_content()
+    public void Panel_designer_adds_dropped_elements_outlines_its_content_and_places_them_where_scrolled()
     {
         IDesignerHost host = Surface();
         var view = Drop<UIScrollView>(host, out ComponentDesigner d);
@@ -176,6 +176,9 @@ public class DesignTests
             Assert.Equal(Color.Gray.ToArgb(), bmp.GetPixel(0, 1).ToArgb());
             Assert.Equal(0, bmp.GetPixel(40, 30).ToArgb());
         }
+        label.Size = new Size(80, 200);
+        view.ScrollPosition = new Point(0, 30);
+        Assert.Equal(new Point(0, -30), ((UIElementDesigner)host.GetDesigner(label)).BoundsInContainer.Location);
     }
 
     [Fact]

@@ -114,7 +114,7 @@ namespace Renvaren.UIElements.Design
 			}
 		}
 
-		/// <summary>Bounds in the client coordinates of the host control.</summary>
+		/// <summary>Bounds in the client coordinates of the host control, where a scrolled parent paints it.</summary>
 		public Rectangle BoundsInContainer
 		{
 			get
@@ -125,6 +125,9 @@ namespace Renvaren.UIElements.Design
 				{
 					r.Offset(parent.HostLocation);
 					r.Offset(parent.ContentRectangle.Location);
+					UIScrollView view = parent as UIScrollView;
+					if (view != null)
+						r.Offset(-view.ScrollPosition.X, -view.ScrollPosition.Y);
 				}
 				return r;
 			}
