@@ -113,6 +113,7 @@ public class DesignTests
         Rectangle content = list.ContentRectangle;
         Assert.Equal(new Rectangle(content.Location, new Size(content.Width, 20)), a.Bounds);
         Assert.Equal(new Rectangle(0, 20, 50, 30), ((UIElementDesigner)host.GetDesigner(b)).Bounds);
+        Assert.Equal(new Rectangle(content.X, content.Y + 20, 50, 30), ((UIElementDesigner)host.GetDesigner(b)).BoundsInContainer);
         Assert.Equal(new object[] { a, b }, designer.AssociatedComponents.Cast<object>());
         TypeDescriptor.Refresh(a);
         Assert.Null(TypeDescriptor.GetProperties(a)["AutoSize"]);
@@ -178,7 +179,9 @@ public class DesignTests
         }
         label.Size = new Size(80, 200);
         view.ScrollPosition = new Point(0, 30);
-        Assert.Equal(new Point(0, -30), ((UIElementDesigner)host.GetDesigner(label)).BoundsInContainer.Location);
+        view.SetBounds(new Rectangle(10, 0, 80, 60));
+        Assert.Equal(new Point(10, -30), ((UIElementDesigner)host.GetDesigner(label)).BoundsInContainer.Location);
+        Assert.Equal(10, designer.SnapLines[0].Offset);
     }
 
     [Fact]
@@ -256,16 +259,16 @@ public class DesignTests
     public void Data_member_converters_list_the_members_of_the_source_or_the_data_context()
     {
         var customers = new[] { new Customer() };
-        var bound = new Bound { DataContext = new Customer { Friends = customers } };
+        var bound = new Bound { DataContext = Tuple.Create(customers) };
         TypeConverter member = TypeDescriptor.GetProperties(bound)["DisplayMember"].Converter;
         TypeConverter sourceMember = TypeDescriptor.GetProperties(bound)["DataSourceMember"].Converter;
         Func<TypeConverter, string[]> values = c => c.GetStandardValues(new Context(bound, c == member ? "DisplayMember" : "DataSourceMember")).Cast<string>().ToArray();
 
-        Assert.Equal(new[] { "", "(DataContext)", "Friends" }, values(sourceMember));
-        bound.DataSourceMember = "Friends";
+        Assert.Equal(new[] { "", "(DataContext)", "Item1" }, values(sourceMember));
+        bound.DataSourceMember = "Item1";
         Assert.Equal(new[] { "", "Name", "Age", "Friends" }, values(member));
         bound.DataSourceMember = "(datacontext)";
-        Assert.Equal(new[] { "", "Name", "Age", "Friends" }, values(member));
+        Assert.Equal(new[] { "", "Item1" }, values(member));
         bound.DataSource = customers;
         Assert.Equal(new[] { "" }, values(sourceMember));
         Assert.Equal(new[] { "", "Name", "Age", "Friends" }, values(member));
@@ -315,6 +318,34 @@ public class DesignTests
         Assert.True(fore.CanResetValue(item));
         fore.ResetValue(item);
         Assert.Equal(new BarItem().ForeColor, item.ForeColor);
+    }
+
+    // A grid panel and a cell, which are not part of this library, as the grid designer expects them.
+    [Designer(typeof(UIGridPanelDesigner))]
+    public class Grid : UIControl
+    {
+        public ArrayList Columns { get; } = new ArrayList();
+        public ArrayList Rows { get; } = new ArrayList();
+    }
+
+    public class Cell : UILabel
+    {
+        internal Point GridLocation { get; set; } = new Point(1, 2);
+    }
+
+    [Fact]
+    public void Grid_panel_designer_gives_the_cells_of_its_host_a_grid_location_while_it_is_open()
+    {
+        IDesignerHost host = Surface();
+        var cell = (Cell)host.CreateComponent(typeof(Cell));
+        var grid = host.CreateComponent(typeof(Grid));
+        PropertyDescriptor location = TypeDescriptor.GetProperties(cell)["GridLocation"];
+        location.SetValue(cell, new Point(0, 1));
+        Assert.Equal(new Point(0, 1), cell.GridLocation);
+        Assert.Null(TypeDescriptor.GetProperties(host.CreateComponent(typeof(UILabel)))["GridLocation"]);
+        host.DestroyComponent(grid);
+        TypeDescriptor.Refresh(cell);
+        Assert.Null(TypeDescriptor.GetProperties(cell)["GridLocation"]);
     }
 
     class ItemsEditor : OptionItemCollectionEditor
