@@ -114,6 +114,10 @@ public class DesignTests
         Assert.Equal(new Rectangle(content.Location, new Size(content.Width, 20)), a.Bounds);
         Assert.Equal(new Rectangle(0, 20, 50, 30), ((UIElementDesigner)host.GetDesigner(b)).Bounds);
         Assert.Equal(new Rectangle(content.X, content.Y + 20, 50, 30), ((UIElementDesigner)host.GetDesigner(b)).BoundsInContainer);
+        list.DataSource = Enumerable.Range(0, 50).ToArray();
+        list.ScrollPosition = new Point(0, 30);
+        Assert.Equal(30, list.ScrollPosition.Y);
+        Assert.Equal(content.Y + 20, ((UIElementDesigner)host.GetDesigner(b)).BoundsInContainer.Y); // templates keep their place
         Assert.Equal(new object[] { a, b }, designer.AssociatedComponents.Cast<object>());
         TypeDescriptor.Refresh(a);
         Assert.Null(TypeDescriptor.GetProperties(a)["AutoSize"]);

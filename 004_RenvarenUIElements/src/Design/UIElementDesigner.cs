@@ -114,7 +114,7 @@ namespace Renvaren.UIElements.Design
 			}
 		}
 
-		/// <summary>Bounds in the client coordinates of the host control, where a scrolled parent paints it.</summary>
+		/// <summary>Bounds in the client coordinates of the host control, where a scrolled parent paints it; a template keeps its design position.</summary>
 		public Rectangle BoundsInContainer
 		{
 			get
@@ -126,7 +126,7 @@ namespace Renvaren.UIElements.Design
 					r.Offset(parent.HostLocation);
 					r.Offset(parent.ContentRectangle.Location);
 					UIScrollView view = parent as UIScrollView;
-					if (view != null)
+					if (view != null && !Element.IsTemplate)
 						r.Offset(-view.ScrollPosition.X, -view.ScrollPosition.Y);
 				}
 				return r;
