@@ -263,7 +263,7 @@ public class DesignTests
     public void Data_member_converters_list_the_members_of_the_source_or_the_data_context()
     {
         var customers = new[] { new Customer() };
-        var bound = new Bound { DataContext = Tuple.Create(customers) };
+        var bound = new Bound { DataContext = Tuple.Create(customers, "label") };
         TypeConverter member = TypeDescriptor.GetProperties(bound)["DisplayMember"].Converter;
         TypeConverter sourceMember = TypeDescriptor.GetProperties(bound)["DataSourceMember"].Converter;
         Func<TypeConverter, string[]> values = c => c.GetStandardValues(new Context(bound, c == member ? "DisplayMember" : "DataSourceMember")).Cast<string>().ToArray();
@@ -272,7 +272,7 @@ public class DesignTests
         bound.DataSourceMember = "Item1";
         Assert.Equal(new[] { "", "Name", "Age", "Friends" }, values(member));
         bound.DataSourceMember = "(datacontext)";
-        Assert.Equal(new[] { "", "Item1" }, values(member));
+        Assert.Equal(new[] { "", "Item1", "Item2" }, values(member));
         bound.DataSource = customers;
         Assert.Equal(new[] { "" }, values(sourceMember));
         Assert.Equal(new[] { "", "Name", "Age", "Friends" }, values(member));
