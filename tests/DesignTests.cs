@@ -186,6 +186,16 @@ public class DesignTests
         view.SetBounds(new Rectangle(10, 0, 80, 60));
         Assert.Equal(new Point(10, -30), ((UIElementDesigner)host.GetDesigner(label)).BoundsInContainer.Location);
         Assert.Equal(10, designer.SnapLines[0].Offset);
+
+        // A template leaves the panel's children and, replaced, goes back to them.
+        var list = Drop<UIListView>(host);
+        designer.AddElement(list, null, true);
+        PropertyDescriptor template = TypeDescriptor.GetProperties(list)["DataTemplate"];
+        template.SetValue(list, label);
+        Assert.Equal(new UIElement[] { list }, view.m_elements);
+        template.SetValue(list, null);
+        Assert.Equal(new UIElement[] { list, label }, view.m_elements);
+        Assert.Same(view, label.Parent);
     }
 
     [Fact]

@@ -52,11 +52,19 @@ namespace Renvaren.UIElements
 		#endregion
 
 		#region Tree and host
+		/// <summary>Setting it moves the element from its parent's children to value's.</summary>
 		[Browsable(false)]
 		public UIControl Parent
 		{
 			get { return m_parent; }
-			set { m_parent = value; }
+			set
+			{
+				if (m_parent != null)
+					m_parent.m_elements.Remove(this);
+				m_parent = null;
+				if (value != null)
+					value.AddElement(this);
+			}
 		}
 
 		/// <summary>The host control, for an element hosted directly; otherwise null.</summary>

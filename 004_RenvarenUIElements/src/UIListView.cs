@@ -93,7 +93,10 @@ namespace Renvaren.UIElements
 		{
 			m_templates[(int)type] = value;
 			if (value != null)
+			{
+				value.Parent = null;
 				value.RegisterAsTemplate(this);
+			}
 			ResetAutoCellSize(true);
 		}
 
