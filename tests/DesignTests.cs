@@ -123,9 +123,11 @@ public class DesignTests
         Assert.Null(TypeDescriptor.GetProperties(a)["AutoSize"]);
         Assert.NotNull(TypeDescriptor.GetProperties(c)["AutoSize"]);
 
-        // A new size lays the templates out again.
+        // A new size or padding lays the templates out again.
         TypeDescriptor.GetProperties(list)["Size"].SetValue(list, new Size(300, 100));
         Assert.Equal(list.ContentRectangle.Width, a.Bounds.Width);
+        TypeDescriptor.GetProperties(list)["Padding"].SetValue(list, new Thickness(10));
+        Assert.Equal(list.ContentRectangle.Location, a.Bounds.Location);
 
         // A replaced template goes back to the list's own parent.
         props["DataTemplate"].SetValue(list, c);

@@ -52,7 +52,7 @@ namespace Renvaren.UIElements.Design
 
 		private void OnElementChanged(object sender, ComponentChangedEventArgs e)
 		{
-			if (e.Component == Component && e.Member != null && (e.Member.Name == "Layout" || e.Member.Name == "Size" || e.Member.Name == "AutoSize"))
+			if (e.Component == Component && e.Member != null && (e.Member.Name == "Layout" || e.Member.Name == "Size" || e.Member.Name == "AutoSize" || e.Member.Name == "Padding"))
 				OnLayoutChanged(sender, e);
 		}
 
