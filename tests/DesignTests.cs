@@ -120,14 +120,21 @@ public class DesignTests
         Rectangle content = list.ContentRectangle;
         Assert.Equal(new Rectangle(content.Location, new Size(content.Width, 20)), a.Bounds);
         Assert.Equal(new Rectangle(0, 20, 50, 30), ((UIElementDesigner)host.GetDesigner(b)).Bounds);
+        Assert.Equal(new Rectangle(content.X, content.Y + 20, 50, 30), ((UIElementDesigner)host.GetDesigner(b)).BoundsInContainer);
+        list.DataSource = Enumerable.Range(0, 50).ToArray();
+        list.ScrollPosition = new Point(0, 30);
+        Assert.Equal(30, list.ScrollPosition.Y);
+        Assert.Equal(content.Y + 20, ((UIElementDesigner)host.GetDesigner(b)).BoundsInContainer.Y); // templates keep their place
         Assert.Equal(new object[] { a, b }, designer.AssociatedComponents.Cast<object>());
         TypeDescriptor.Refresh(a);
         Assert.Null(TypeDescriptor.GetProperties(a)["AutoSize"]);
         Assert.NotNull(TypeDescriptor.GetProperties(c)["AutoSize"]);
 
-        // A new size lays the templates out again.
+        // A new size or padding lays the templates out again.
         props["Size"].SetValue(list, new Size(300, 100));
         Assert.Equal(list.ContentRectangle.Width, a.Bounds.Width);
+        props["Padding"].SetValue(list, new Thickness(10));
+        Assert.Equal(list.ContentRectangle.Location, a.Bounds.Location);
 
         // A replaced template goes back to the list's own parent.
         props["DataTemplate"].SetValue(list, c);
@@ -159,7 +166,7 @@ public class DesignTests
     }
 
     [Fact]
-    public void Panel_designer_adds_dropped_elements_and_outlines_its_content()
+    public void Panel_designer_adds_dropped_elements_outlines_its_content_and_places_them_where_scrolled()
     {
         IDesignerHost host = Surface();
         var view = Drop<UIScrollView>(host, out ComponentDesigner d);
@@ -176,6 +183,21 @@ public class DesignTests
             Assert.Equal(Color.Gray.ToArgb(), bmp.GetPixel(0, 1).ToArgb());
             Assert.Equal(0, bmp.GetPixel(40, 30).ToArgb());
         }
+        label.Size = new Size(80, 200);
+        view.ScrollPosition = new Point(0, 30);
+        view.SetBounds(new Rectangle(10, 0, 80, 60));
+        Assert.Equal(new Point(10, -30), ((UIElementDesigner)host.GetDesigner(label)).BoundsInContainer.Location);
+        Assert.Equal(10, designer.SnapLines[0].Offset);
+
+        // A template leaves the panel's children and, replaced, goes back to them.
+        var list = Drop<UIListView>(host);
+        designer.AddElement(list, null, true);
+        PropertyDescriptor template = TypeDescriptor.GetProperties(list)["DataTemplate"];
+        template.SetValue(list, label);
+        Assert.Equal(new UIElement[] { list }, view.m_elements);
+        template.SetValue(list, null);
+        Assert.Equal(new UIElement[] { list, label }, view.m_elements);
+        Assert.Same(view, label.Parent);
     }
 
     [Fact]
@@ -253,16 +275,16 @@ public class DesignTests
     public void Data_member_converters_list_the_members_of_the_source_or_the_data_context()
     {
         var customers = new[] { new Customer() };
-        var bound = new Bound { DataContext = new Customer { Friends = customers } };
+        var bound = new Bound { DataContext = Tuple.Create(customers, "label") };
         TypeConverter member = TypeDescriptor.GetProperties(bound)["DisplayMember"].Converter;
         TypeConverter sourceMember = TypeDescriptor.GetProperties(bound)["DataSourceMember"].Converter;
         Func<TypeConverter, string[]> values = c => c.GetStandardValues(new Context(bound, c == member ? "DisplayMember" : "DataSourceMember")).Cast<string>().ToArray();
 
-        Assert.Equal(new[] { "", "(DataContext)", "Friends" }, values(sourceMember));
-        bound.DataSourceMember = "Friends";
+        Assert.Equal(new[] { "", "(DataContext)", "Item1" }, values(sourceMember));
+        bound.DataSourceMember = "Item1";
         Assert.Equal(new[] { "", "Name", "Age", "Friends" }, values(member));
         bound.DataSourceMember = "(datacontext)";
-        Assert.Equal(new[] { "", "Name", "Age", "Friends" }, values(member));
+        Assert.Equal(new[] { "", "Item1", "Item2" }, values(member));
         bound.DataSource = customers;
         Assert.Equal(new[] { "" }, values(sourceMember));
         Assert.Equal(new[] { "", "Name", "Age", "Friends" }, values(member));
@@ -312,6 +334,34 @@ public class DesignTests
         Assert.True(fore.CanResetValue(item));
         fore.ResetValue(item);
         Assert.Equal(new BarItem().ForeColor, item.ForeColor);
+    }
+
+    // A grid panel and a cell, which are not part of this library, as the grid designer expects them.
+    [Designer(typeof(UIGridPanelDesigner))]
+    public class Grid : UIControl
+    {
+        public ArrayList Columns { get; } = new ArrayList();
+        public ArrayList Rows { get; } = new ArrayList();
+    }
+
+    public class Cell : UILabel
+    {
+        internal Point GridLocation { get; set; } = new Point(1, 2);
+    }
+
+    [Fact]
+    public void Grid_panel_designer_gives_the_cells_of_its_host_a_grid_location_while_it_is_open()
+    {
+        IDesignerHost host = Surface();
+        var cell = (Cell)host.CreateComponent(typeof(Cell));
+        var grid = host.CreateComponent(typeof(Grid));
+        PropertyDescriptor location = TypeDescriptor.GetProperties(cell)["GridLocation"];
+        location.SetValue(cell, new Point(0, 1));
+        Assert.Equal(new Point(0, 1), cell.GridLocation);
+        Assert.Null(TypeDescriptor.GetProperties(host.CreateComponent(typeof(UILabel)))["GridLocation"]);
+        host.DestroyComponent(grid);
+        TypeDescriptor.Refresh(cell);
+        Assert.Null(TypeDescriptor.GetProperties(cell)["GridLocation"]);
     }
 
     class ItemsEditor : OptionItemCollectionEditor

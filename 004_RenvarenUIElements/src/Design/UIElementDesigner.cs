@@ -52,7 +52,7 @@ namespace Renvaren.UIElements.Design
 
 		private void OnElementChanged(object sender, ComponentChangedEventArgs e)
 		{
-			if (e.Component == Component && e.Member != null && (e.Member.Name == "Layout" || e.Member.Name == "Size" || e.Member.Name == "AutoSize"))
+			if (e.Component == Component && e.Member != null && (e.Member.Name == "Layout" || e.Member.Name == "Size" || e.Member.Name == "AutoSize" || e.Member.Name == "Padding"))
 				OnLayoutChanged(sender, e);
 		}
 
@@ -114,7 +114,7 @@ namespace Renvaren.UIElements.Design
 			}
 		}
 
-		/// <summary>Bounds in the client coordinates of the host control.</summary>
+		/// <summary>Bounds in the client coordinates of the host control, where a scrolled parent paints it; a template keeps its design position.</summary>
 		public Rectangle BoundsInContainer
 		{
 			get
@@ -125,6 +125,9 @@ namespace Renvaren.UIElements.Design
 				{
 					r.Offset(parent.HostLocation);
 					r.Offset(parent.ContentRectangle.Location);
+					UIScrollView view = parent as UIScrollView;
+					if (view != null && !Element.IsTemplate)
+						r.Offset(-view.ScrollPosition.X, -view.ScrollPosition.Y);
 				}
 				return r;
 			}
