@@ -58,6 +58,21 @@ public class DatalogTests
     }
 
     [Fact]
+    public void AFailedLoadOrSplitDrawsNoReport()
+    {
+        // A missing data file after a good report clears it; a station of "four" seconds draws none.
+        var rows = new[] { Row(0, 1), Row(1, 2) };
+        var forms = new[] { Form(rows, "A", "2"), Form(rows, "Bench B", "four") };
+        Func<Form, int> report = f => { f.Show(); ((Button)f.Controls.Find("GenerateReportButton", true)[0]).PerformClick();
+            return f.Controls.Cast<Control>().Count(c => c.Visible && (c is Chart || c is Label)); };
+        Assert.Equal(7, report(forms[0]));
+        forms[0].Controls.Find("DataFilenameTextBox", true)[0].Text = "no such file.csv";
+        Assert.Equal(0, report(forms[0]));
+        Assert.Equal(0, report(forms[1]));
+        foreach (var f in forms) f.Close();
+    }
+
+    [Fact]
     public void StationsSplitAfterExposurePlusOneSecondAndEndWithMarker()
     {
         // Exposure 10 from 0: 11 stays, 12 closes the station and is dropped; 13 and 14 form station 2.

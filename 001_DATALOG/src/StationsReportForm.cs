@@ -296,13 +296,16 @@ namespace DATALOG
 
         private void generate_charts()
         {
-            // The return codes of both loaders are not checked; a failed load leaves the records
-            // from any earlier run in place.
-            load_light_data(DataFilenameTextBox.Text);
+            clear_prior_charts();
+
+            // A failed load (non-zero) or split (-1) draws no report.
+            if (load_light_data(DataFilenameTextBox.Text) != 0)
+                return;
 
             int total_stations = load_data_into_station_charts();
 
-            clear_prior_charts();
+            if (total_stations < 0)
+                return;
 
             draw_charts(total_stations);
 
@@ -381,6 +384,8 @@ namespace DATALOG
 
             display_label("Report Date: " + date.ToString("dd-MMM-yyyy") + "   Detector: " + detector_nickname,
                 10, false, 0, -1);
+
+            Controls[Controls.Count - 1].AutoSize = true;
         }
 
         private void display_calculated_data_labels(int total_stations)
