@@ -75,6 +75,14 @@ public class DesignTests
     }
 
     [Fact]
+    public void Every_host_control_with_a_parameterless_constructor_is_dropped_through_an_element_control_designer()
+    {
+        IDesignerHost host = Surface();
+        foreach (Type type in typeof(UIElementControl).Assembly.GetTypes().Where(t => typeof(UIElementControl).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null))
+            Assert.IsAssignableFrom<UIElementControlDesigner>(host.GetDesigner(host.CreateComponent(type))).InitializeNewComponent(null);
+    }
+
+    [Fact]
     public void Roller_panel_starts_with_one_hidden_roller_of_its_editor_type_and_rollers_size_only_sideways()
     {
         IDesignerHost host = Surface();
