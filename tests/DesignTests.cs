@@ -18,9 +18,19 @@ using Xunit;
 // Mono's DesignSurface, with a form as its root, stands in for the forms designer.
 public class DesignTests
 {
+    // Names new components by type, as the forms designer does.
+    class Names : INameCreationService
+    {
+        public string CreateName(IContainer container, Type type) => type.Name + (container.Components.Count + 1);
+        public bool IsValidName(string name) => true;
+        public void ValidateName(string name) { }
+    }
+
     static IDesignerHost Surface()
     {
-        var surface = new DesignSurface();
+        var services = new ServiceContainer();
+        services.AddService(typeof(INameCreationService), new Names());
+        var surface = new DesignSurface(services);
         surface.BeginLoad(typeof(Form));
         return (IDesignerHost)surface.GetService(typeof(IDesignerHost));
     }
@@ -72,6 +82,17 @@ public class DesignTests
             Assert.Equal(new object[] { second, first }, designer.AssociatedComponents.Cast<object>());
         }
         Assert.IsType<OptionPageDesigner>(host.GetDesigner(host.CreateComponent(typeof(OptionPage))));
+    }
+
+    [Fact]
+    public void New_option_items_are_named_after_their_sites_and_theme_values_are_their_defaults()
+    {
+        IDesignerHost host = Surface();
+        OptionItemCollection items = Drop<UIOptionView>(host).Sections[0].Items;
+        Assert.All(items.Cast<OptionItem>(), i => Assert.Equal(i.Site.Name, i.Text));
+        PropertyDescriptor fullRow = TypeDescriptor.GetProperties(items[1])["FullRowCheck"];
+        Assert.Equal(new OptionCheckBox().FullRowCheck, fullRow.Attributes.OfType<DefaultValueAttribute>().Single().Value);
+        Assert.False(fullRow.ShouldSerializeValue(items[1]));
     }
 
     [Fact]

@@ -198,7 +198,7 @@ namespace Renvaren.UIElements.Design
 		}
 	}
 
-	public class OptionItemDesigner : ComponentDesigner
+	public class OptionItemDesigner : UIBarItemDesigner
 	{
 	}
 
