@@ -227,6 +227,8 @@ public class DesignTests
         template.SetValue(list, null);
         Assert.Equal(new UIElement[] { list, label }, view.m_elements);
         Assert.Same(view, label.Parent);
+        Assert.False(label.IsTemplate);
+        Assert.Equal(label.HostLocation, ((UIElementDesigner)host.GetDesigner(label)).BoundsInContainer.Location);
     }
 
     [Fact]

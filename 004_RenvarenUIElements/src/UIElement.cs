@@ -138,6 +138,13 @@ namespace Renvaren.UIElements
 			SetFlags(ElementInternalFlags.Template, true);
 			SetContainer(owner.m_control, owner);
 		}
+
+		/// <summary>Called when the owner lets the template go: the element is an ordinary one again.</summary>
+		internal void ReleaseTemplate()
+		{
+			m_templateOwner = null;
+			SetFlags(ElementInternalFlags.Template, false);
+		}
 		#endregion
 
 		#region Bounds and layout

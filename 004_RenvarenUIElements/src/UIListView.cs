@@ -91,6 +91,8 @@ namespace Renvaren.UIElements
 
 		private void SetTemplate(TemplateType type, UIControl value)
 		{
+			if (m_templates[(int)type] != null)
+				m_templates[(int)type].ReleaseTemplate();
 			m_templates[(int)type] = value;
 			if (value != null)
 			{
