@@ -174,6 +174,33 @@ public class OptionViewTests
     }
 
     [Fact]
+    public void TextRowClaimsTheArrowKeysOfItsCaret()
+    {
+        var name = new OptionTextBox { Text = "abc" };
+        UIOptionViewControl c = View(300, Section("General", name));
+        ClickRow(c, name);
+        Func<Keys, bool> input = k => (bool)typeof(Control).GetMethod("IsInputKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(c, new object[] { k });
+        Assert.True(input(Keys.Left) && input(Keys.Right | Keys.Shift));
+        Key(c, Keys.Left);
+        Key(c, Keys.Left);
+        Type(c, "X");
+        Assert.Equal("aXbc", name.Text);
+    }
+
+    [Fact]
+    public void EscapeOnTheDatePageGoesBackAfterARollerWasClicked()
+    {
+        var start = new OptionDateTime("Start");
+        UIOptionViewControl c = View(300, Section("Schedule", start));
+        ClickRow(c, start);
+        var form = (UIDateTimeForm)start.GetForm(V(c));
+        Click(form.DateTimeRoller);
+        Assert.NotSame(V(c), c.FocusedElement);
+        Key(c, Keys.Escape);
+        Assert.False(form.Visible);
+    }
+
+    [Fact]
     public void DateTimeRowOpensTheDatePageAndTakesTodayOrKeepsItsValueOnCancel()
     {
         var v = new DateTime(2024, 3, 5, 14, 30, 0);

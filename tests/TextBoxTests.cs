@@ -126,6 +126,17 @@ public class TextBoxTests
     }
 
     [Fact]
+    public void WrappedMultilineKeepsItsLeftEdgeWhileTyping()
+    {
+        for (int w = 60; w < 100; w++)
+        {
+            var box = new Box(w, 80) { Multiline = true };
+            box.Type("one two three four five six");
+            Assert.Equal(0, box.ScrollPosition.X);
+        }
+    }
+
+    [Fact]
     public void ReadOnlyMaxLengthCasingAndPasswordChar()
     {
         var box = new Box { ReadOnly = true, Text = "abc" };

@@ -453,7 +453,7 @@ namespace Renvaren.UIElements
 		{
 			DoLayout();
 			Point s = m_scroll;
-			int x = (int)XOf(m_caret);
+			int x = m_multiline && m_wordWrap ? 0 : (int)XOf(m_caret);    // wrapped lines never scroll sideways
 			if (x < s.X)
 				s.X = x;
 			else if (x + m_caretWidth > s.X + m_area.Width)
@@ -740,6 +740,13 @@ namespace Renvaren.UIElements
 					return;
 			}
 			e.Handled = true;
+		}
+
+		/// <summary>The arrow keys, with or without Shift, move the caret wherever the box is hosted.</summary>
+		internal override bool IsInputKey(Keys keyData)
+		{
+			keyData &= ~Keys.Shift;
+			return keyData >= Keys.Left && keyData <= Keys.Down;
 		}
 
 		protected internal override void OnKeyPress(KeyPressEventArgs e)
