@@ -8,7 +8,8 @@ using Xunit;
 
 // Form1's jobs, each from the program's start (LightMonitorFixture), then the rules they rest on.
 // Not driven here because they always show a message box or a file dialog: About, Auto-Set Fixed Range
-// Selection, Erase Data > Selected Device, the Save Data To File buttons and saving to a chosen file.
+// Selection, Erase Data > Selected Device, Flash Profile's Save Data To File and saving to a chosen file.
+// Repeating Profile's Save Data To File is driven, its message box closed by a timer.
 public class LightMonitorTests
 {
     static string Home(params string[] path) => Path.Combine(new[] { Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Flash" }.Concat(path).ToArray());
@@ -138,6 +139,7 @@ public class LightMonitorTests
             Assert.Equal(new[] { "B2", "C3" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
             Assert.Equal("6e-8", Cell(grid, 1, 2));
             Assert.All(grid.Rows.Cast<DataGridViewRow>(), r => Assert.NotEmpty((string)r.Cells[5].Value));
+            Assert.Equal(new[] { "3uA", "300nA" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[6].Value));
         }
     }
 
@@ -276,6 +278,41 @@ public class LightMonitorTests
             }
         }
         finally { File.Delete(file); }
+    }
+
+    [Fact]
+    public void SavedSetupOfTheSelectedDeviceIsAppliedAtTheNextStart()
+    {
+        string file = Home("Inventory", "Flash Config.txt"), b2 = LightMonitorFixture.Meters.Split('\n')[1];
+        try
+        {
+            using (var lm = new LightMonitorFixture(b2))
+            {
+                lm.Get<NumericUpDown>("MainFactorSelectUD").Value = 1;
+                lm.Get<CheckBox>("selected_device_5V_bias_CB").Checked = true;
+                lm.Get<ComboBox>("SelectedDeviceRangeSelectionCB").SelectedIndex = 9;
+                lm.Click("saveFlashSetupAndRangeSelectionToolStripMenuItem");
+            }
+            using (var lm = new LightMonitorFixture(b2))
+            {
+                Assert.Equal((1, true, 3u, 2), (lm.Rtg.getcalfactornumber("B2"), lm.Rtg.get5vbias("B2"), lm.Rtg.getfeedbackresnumber("B2"), lm.Rtg.get_flash_voltage_sensitivity("B2")));
+                Assert.Equal((1m, "P", true), (lm.Get<NumericUpDown>("MainFactorSelectUD").Value, lm.Get<Label>("MainFactorIDLabel").Text, lm.Get<CheckBox>("selected_device_5V_bias_CB").Checked));
+            }
+        }
+        finally { File.Delete(file); }
+    }
+
+    [Fact]
+    public void RepeatingProfileSavesAnEmptyTableAsTheHeaderOnly()
+    {
+        using (var lm = new LightMonitorFixture())
+        using (var timer = new Timer { Interval = 200, Enabled = true })
+        {
+            timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != lm.Form).ToList().ForEach(f => f.Close());
+            lm.Click("RepeatingProfileSaveToFileButton");
+            var file = Directory.GetFiles(Home("Reports"), "Repeating Profile *.csv").Single();
+            Assert.Equal(new[] { "Time (secs),Device 1" }, File.ReadAllLines(file));
+        }
     }
 
     [Fact]

@@ -43,6 +43,7 @@ public class RepeatingProfileTests
             Assert.Equal(12000, points.Count);
             Assert.Equal(12001, grid.RowCount);
             Assert.Null(grid.Rows[12000].Cells[0].Value);
+            Assert.Equal("R1", grid.Columns[1].HeaderText);
             Assert.Equal("2.5e-5", grid.Rows[1].Cells[0].Value);
             Assert.Equal(points[4000].XValue, Number((string)grid.Rows[4000].Cells[0].Value), 1e-5);
             Assert.InRange(points[4000].XValue, 0.19, 0.21);

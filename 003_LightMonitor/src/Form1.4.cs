@@ -34,16 +34,17 @@ namespace LightMonitor
             FlashResultsDGV.RowCount = 1;
             FlashProfileDGV.AllowUserToAddRows = false;
             getpeak_dgv.AllowUserToAddRows = false;
+            getpeak_dgv.RowCount = 1;
 
             DefaultMessagePanel.Visible = true;
             pr_rtg = new rtg();
             pr_rtgom_id = pr_rtg.refresh_device_names();
             initialize_device_tree(true);
             restore_default_configuration();
-            read_software_configuration();
-            pr_devices_initialized = true;
             display_cal_factor_info();
             update_bias_checkbox();
+            pr_devices_initialized = true;
+            read_software_configuration();
             DefaultMessagePanel.Visible = false;
 
             FormClosing += Form1_FormClosing;
@@ -152,7 +153,8 @@ namespace LightMonitor
         }
 
         // A "heading,value" line as write_software_configuration writes it. Settings reach the selected device
-        // only once devices are initialized; the checked devices' settings never do.
+        // once devices are initialized, as the saved setup read at start does (the defaults before it do not);
+        // the checked devices' settings never do.
         private void interpret_configuration_line(string line)
         {
             int comma = line.IndexOf(',');

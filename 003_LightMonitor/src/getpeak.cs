@@ -124,6 +124,7 @@ namespace LightMonitor
             }
             dgv.Rows.Clear();
             dgv.Rows.AddRange(rows.ToArray());
+            dgv.Columns[1].HeaderText = string.Join(", ", devices);
 
             integral_tb.Text = mycore.get_scientific_notation(integral, 3);
             num_peaks_tb.Text = String.Format("{0:N0}", peaks);

@@ -25,7 +25,7 @@ namespace LightMonitor
         {
             public string Serial, Model, Firmware, Address, Name = NoName;
             public uint Generation;
-            public int ComPort, UdpPort, Res, Sens, Factor, Code = -1;
+            public int ComPort, UdpPort, Res, Sens, Factor, Code = -1, CaptureRes;
             public bool Flash, Bias, UseDark;
             public double Ambient, FlashPeak, FlashMs, PeriodMs, Zero = double.NaN, Dark, LogUs;
             public string[] FactorIds;
@@ -108,7 +108,8 @@ namespace LightMonitor
         public double getcurrent(string device) => with(device, double.NaN, m => current(m, now));
         public double getlightlevel(string device) => with(device, double.NaN, m => current(m, now) * m.Sensitivity);
 
-        public int get_flash_feedback_resistor_number(string device) => with(device, -1, m => resistor(m, light(m, now)));
+        // In auto range, the resistor of the last capture (before any, the one that suits the light now).
+        public int get_flash_feedback_resistor_number(string device) => with(device, -1, m => m.Res == 0 && m.CaptureRes > 0 ? m.CaptureRes : resistor(m, light(m, now)));
         public uint getfeedbackresnumber(string device) => with(device, 0u, m => (uint)m.Res);
         public int usefeedbackres(string device, int resistor, bool b1, bool b2, bool b3) => with(device, -1, m =>
         {
@@ -197,7 +198,8 @@ namespace LightMonitor
             double start = trigger + (mode == 1 ? prelayMs : mode == 3 ? 0 : -prelayMs);
             double us = Math.Max(10, Math.Ceiling(integrationMs * 1000.0 / 4096));
             double[] raw = Enumerable.Range(0, Math.Max(1, (int)(integrationMs * 1000 / us))).Select(i => light(m, start + i * us / 1000)).ToArray();
-            double fs = scale(m, raw.Max(v => Math.Abs(v)));
+            m.CaptureRes = resistor(m, raw.Max(v => Math.Abs(v)));
+            double fs = full_scale[m.CaptureRes - 1] / gain[m.Sens];
             double[] amps = raw.Select(v => reading(m, v, fs)).ToArray();
             double[] s = m.Factor == 0 ? amps : amps.Select(v => v * m.Sensitivity).ToArray();
             m.Peak = s.Max();
