@@ -298,6 +298,14 @@ public class LightMonitorTests
                 Assert.Equal((1, true, 3u, 2), (lm.Rtg.getcalfactornumber("B2"), lm.Rtg.get5vbias("B2"), lm.Rtg.getfeedbackresnumber("B2"), lm.Rtg.get_flash_voltage_sensitivity("B2")));
                 Assert.Equal((1m, "P", true), (lm.Get<NumericUpDown>("MainFactorSelectUD").Value, lm.Get<Label>("MainFactorIDLabel").Text, lm.Get<CheckBox>("selected_device_5V_bias_CB").Checked));
             }
+            // With no meter, the start shows the saved setup and no error box.
+            using (var timer = new Timer { Interval = 200, Enabled = true })
+            {
+                int boxes = 0;
+                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => !(f is Form1)).ToList().ForEach(f => { boxes++; f.Close(); });
+                using (var lm = new LightMonitorFixture(""))
+                    Assert.Equal((0, 9), (boxes, lm.Get<ComboBox>("SelectedDeviceRangeSelectionCB").SelectedIndex));
+            }
         }
         finally { File.Delete(file); }
     }

@@ -174,17 +174,22 @@ public class OptionViewTests
     }
 
     [Fact]
-    public void TextRowClaimsTheArrowKeysOfItsCaret()
+    public void TextRowKeepsTheArrowKeysOfItsCaretAndItsSpaces()
     {
         var name = new OptionTextBox { Text = "abc" };
-        UIOptionViewControl c = View(300, Section("General", name));
+        OptionSection general = Section("General", name);
+        var clicked = new List<OptionItem>();
+        general.ItemClicked += (s, e) => clicked.Add(e.Item);
+        UIOptionViewControl c = View(300, general);
         ClickRow(c, name);
         Func<Keys, bool> input = k => (bool)typeof(Control).GetMethod("IsInputKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(c, new object[] { k });
         Assert.True(input(Keys.Left) && input(Keys.Right | Keys.Shift));
         Key(c, Keys.Left);
         Key(c, Keys.Left);
-        Type(c, "X");
-        Assert.Equal("aXbc", name.Text);
+        Key(c, Keys.Space);
+        Type(c, " X");
+        Assert.Equal("a Xbc", name.Text);
+        Assert.Single(clicked);
     }
 
     [Fact]

@@ -43,8 +43,9 @@ namespace LightMonitor
             restore_default_configuration();
             display_cal_factor_info();
             update_bias_checkbox();
-            pr_devices_initialized = true;
+            pr_devices_initialized = pr_selected_device != null;
             read_software_configuration();
+            pr_devices_initialized = true;
             DefaultMessagePanel.Visible = false;
 
             FormClosing += Form1_FormClosing;
@@ -153,7 +154,7 @@ namespace LightMonitor
         }
 
         // A "heading,value" line as write_software_configuration writes it. Settings reach the selected device
-        // once devices are initialized, as the saved setup read at start does (the defaults before it do not);
+        // once devices are initialized, as the saved setup read at start does with a device (the defaults before it never do);
         // the checked devices' settings never do.
         private void interpret_configuration_line(string line)
         {

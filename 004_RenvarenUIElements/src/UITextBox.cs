@@ -736,6 +736,8 @@ namespace Renvaren.UIElements
 						return;
 					Paste();
 					break;
+				case Keys.Space:    // typed through OnKeyPress; kept from the parents, which take Space as a click
+					break;
 				default:
 					return;
 			}
