@@ -60,14 +60,24 @@ public class DatalogTests
     [Fact]
     public void AFailedLoadOrSplitDrawsNoReport()
     {
-        // A missing data file after a good report clears it; a station of "four" seconds draws none.
+        // A missing or header-only data file after a good report clears it, and the good file draws it again;
+        // a station of "four" seconds draws none.
         var rows = new[] { Row(0, 1), Row(1, 2) };
         var forms = new[] { Form(rows, "A", "2"), Form(rows, "Bench B", "four") };
         Func<Form, int> report = f => { f.Show(); ((Button)f.Controls.Find("GenerateReportButton", true)[0]).PerformClick();
             return f.Controls.Cast<Control>().Count(c => c.Visible && (c is Chart || c is Label)); };
+        var box = forms[0].Controls.Find("DataFilenameTextBox", true)[0];
+        var good = box.Text;
+        var headerOnly = Path.GetTempFileName();
+        File.WriteAllLines(headerOnly, new[] { Header });
         Assert.Equal(7, report(forms[0]));
-        forms[0].Controls.Find("DataFilenameTextBox", true)[0].Text = "no such file.csv";
-        Assert.Equal(0, report(forms[0]));
+        foreach (var file in new[] { "no such file.csv", headerOnly })
+        {
+            box.Text = file;
+            Assert.Equal(0, report(forms[0]));
+        }
+        box.Text = good;
+        Assert.Equal(7, report(forms[0]));
         Assert.Equal(0, report(forms[1]));
         foreach (var f in forms) f.Close();
     }

@@ -320,6 +320,10 @@ public class LightMonitorTests
             lm.Click("RepeatingProfileSaveToFileButton");
             var file = Directory.GetFiles(Home("Reports"), "Repeating Profile *.csv").Single();
             Assert.Equal(new[] { "Time (secs),Device 1" }, File.ReadAllLines(file));
+            // A second Save finds no empty row left to remove and writes the header again.
+            File.Delete(file);
+            lm.Click("RepeatingProfileSaveToFileButton");
+            Assert.Equal(new[] { "Time (secs),Device 1" }, File.ReadAllLines(Directory.GetFiles(Home("Reports"), "Repeating Profile *.csv").Single()));
         }
     }
 

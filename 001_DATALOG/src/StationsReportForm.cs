@@ -298,13 +298,13 @@ namespace DATALOG
         {
             clear_prior_charts();
 
-            // A failed load (non-zero) or split (-1) draws no report.
+            // A failed load (non-zero), a failed split (-1) or no stations (0) draws no report.
             if (load_light_data(DataFilenameTextBox.Text) != 0)
                 return;
 
             int total_stations = load_data_into_station_charts();
 
-            if (total_stations < 0)
+            if (total_stations <= 0)
                 return;
 
             draw_charts(total_stations);

@@ -1057,9 +1057,10 @@ namespace LightMonitor
             SaveFileDialog savedlg;
             string filename;
 
-            // remove empty row at the end
+            // remove empty row at the end, while it is still there
             int lastRowIndex = getpeak_dgv.RowCount - 1;
-            getpeak_dgv.RowCount = lastRowIndex;
+            if (lastRowIndex >= 0 && getpeak_dgv.Rows[lastRowIndex].Cells[0].Value == null)
+                getpeak_dgv.RowCount = lastRowIndex;
 
             dateTimeFilename = RepeatingProfileAutoFilenameCB.Checked;
             if (dateTimeFilename == true)
