@@ -80,11 +80,12 @@ namespace LightMonitor
         static int resistor(Meter m, double raw)
         {
             int r = m.Res != 0 ? m.Res : max_resistor(m);
-            while (m.Res == 0 && r > 1 && full_scale[r - 1] / gain[m.Sens] < Math.Abs(raw)) r--;
+            while (m.Res == 0 && r > 1 && range_scale(m, r) < Math.Abs(raw)) r--;
             return r;
         }
 
-        static double scale(Meter m, double raw) => full_scale[resistor(m, raw) - 1] / gain[m.Sens];
+        static double range_scale(Meter m, int r) => full_scale[r - 1] / gain[m.Sens];
+        static double scale(Meter m, double raw) => range_scale(m, resistor(m, raw));
         static double reading(Meter m, double raw, double fs) => Math.Max(-fs, Math.Min(fs, raw - (m.UseDark ? m.Dark : 0)));
         static double current(Meter m, double ms) { double raw = light(m, ms); return reading(m, raw, scale(m, raw)); }
 
@@ -199,7 +200,7 @@ namespace LightMonitor
             double us = Math.Max(10, Math.Ceiling(integrationMs * 1000.0 / 4096));
             double[] raw = Enumerable.Range(0, Math.Max(1, (int)(integrationMs * 1000 / us))).Select(i => light(m, start + i * us / 1000)).ToArray();
             m.CaptureRes = resistor(m, raw.Max(v => Math.Abs(v)));
-            double fs = full_scale[m.CaptureRes - 1] / gain[m.Sens];
+            double fs = range_scale(m, m.CaptureRes);
             double[] amps = raw.Select(v => reading(m, v, fs)).ToArray();
             double[] s = m.Factor == 0 ? amps : amps.Select(v => v * m.Sensitivity).ToArray();
             m.Peak = s.Max();
