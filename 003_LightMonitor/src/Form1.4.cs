@@ -154,8 +154,8 @@ namespace LightMonitor
         }
 
         // A "heading,value" line as write_software_configuration writes it. Settings reach the selected device
-        // once devices are initialized, as the saved setup read at start does with a device (the defaults before it never do);
-        // the checked devices' settings never do.
+        // only once devices are initialized: the saved setup read at start does when a device is selected, the defaults
+        // before it do not. The checked devices' settings never do.
         private void interpret_configuration_line(string line)
         {
             int comma = line.IndexOf(',');
