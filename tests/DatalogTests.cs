@@ -91,6 +91,11 @@ public class DatalogTests
         Assert.Equal(2, count);
         Assert.Equal(new[] { 1.0, 2, -1 }, data[0].Take(3));
         Assert.Equal(new[] { 4.0, 5, -1 }, data[1].Take(3));
+
+        // A station of 6000 samples, all in its first second, keeps every one of them before its marker.
+        data = Stations(Form(Enumerable.Repeat(Row(0, 2), 6000).ToArray(), "A", "10"), out count);
+        Assert.Equal(1, count);
+        Assert.Equal(Enumerable.Repeat(2.0, 6000).Concat(new[] { -1.0 }), data[0].Take(6001));
     }
 
     [Fact]

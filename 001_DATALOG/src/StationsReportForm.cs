@@ -132,7 +132,7 @@ namespace DATALOG
             // Index 0 doubles as "not found", so a "Calibrated Reading" column in the first
             // position is rejected the same as a missing one. If the header appears twice, the
             // last match wins.
-            if (calibrated_reading_index == 0) return 4;
+            if (calibrated_reading_index == 0) { current_source.Close(); return 4; }
 
             int n = 0;
 
@@ -152,9 +152,9 @@ namespace DATALOG
                     // name.
                     var time_stamp = get_datetime_from_string(tokens[0]);
 
-                    if (!(Double.TryParse(tokens[1], out var sample_period))) return 5;
+                    if (!(Double.TryParse(tokens[1], out var sample_period))) { current_source.Close(); return 5; }
 
-                    if (!(Double.TryParse(tokens[calibrated_reading_index], out var calibrated_reading))) return 6;
+                    if (!(Double.TryParse(tokens[calibrated_reading_index], out var calibrated_reading))) { current_source.Close(); return 6; }
 
                     // The nickname is taken from the first data row only; later rows are not
                     // checked against it.
@@ -200,12 +200,12 @@ namespace DATALOG
             long current_timestamp = 0;
             bool all_stations_read = false;
 
-            // Fixed capacity of 20 stations with 5000 samples each; one slot per station is also
-            // needed for the -1.0 end marker written after its last sample.
+            // Fixed capacity of 20 stations, each with room for every record of the file plus one
+            // slot for the -1.0 end marker written after its last sample.
             Double[][] temp = new Double[20][];
             for (int k = 0; k < 20; k++)
             {
-                temp[k] = new Double[5000];
+                temp[k] = new Double[irradiance_records.Length + 1];
             }
 
             int[] Exposure_in_Seconds = new int[20];
@@ -285,12 +285,12 @@ namespace DATALOG
         private void clear_prior_charts()
         {
             // Generated charts and labels are all placed below the file group box, so anything
-            // lower than it is treated as report output. They are hidden, not removed, so repeated
-            // reports add more controls.
-            foreach (Control CC in this.Controls)
+            // lower than it is treated as report output. They are disposed, which also removes them,
+            // so repeated reports do not add more controls.
+            foreach (Control CC in new ArrayList(this.Controls))
             {
                 if (CC.Bottom > DataFileGroupBox.Bottom)
-                    CC.Hide();
+                    CC.Dispose();
             }
         }
 
@@ -615,6 +615,8 @@ namespace DATALOG
 
                 clear_prior_charts();
             }
+
+            Here.Dispose();
         }
 
         private void draw_charts(int total_stations)
