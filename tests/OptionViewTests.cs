@@ -212,10 +212,13 @@ public class OptionViewTests
         var start = new OptionDateTime("Start") { CustomFormat = "dd MMM yyyy HH:mm", Value = v };
         UIOptionViewControl c = View(300, Section("Schedule", start));
         Assert.Equal("05 Mar 2024 14:30", start.Text);
+        start.DateTimeFormatInfo = new System.Globalization.CultureInfo("fr-FR").DateTimeFormat;
 
         ClickRow(c, start);
         var form = (UIDateTimeForm)start.GetForm(V(c));
         Assert.True(form.Visible);
+        Assert.Equal(start.Text, form.TitleText);
+        Assert.NotEqual("05 Mar 2024 14:30", form.TitleText);
         Click(form.ButtonBar.Button(FormButtonsType.ButtonCancel));
         Assert.Equal(v, start.Value);
         Assert.False(form.Visible);
@@ -252,6 +255,17 @@ public class OptionViewTests
         Assert.Equal(top, V(c).ItemBounds(a).Y);
         s.Items.Add(b);
         Assert.True(V(c).ItemBounds(b).Y > top);
+        c.Select(b);
+        var d = new OptionLabel("D");
+        s.Items["b"] = d;
+        Assert.Same(s.Items, d.ParentCollection);
+        Assert.Null(b.ParentCollection);
+        Assert.Null(V(c).SelectedItem);
+        OptionSection t = Section("T");
+        c.Sections[0] = t;
+        Assert.Same(c.Sections, t.Owner);
+        Assert.Null(s.Owner);
+        c.Sections[0] = s;
         c.Select(a);
         c.Sections.Remove(s);
         Assert.Null(V(c).SelectedItem);

@@ -102,7 +102,7 @@ namespace Renvaren.UIElements
             {
                 _DateTimeFormat = value;
                 // An already-created picker follows the new culture info; a picker created later
-                // does not take it from here.
+                // takes it in GetForm.
                 if (this.DateTimeForm != null)
                     this.DateTimeForm.DateTimeFormatInfo = value;
             }
@@ -224,6 +224,7 @@ namespace Renvaren.UIElements
                     Visible = false,
                     Format = Format,
                     CustomFormat = CustomFormat,
+                    DateTimeFormatInfo = DateTimeFormatInfo,
                     FormButtons = DateTimeButtons.Buttons_OKTodayCancel
                 };
 

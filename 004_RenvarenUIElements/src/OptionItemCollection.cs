@@ -154,6 +154,15 @@ namespace Renvaren.UIElements
             base.OnRemoveComplete(index, value);
         }
 
+        protected override void OnSetComplete(int index, object oldValue, object newValue)
+        {
+            // An indexer assignment replaces the item: the old one is detached and reported as
+            // removed, the new one attached and reported as added.
+            this.OnRemoveComplete(index, oldValue);
+            this.OnInsertComplete(index, newValue);
+            base.OnSetComplete(index, oldValue, newValue);
+        }
+
         protected override void OnClear()
         {
             // CollectionBase.Clear does not call OnRemoveComplete, so each item is detached and

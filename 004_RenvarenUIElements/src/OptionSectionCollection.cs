@@ -156,6 +156,15 @@ namespace Renvaren.UIElements
             base.OnRemoveComplete(index, value);
         }
 
+        protected override void OnSetComplete(int index, object oldValue, object newValue)
+        {
+            // An indexer assignment replaces the section: the old one is detached and reported as
+            // removed, the new one attached and reported as added.
+            this.OnRemoveComplete(index, oldValue);
+            this.OnInsertComplete(index, newValue);
+            base.OnSetComplete(index, oldValue, newValue);
+        }
+
         protected override void OnClear()
         {
             // CollectionBase.Clear skips OnRemoveComplete, so every section is detached and
