@@ -129,8 +129,10 @@ public class UIElementsTests
         Assert.Equal(70, bar.Value);
         Assert.Equal("70 of 110", bar.DisplayText);
         bar.ShowText = false;
-        bar.BarStyle = ProgressBarBarStyle.ContinuousBlocks;
         Bitmap b = host.Paint();
+        Assert.True(Count(b, new Rectangle(5, 10, 56, 1), c => !Green(c)) == 0 && !Green(b.GetPixel(100, 10)));   // one fill, no gaps
+        bar.BarStyle = ProgressBarBarStyle.ContinuousBlocks;
+        b = host.Paint();
         Assert.True(Green(b.GetPixel(5, 10)) && Green(b.GetPixel(56, 10)) && !Green(b.GetPixel(100, 10)));
 
         bar.Orientation = Orientation.Vertical;
@@ -176,8 +178,8 @@ public class UIElementsTests
         bar.ProgressBackground.BorderThickness = 4;    // the bar is painted inside this border
         bar.Value = 25;
         host.Invalid.Clear();
-        bar.Value = 50;                                // five blocks, painted from x 6 to 64
-        Assert.Contains(host.Invalid, r => r.Left <= 6 && r.Right >= 64);
+        bar.Value = 50;                                // painted from x 6 to 60
+        Assert.Contains(host.Invalid, r => r.Left <= 6 && r.Right >= 60);
     }
 
     [Fact]

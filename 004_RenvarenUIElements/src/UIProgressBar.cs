@@ -1050,12 +1050,12 @@ namespace Renvaren.UIElements
 						if (m_orientation == Orientation.Horizontal)
 							style &= ~(RoundedCornerStyles.BottomLeft | RoundedCornerStyles.TopLeft);
 						else
-							style &= ~(RoundedCornerStyles.TopLeft | RoundedCornerStyles.TopRight);
+							style &= ~(RoundedCornerStyles.BottomLeft | RoundedCornerStyles.BottomRight);
 					}
 					else if (m_orientation == Orientation.Horizontal)
 						style &= ~(RoundedCornerStyles.BottomRight | RoundedCornerStyles.TopRight);
 					else
-						style &= ~(RoundedCornerStyles.BottomLeft | RoundedCornerStyles.BottomRight);
+						style &= ~(RoundedCornerStyles.TopLeft | RoundedCornerStyles.TopRight);
 				}
 			}
 			else if (progressCornerRadius < 0)
@@ -1064,11 +1064,11 @@ namespace Renvaren.UIElements
 			}
 			m_progressFill.SetCornerRound(progressCornerRadius, style);
 
-			if (_barStyle == ProgressBarBarStyle.Continuous || _barStyle == ProgressBarBarStyle.ContinuousBlocks)
+			if (_barStyle == ProgressBarBarStyle.ContinuousBlocks)
 			{
 				Rectangle barRect = clientRect;
-				// Both Continuous and ContinuousBlocks measure in block mode. The solid-fill path
-				// therefore draws block-sized pieces.
+				// ContinuousBlocks measures in block mode. The solid-fill path therefore draws
+				// block-sized pieces; Continuous is drawn as one fill below.
 				if (CalculateBarRectangle(ref barRect, true))
 				{
 					if (progressCornerRadius > 0)
@@ -1544,7 +1544,7 @@ namespace Renvaren.UIElements
 			int value = m_value;
 			bool res = true;
 			m_value = pos;
-			if (_barStyle == ProgressBarBarStyle.Continuous || _barStyle == ProgressBarBarStyle.ContinuousBlocks)
+			if (_barStyle == ProgressBarBarStyle.ContinuousBlocks)
 			{
 				bar = barRect;
 				res = CalculateBarRectangle(ref bar, true);
