@@ -112,9 +112,9 @@ namespace Renvaren.UIElements
 			DateTime oldFirstDate = m_firstDate;
 
 			m_firstDate = firstDate;
-			// TimeSpan.Days truncates toward zero, so part days count as zero. A first date in the
-			// future gives zero or a negative index that no row reaches.
-			m_todayIndex = (DateTime.Now - m_firstDate).Days;
+			// Counted in whole dates, so a first date in the future, even tomorrow, gives a
+			// negative index that no row reaches.
+			m_todayIndex = (DateTime.Today - m_firstDate.Date).Days;
 			// Item count is the whole days between the dates, so 1 to 31 January gives 30 items.
 			return (base.SetItemCount(0, (lastDate - m_firstDate).Days, 1) || oldFirstDate != m_firstDate);
 		}

@@ -54,10 +54,9 @@ namespace Renvaren.UIElements
         private Alignment m_textAlignment = Alignment.BottomRight;
 
         /// <summary>
-        /// 60 matches the serialization default only at 100% DPI; at 150%, DPIScaleX(60) would be
-        /// 90, so an unscaled 60 would still be written out.
+        /// Starts at the serialization default, 60 scaled to the screen DPI (90 at 150%).
         /// </summary>
-        internal int m_LabelWidth = 60;
+        internal int m_LabelWidth = Constants.DPIScaleX(60);
 
         public OptionSection(OptionSectionCollection owner)
             : base()

@@ -72,9 +72,9 @@ namespace Renvaren.UIElements.Design
 						// Line Location is in content coordinates; subtracting the scroll offset
 						// gives the position in the visible area.
 						int pos = (int)ReflectionHelper.GetProperty(mColumns[i], "Location") - pScroll.X;
-						if(pos < rect.Left)
+						if(pos < 0)
 							continue;
-						if (pos > rect.Right)
+						if (pos > rect.Width)
 							break;
 						pe.Graphics.DrawLine(this.PaddingPen, rect.Left + pos, rect.Top, rect.Left + pos, rect.Bottom);
 					}
@@ -82,9 +82,9 @@ namespace Renvaren.UIElements.Design
 					for (int i = 1; i < mRows.Count; ++i)
 					{
 						int pos = (int)ReflectionHelper.GetProperty(mRows[i], "Location") - pScroll.Y;
-						if (pos < rect.Top)
+						if (pos < 0)
 							continue;
-						if (pos > rect.Bottom)
+						if (pos > rect.Height)
 							break;
 						pe.Graphics.DrawLine(this.PaddingPen, rect.Left, rect.Top + pos, rect.Right, rect.Top + pos);
 					}

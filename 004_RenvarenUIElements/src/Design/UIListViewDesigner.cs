@@ -31,6 +31,8 @@ namespace Renvaren.UIElements.Design
 		{
 			if(disposing && this.ComponentChangeService != null)
 				this.ComponentChangeService.ComponentChanged -= new ComponentChangedEventHandler(OnComponentChanged);
+			if(disposing && m_borderPen != null)
+				m_borderPen.Dispose();
 			base.Dispose(disposing);
 		}
 
@@ -129,7 +131,7 @@ namespace Renvaren.UIElements.Design
 				ApplyTemplateLayout(value);
 				// The replaced template is handed back to this element's parent so it stays in the
 				// tree after leaving its slot.
-				if (template != null)
+				if (template != null && template != value)
 					ReflectionHelper.SetProperty(template, "Parent", this.ParentElement);
 			}
 		}
@@ -151,7 +153,7 @@ namespace Renvaren.UIElements.Design
 				IComponent template = this.AlternateDataTemplate;
 				ReflectionHelper.SetProperty(this.Component, "AlternateDataTemplate", value);
 				ApplyTemplateLayout(value);
-				if (template != null)
+				if (template != null && template != value)
 					ReflectionHelper.SetProperty(template, "Parent", this.ParentElement);
 			}
 		}
@@ -173,7 +175,7 @@ namespace Renvaren.UIElements.Design
 				IComponent template = this.SelectedDataTemplate;
 				ReflectionHelper.SetProperty(this.Component, "SelectedDataTemplate", value);
 				ApplyTemplateLayout(value);
-				if (template != null)
+				if (template != null && template != value)
 					ReflectionHelper.SetProperty(template, "Parent", this.ParentElement);
 			}
 		}
