@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Renvaren.Drawing;
 using Renvaren.UIElements;
@@ -171,9 +172,11 @@ public class UIElementsTests
     {
         var bar = new UIProgressBar { ShowText = false, Value = 80 };
         var host = new Host(bar, 120, 20);
+        Bitmap b = host.Paint();
+        int painted = Enumerable.Range(0, 120).Last(x => Green(b.GetPixel(x, 10)));
         host.Invalid.Clear();
         bar.Value = 20;
-        Assert.Contains(host.Invalid, r => r.Left <= 40 && r.Right >= 90);
+        Assert.Contains(host.Invalid, r => r.Left <= 40 && r.Right > painted);    // every pixel the fill covered
         bar.ProgressBackground.BorderColor = Color.Black;
         bar.ProgressBackground.BorderThickness = 4;    // the bar is painted inside this border
         bar.Value = 25;

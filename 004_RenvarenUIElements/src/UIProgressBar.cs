@@ -739,12 +739,13 @@ namespace Renvaren.UIElements
 
                 if (!fullInvalidate)
                 {
-                    // When text is hidden and both rectangles are known, only their union is
-                    // repainted rather than the whole bar.
+                    // When text is hidden and both rectangles are known, only their union, one
+                    // pixel wider and taller for Mono's path fill, is repainted rather than the
+                    // whole bar.
                     barRect.X = (newRect.X < oldRect.X) ? newRect.X : oldRect.X;
                     barRect.Y = (newRect.Y < oldRect.Y) ? newRect.Y : oldRect.Y;
-                    barRect.Width = (((newRect.Right > oldRect.Right) ? newRect.Right : oldRect.Right) - barRect.X);
-                    barRect.Height = (((newRect.Bottom > oldRect.Bottom) ? newRect.Bottom : oldRect.Bottom) - barRect.Y);
+                    barRect.Width = (((newRect.Right > oldRect.Right) ? newRect.Right : oldRect.Right) - barRect.X) + 1;
+                    barRect.Height = (((newRect.Bottom > oldRect.Bottom) ? newRect.Bottom : oldRect.Bottom) - barRect.Y) + 1;
                 }
                 Invalidate(barRect);
             }
@@ -1624,16 +1625,17 @@ namespace Renvaren.UIElements
 				Rectangle oldRect = Rectangle.Empty;
 				Rectangle newRect = Rectangle.Empty;
 
-				// Union of the old and new bar rectangles. For example, a bar growing from width
-				// 40 to 60 at the same X gives a repaint rectangle 60 wide starting at that X. If
-				// either rectangle cannot be computed, the whole bar rectangle is repainted
-				// instead.
+				// Union of the old and new bar rectangles, one pixel wider and taller for Mono's
+				// path fill, which covers one pixel more to the right and below. For example, a bar
+				// growing from width 40 to 60 at the same X gives a repaint rectangle 61 wide
+				// starting at that X. If either rectangle cannot be computed, the whole bar
+				// rectangle is repainted instead.
 				if (GetBarRectangle(oldPos, barRect, ref oldRect) && GetBarRectangle(m_value, barRect, ref newRect))
 				{
 					barRect.X = (newRect.X < oldRect.X) ? newRect.X : oldRect.X;
 					barRect.Y = (newRect.Y < oldRect.Y) ? newRect.Y : oldRect.Y;
-					barRect.Width = (((newRect.Right > oldRect.Right) ? newRect.Right : oldRect.Right) - barRect.X);
-					barRect.Height = (((newRect.Bottom > oldRect.Bottom) ? newRect.Bottom : oldRect.Bottom) - barRect.Y);
+					barRect.Width = (((newRect.Right > oldRect.Right) ? newRect.Right : oldRect.Right) - barRect.X) + 1;
+					barRect.Height = (((newRect.Bottom > oldRect.Bottom) ? newRect.Bottom : oldRect.Bottom) - barRect.Y) + 1;
 				}
 				Invalidate(barRect);
 			}
