@@ -158,9 +158,10 @@ namespace LightMonitor
             return 1;
         });
 
+        // A device's user dark is the ambient level last measured on it (setuserdark_all too: it measures none).
         public int setuserdark(string device) => with(device, -1, m => { if (double.IsNaN(m.Zero)) return -1; m.Dark = m.Zero; return 0; });
         public int useuserdark(string device) => with(device, -1, m => { m.UseDark = true; return 0; });
-        public int setuserdark_all(string[] devices) => devices.Count(d => setambientlevel(d) == 0 || setuserdark(d) != 0 || useuserdark(d) != 0);
+        public int setuserdark_all(string[] devices) => devices.Count(d => setuserdark(d) != 0 || useuserdark(d) != 0);
         public int clearambientlevel(string device) => with(device, -1, m => { m.Zero = double.NaN; m.Dark = 0; m.UseDark = false; return 0; });
         public int eraselogdata(string device) => with(device, -1, m => { m.Log = null; return 0; });
 
