@@ -9,7 +9,8 @@ using Xunit;
 // Form1's jobs, each from the program's start (LightMonitorFixture), then the rules they rest on.
 // Not driven here because they always show a message box or a file dialog: About, Auto-Set Fixed Range
 // Selection, Erase Data > Selected Device, Flash Profile's Save Data To File and saving to a chosen file.
-// Repeating Profile's Save Data To File is driven, its message box closed by a timer.
+// Repeating Profile's Save Data To File is driven, its message box closed by a timer, as are
+// the error boxes of a capture file that does not open and of a profile without data.
 public class LightMonitorTests
 {
     static string Home(params string[] path) => Path.Combine(new[] { Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Flash" }.Concat(path).ToArray());
@@ -73,12 +74,15 @@ public class LightMonitorTests
     {
         using (var lm = new LightMonitorFixture())
         {
-            lm.Select("C3");
+            lm.Select("B2");
             lm.Check("B2", "C3");
+            // The selected device comes first; the live reading stays off while the next device's range is set.
+            bool polling = false;
+            lm.Get<ComboBox>("SelectedDeviceRangeSelectionCB").SelectedIndexChanged += (s, e) => polling |= lm.Get<bool>("pr_doBackgroundWorker");
             lm.Get<ComboBox>("CheckedDevicesRangeSelectionCB").SelectedIndex = 6;
             foreach (var d in new[] { "B2", "C3" })
                 Assert.Equal((2u, 2), (lm.Rtg.getfeedbackresnumber(d), lm.Rtg.get_flash_voltage_sensitivity(d)));
-            Assert.Equal(6, lm.Get<ComboBox>("SelectedDeviceRangeSelectionCB").SelectedIndex);
+            Assert.Equal((6, false), (lm.Get<ComboBox>("SelectedDeviceRangeSelectionCB").SelectedIndex, polling));
             Assert.Equal(0u, lm.Rtg.getfeedbackresnumber("A1"));
         }
     }
@@ -91,7 +95,7 @@ public class LightMonitorTests
             lm.Click("MainZeroButton");
             Assert.Equal(0, lm.Rtg.getcurrent("A1"));
             Assert.Equal(5e-8, lm.Rtg.getcurrent("D4"));
-            lm.Check("D4");
+            lm.Check("A1", "D4");   // D4 measured after A1's measurement succeeded
             lm.Click("CheckedDevicesZeroButton");
             Assert.Equal(0, lm.Rtg.getcurrent("D4"));
         }
@@ -113,6 +117,11 @@ public class LightMonitorTests
             lm.Get<CheckBox>("checked_devices_5V_bias_CB").Checked = false;
             Assert.False(lm.Rtg.get5vbias("C3") || lm.Get<CheckBox>("selected_device_5V_bias_CB").Checked);
             Assert.True(lm.Rtg.get5vbias("D4"));
+            // The selected device's box already shows the checked devices' new bias; its next click still sends bias.
+            lm.Get<CheckBox>("selected_device_5V_bias_CB").Checked = true;
+            lm.Get<CheckBox>("checked_devices_5V_bias_CB").Checked = true;
+            lm.Get<CheckBox>("selected_device_5V_bias_CB").Checked = false;
+            Assert.False(lm.Rtg.get5vbias("C3"));
         }
     }
 
@@ -166,6 +175,16 @@ public class LightMonitorTests
     {
         using (var lm = Capturing())
         {
+            // A folder in the way of the file's name: the start says it failed and the button offers a start again.
+            var blocks = Enumerable.Range(-1, 8).Select(i => Home("Reports", "Flash Capture " + DateTime.Now.AddSeconds(i).ToString("dd-MMM-yyyy HHmmss") + ".csv")).ToList();
+            blocks.ForEach(d => Directory.CreateDirectory(d));
+            int boxes = 0;
+            using (var timer = new Timer { Interval = 200, Enabled = true })
+            {
+                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != lm.Form).ToList().ForEach(f => { boxes++; f.Close(); });
+                try { lm.Click("FlashCaptureSaveToFileButton"); } finally { blocks.ForEach(d => Directory.Delete(d)); }
+            }
+            Assert.Equal((1, "Start Saving To File"), (boxes, lm.Get<Button>("FlashCaptureSaveToFileButton").Text));
             var before = Directory.Exists(Home("Reports")) ? Directory.GetFiles(Home("Reports")) : new string[0];
             lm.Click("FlashCaptureSaveToFileButton");
             Assert.Equal("Stop Saving To File", lm.Get<Button>("FlashCaptureSaveToFileButton").Text);
@@ -195,6 +214,24 @@ public class LightMonitorTests
             Assert.Equal(new[] { "B2", "C3" }, chart.Series.Select(s => s.LegendText));
             Assert.Equal(new[] { "B2", "C3" }, new[] { table.Columns[1].HeaderText, table.Columns[2].HeaderText });
             Assert.InRange(chart.Series[1].Points.Max(p => p.YValues[0]), 5.9e-8, 6.1e-8);
+            // The flash lies after the samples taken, so none is above the minimum: one message, then live readings again.
+            lm.Check("B2");
+            lm.Rtg.usecalfactor("B2", 1, false);
+            lm.Get<RadioButton>("FlashTriggerLightLevelButton").Checked = true;
+            lm.Get<TextBox>("FlashTriggerLightLevelTB").Text = "1";
+            lm.Get<NumericUpDown>("FlashTriggerLightLevelPrelayUD").Value = 20;
+            lm.Get<NumericUpDown>("FlashIntegrationTimeUD").Value = 10;
+            lm.Get<CheckBox>("FlashSaveOnlyAboveMinCB").Checked = true;
+            int boxes = 0;
+            using (var timer = new Timer { Interval = 200, Enabled = true })
+            {
+                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != lm.Form).ToList().ForEach(f => { boxes++; f.Close(); });
+                lm.Click("CapturePlusProfileCheckedButton");
+            }
+            var display = lm.Get<TextBox>("MainDataDisplayTB");
+            display.Text = "";
+            Assert.Equal(1, boxes);
+            Assert.True(lm.Pump(() => display.Text != ""));
         }
     }
 

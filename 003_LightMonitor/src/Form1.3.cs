@@ -137,16 +137,15 @@ namespace LightMonitor
                     pr_rtg.usefeedbackres(pr_checked_devices[n], 0, false, false, false);
                 }
                 Module1.Sleep(3000);
-                // The loop stops at the first device whose ambient level reports nonzero, and
-                // later devices are not measured. With 3 devices where the second succeeds, method
-                // ends at 1 and the third is skipped. If none succeed, method ends at 3 and no
-                // user dark is applied.
+                // Every device's ambient level is measured, and measured counts the devices
+                // whose measurement reports nonzero. If none succeed, no user dark is applied.
+                int measured = 0;
                 for (method = 0; method < pr_checked_devices.Length; method++)
                 {
-                    if (pr_rtg.setambientlevel(pr_checked_devices[method]) != 0) break;
+                    if (pr_rtg.setambientlevel(pr_checked_devices[method]) != 0) measured++;
                 }
                 sel = pr_checked_devices; 
-                if (method < sel.Length) 
+                if (measured > 0) 
                 {
                     // user dark set on at least one unit, apply to all
                     pr_rtg.setuserdark_all(sel);
@@ -309,15 +308,13 @@ namespace LightMonitor
                                 err = true;
                             else
                             {
-                                // Changing SelectedIndex raises
-                                // SelectedDeviceRangeSelectionCB_SelectedIndexChanged only when
-                                // the index actually differs. That handler applies the same range
-                                // to the selected device again and sets pr_doBackgroundWorker to
-                                // true before control comes back to this loop.
+                                // The selected-device combo is set quietly, so its handler
+                                // neither applies the same range to the selected device again nor
+                                // sets pr_doBackgroundWorker to true in the middle of this loop.
                                 if (pr_checked_devices[method] == pr_selected_device)
                                 {
                                     // set the selected device display
-                                    SelectedDeviceRangeSelectionCB.SelectedIndex = CheckedDevicesRangeSelectionCB.SelectedIndex;
+                                    set_quietly(() => SelectedDeviceRangeSelectionCB.SelectedIndex = CheckedDevicesRangeSelectionCB.SelectedIndex);
                                 }
                                 // Sensitivity is set only on devices whose resistor change
                                 // returned 0.
@@ -759,8 +756,9 @@ namespace LightMonitor
 
                 if (!string.IsNullOrEmpty(filename))
                 {
-                    // pr_recording is set before the file opens. The header is Date-Time followed
-                    // by each column header, so columns A and B give "Date-Time,A,B".
+                    // pr_recording is set before the file opens and cleared again if it does not
+                    // open. The header is Date-Time followed by each column header, so columns A
+                    // and B give "Date-Time,A,B".
                     pr_recording = true;
                     try
                     {
@@ -775,6 +773,9 @@ namespace LightMonitor
                     catch (Exception ex)
                     {
                         String err = ex.Message;
+                        pr_recording = false;
+                        FlashCaptureSaveToFileButton.Text = "Start Saving To File";
+                        System.Windows.Forms.MessageBox.Show("Error starting save function.");
                     }
                 }
                 else
@@ -919,9 +920,10 @@ namespace LightMonitor
                         }
                         else
                         {
-                            if (pr_checked_devices[n] == pr_selected_device)
+                            if (pr_checked_devices[n] == pr_selected_device && selected_device_5V_bias_CB.Checked == false)
                             {
-                                // This syncs the selected-device box without a second device call.
+                                // This syncs the selected-device box without a second device call,
+                                // and only when the box flips, so the one-shot flag is consumed.
                                 pr_ignore_change = true;
                                 selected_device_5V_bias_CB.Checked = true;
                             }
@@ -935,7 +937,7 @@ namespace LightMonitor
                         }
                         else
                         {
-                            if (pr_checked_devices[n] == pr_selected_device)
+                            if (pr_checked_devices[n] == pr_selected_device && selected_device_5V_bias_CB.Checked == true)
                             {
                                 pr_ignore_change = true;
                                 selected_device_5V_bias_CB.Checked = false;

@@ -413,8 +413,8 @@ namespace LightMonitor
 
 
             // Stops the background worker and waits 500 ms so its device traffic does not overlap
-            // the log download. The early returns below leave the worker off and the message panel
-            // visible.
+            // the log download. The early returns below turn it back on too, and the caller hides
+            // the message panel.
             this.pr_doBackgroundWorker = false;
             Module1.Sleep(500);
 
@@ -444,12 +444,14 @@ namespace LightMonitor
             if (return_val == 1)
             {
                 MessageBox.Show("Error stopping the capture/logging function on one or more devices");
+                this.pr_doBackgroundWorker = true;
                 return 1;
             }
 
             if (return_val == 2)
             {
                 MessageBox.Show("Error parsing data on one or more devices");
+                this.pr_doBackgroundWorker = true;
                 return 1;
             }
 
@@ -463,6 +465,7 @@ namespace LightMonitor
             if (return_val == 4)
             {
                 MessageBox.Show("No data captured");
+                this.pr_doBackgroundWorker = true;
                 return 1;
             }
 
