@@ -241,9 +241,8 @@ namespace LightMonitor
                         FlashProfileErrorLabel.Text = "A valid Factor must be selected to detect flash light level.";
                         break;
                     default:
-                        // For an unknown code the error cell shows the up-front time, which
-                        // getflash has not filled on this path, so it keeps its initial 0.0.
-                        FlashResultsDGV.Rows[0].Cells[1].Value = string.Format("Error({0:N0})", up_front_time);
+                        // For an unknown code the error cell shows the code itself.
+                        FlashResultsDGV.Rows[0].Cells[1].Value = string.Format("Error({0:N0})", flash_rtg_result);
                         FlashCaptureErrorLabel.Text = "Unknown error detected.";
                         FlashProfileErrorLabel.Text = "Unknown error detected.";
                         break;
@@ -426,11 +425,11 @@ namespace LightMonitor
                 // read as a percent.
                 flash_capture_result = (int)capture_selected_device(false, true, 0);
 
-                // A timeout on any index other than zero does not stop the sweep, so the loop
-                // moves on to the next lower index.
+                // A timeout on any index other than the last (1) does not stop the sweep, so the
+                // loop moves on to the next lower index.
                 if (flash_capture_result == -512)
                     {
-                    if (d == 0)   /* No Trigger found */
+                    if (d == 1)   /* No Trigger found */
                         {
                         flash_capture_description = "Trigger not sensed within Timeout period.";
                         flash_capture_description = flash_capture_description + "\r\n\r\nRestoring range and sensitivity settings to defaults.";
@@ -511,13 +510,13 @@ namespace LightMonitor
                     }
                 }
 
-            // Reached when every index in the sweep ended with a timeout, or with a percent of 5
-            // or less or 95 or more.
+            // Reached when every index in the sweep ended with a percent of 5 or less or 95 or
+            // more, or with a timeout before the last index.
             MessageBox.Show("Signal still saturated.  Using lowest gain settings.");
             SelectedDeviceRangeSelectionCB.SelectedIndex = 1;
             if (pr_checked_devices != null)
                 {
-                CheckedDevicesRangeSelectionCB.SelectedIndex = 0;
+                CheckedDevicesRangeSelectionCB.SelectedIndex = 1;
                 }
             DefaultMessagePanel.Visible = false;
             return -3;

@@ -543,16 +543,15 @@ namespace LightMonitor
                 udp_port = pr_rtg.get_udp_port(dev);
                 com_port = pr_rtg.get_com_port(dev);
 
-                // A null IP address means a COM connection, and otherwise the UDP port is shown.
-                // N0 formatting adds group separators, so 5000 prints as 5,000 under an en-US
-                // culture.
+                // A null IP address means a COM connection, and otherwise the UDP port is shown,
+                // without group separators, so port 5001 prints as 5001.
                 if (ip_address == null)
                 {
                     v += "COM" + string.Format("{0:N0}", com_port) + ", Serial Number=" + s1 + ", Model Name=" + mname + ", Firmware Version=" + fver + ", Friendly Name=" + fname + "\r\n";
                 }
                 else
                 {
-                    v += "IP " + ip_address + ":" + string.Format("{0:N0}", udp_port) + ", Serial Number=" + s1 + ", Model Name=" + mname + ", Firmware Version=" + fver + ", Friendly Name=" + fname + "\r\n";
+                    v += "IP " + ip_address + ":" + string.Format("{0:D}", udp_port) + ", Serial Number=" + s1 + ", Model Name=" + mname + ", Firmware Version=" + fver + ", Friendly Name=" + fname + "\r\n";
                 }
             }
             MessageBox.Show(v);
@@ -803,7 +802,7 @@ namespace LightMonitor
             DefaultMessagePanel.Visible = true;
             DefaultProgressBar.Visible = true;
             DefaultProgressBar.Minimum = 1;
-            DefaultProgressBar.Maximum = DeviceTreeView.Nodes.Count;
+            DefaultProgressBar.Maximum = Math.Max(1, DeviceTreeView.Nodes.Count);
             DefaultProgressBar.Value = 1;
             DefaultProgressBar.Step = 1;
             System.Windows.Forms.Application.DoEvents();
