@@ -181,7 +181,7 @@ public class LightMonitorTests
             int boxes = 0;
             using (var timer = new Timer { Interval = 200, Enabled = true })
             {
-                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != lm.Form).ToList().ForEach(f => { boxes++; f.Close(); });
+                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => { boxes++; f.Close(); });
                 try { lm.Click("FlashCaptureSaveToFileButton"); } finally { blocks.ForEach(d => Directory.Delete(d)); }
             }
             Assert.Equal((1, "Start Saving To File"), (boxes, lm.Get<Button>("FlashCaptureSaveToFileButton").Text));
@@ -225,7 +225,7 @@ public class LightMonitorTests
             int boxes = 0;
             using (var timer = new Timer { Interval = 200, Enabled = true })
             {
-                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != lm.Form).ToList().ForEach(f => { boxes++; f.Close(); });
+                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => { boxes++; f.Close(); });
                 lm.Click("CapturePlusProfileCheckedButton");
             }
             var display = lm.Get<TextBox>("MainDataDisplayTB");
