@@ -9,7 +9,7 @@ using Xunit;
 // Form1's jobs, each from the program's start (LightMonitorFixture), then the rules they rest on.
 // Not driven here because they always show a message box or a file dialog: About, Auto-Set Fixed Range
 // Selection, Erase Data > Selected Device, Flash Profile's Save Data To File and saving to a chosen file.
-// Repeating Profile's Save Data To File is driven, its message box closed by a timer, as are
+// Repeating Profile's Save Data To File is driven, its message box and file dialog closed by a timer, as are
 // the error boxes of a capture file that does not open and of a profile without data.
 public class LightMonitorTests
 {
@@ -353,7 +353,8 @@ public class LightMonitorTests
         using (var lm = new LightMonitorFixture())
         using (var timer = new Timer { Interval = 200, Enabled = true })
         {
-            timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != lm.Form).ToList().ForEach(f => f.Close());
+            int closed = 0;
+            timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => { closed++; f.Close(); });
             lm.Click("RepeatingProfileSaveToFileButton");
             var file = Directory.GetFiles(Home("Reports"), "Repeating Profile *.csv").Single();
             Assert.Equal(new[] { "Time (secs),Device 1" }, File.ReadAllLines(file));
@@ -361,6 +362,11 @@ public class LightMonitorTests
             File.Delete(file);
             lm.Click("RepeatingProfileSaveToFileButton");
             Assert.Equal(new[] { "Time (secs),Device 1" }, File.ReadAllLines(Directory.GetFiles(Home("Reports"), "Repeating Profile *.csv").Single()));
+            // The file dialog closed without a name: no message that the file has been saved.
+            lm.Get<CheckBox>("RepeatingProfileAutoFilenameCB").Checked = false;
+            closed = 0;
+            lm.Click("RepeatingProfileSaveToFileButton");
+            Assert.Equal(1, closed);
         }
     }
 

@@ -693,6 +693,7 @@ namespace LightMonitor
                 {
                     status = mycore.write_datagridview_to_file(savedlg.FileName, FlashProfileDGV, true);
                 }
+                else return;   // dialog cancelled: nothing saved, nothing to report
             }
 
             if(status == 0)
@@ -1080,6 +1081,7 @@ namespace LightMonitor
                 {
                     status = mycore.write_datagridview_to_file(savedlg.FileName, getpeak_dgv, false);
                 }
+                else return;   // dialog cancelled: nothing saved, nothing to report
             }
 
             if (status == 0)
