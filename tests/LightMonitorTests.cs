@@ -16,6 +16,14 @@ public class LightMonitorTests
     static string Home(params string[] path) => Path.Combine(new[] { Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Flash" }.Concat(path).ToArray());
     static string Cell(DataGridView grid, int row, int col) => grid.Rows[row].Cells[col].Value as string;
 
+    // A started timer that closes each message box or dialog a job opens, calling closed for each one.
+    static Timer ClosingBoxes(Action closed)
+    {
+        var timer = new Timer { Interval = 200, Enabled = true };
+        timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => { closed(); f.Close(); });
+        return timer;
+    }
+
     [Fact]
     public void DeviceTreeListsEveryDeviceAndFollowsSelectionAndChecks()
     {
@@ -179,9 +187,8 @@ public class LightMonitorTests
             var blocks = Enumerable.Range(-1, 8).Select(i => Home("Reports", "Flash Capture " + DateTime.Now.AddSeconds(i).ToString("dd-MMM-yyyy HHmmss") + ".csv")).ToList();
             blocks.ForEach(d => Directory.CreateDirectory(d));
             int boxes = 0;
-            using (var timer = new Timer { Interval = 200, Enabled = true })
+            using (ClosingBoxes(() => boxes++))
             {
-                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => { boxes++; f.Close(); });
                 try { lm.Click("FlashCaptureSaveToFileButton"); } finally { blocks.ForEach(d => Directory.Delete(d)); }
             }
             Assert.Equal((1, "Start Saving To File"), (boxes, lm.Get<Button>("FlashCaptureSaveToFileButton").Text));
@@ -223,9 +230,8 @@ public class LightMonitorTests
             lm.Get<NumericUpDown>("FlashIntegrationTimeUD").Value = 10;
             lm.Get<CheckBox>("FlashSaveOnlyAboveMinCB").Checked = true;
             int boxes = 0;
-            using (var timer = new Timer { Interval = 200, Enabled = true })
+            using (ClosingBoxes(() => boxes++))
             {
-                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => { boxes++; f.Close(); });
                 lm.Click("CapturePlusProfileCheckedButton");
             }
             var display = lm.Get<TextBox>("MainDataDisplayTB");
@@ -350,11 +356,10 @@ public class LightMonitorTests
     [Fact]
     public void RepeatingProfileSavesAnEmptyTableAsTheHeaderOnly()
     {
+        int closed = 0;
         using (var lm = new LightMonitorFixture())
-        using (var timer = new Timer { Interval = 200, Enabled = true })
+        using (ClosingBoxes(() => closed++))
         {
-            int closed = 0;
-            timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => { closed++; f.Close(); });
             lm.Click("RepeatingProfileSaveToFileButton");
             var file = Directory.GetFiles(Home("Reports"), "Repeating Profile *.csv").Single();
             Assert.Equal(new[] { "Time (secs),Device 1" }, File.ReadAllLines(file));
