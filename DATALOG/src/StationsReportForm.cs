@@ -55,7 +55,7 @@ namespace DATALOG
             {
                 try
                 {
-                    this.Dispose_StackWalk();
+                    this.dispose_components();
                 }
                 finally
                 {
@@ -68,7 +68,7 @@ namespace DATALOG
             }
         }
 
-        private void Dispose_StackWalk()
+        private void dispose_components()
         {
             IContainer container = this.components;
             if (container != null)
@@ -202,10 +202,10 @@ namespace DATALOG
 
             // Fixed capacity of 20 stations, each with room for every record of the file plus one
             // slot for the -1.0 end marker written after its last sample.
-            Double[][] temp = new Double[20][];
+            Double[][] stations = new Double[20][];
             for (int k = 0; k < 20; k++)
             {
-                temp[k] = new Double[irradiance_records.Length + 1];
+                stations[k] = new Double[irradiance_records.Length + 1];
             }
 
             int[] Exposure_in_Seconds = new int[20];
@@ -246,14 +246,14 @@ namespace DATALOG
                 {
                     // The record that closes a station is not stored in any station; it only
                     // becomes the new anchor, so the next station starts with the record after it.
-                    temp[current_station][samples_read] = -1.0;
+                    stations[current_station][samples_read] = -1.0;
                     current_station++;
                     samples_read = 0;
                     current_timestamp = time_stamp;
                 }
                 else
                 {
-                    temp[current_station][samples_read] = record.calibrated_reading;
+                    stations[current_station][samples_read] = record.calibrated_reading;
                     samples_read++;
                 }
 
@@ -270,14 +270,14 @@ namespace DATALOG
             // Terminate the last, still open station; when the loop broke at 20 stations every
             // station already has its marker.
             if (!all_stations_read)
-                temp[current_station][samples_read] = -1.0;
+                stations[current_station][samples_read] = -1.0;
 
             total_stations = current_station + 1;
 
             // station_chart_data is replaced only when this run produced stations; otherwise the
             // previous run's data is kept.
             if (total_stations > 0)
-                station_chart_data = temp;
+                station_chart_data = stations;
 
             return total_stations;
         }
@@ -287,10 +287,10 @@ namespace DATALOG
             // Generated charts and labels are all placed below the file group box, so anything
             // lower than it is treated as report output. They are disposed, which also removes them,
             // so repeated reports do not add more controls.
-            foreach (Control CC in new ArrayList(this.Controls))
+            foreach (Control control in new ArrayList(this.Controls))
             {
-                if (CC.Bottom > DataFileGroupBox.Bottom)
-                    CC.Dispose();
+                if (control.Bottom > DataFileGroupBox.Bottom)
+                    control.Dispose();
             }
         }
 
@@ -390,14 +390,14 @@ namespace DATALOG
 
         private void display_calculated_data_labels(int total_stations)
         {
-            double temp;
+            double reading;
             int total_samples;
             double max_irradiance, sum_of_irradiance, avg_irradiance;
             double exposure_time_seconds;
             double[] maxs = new double[total_stations];
             double[] averages = new double[total_stations];
             double[] exposures = new double[total_stations];
-            double[] exposure_blueFlags = new double[total_stations];
+            double[] exposure_times = new double[total_stations];
 
             display_report_date();
 
@@ -419,17 +419,17 @@ namespace DATALOG
                 {
                     do
                     {
-                        temp = station[j];
+                        reading = station[j];
                         
-                        if (temp == -1.0)
+                        if (reading == -1.0)
                             break;
 
                         total_samples++;
 
-                        if (temp > max_irradiance)
-                            max_irradiance = temp;
+                        if (reading > max_irradiance)
+                            max_irradiance = reading;
 
-                        sum_of_irradiance = temp + sum_of_irradiance;
+                        sum_of_irradiance = reading + sum_of_irradiance;
 
                         j++;
                     }
@@ -453,7 +453,7 @@ namespace DATALOG
 
                 // The displayed exposure time is the sample count times that same first-record
                 // period.
-                exposure_blueFlags[i] = irradiance_records[0].sample_period * exposure_time_seconds;
+                exposure_times[i] = irradiance_records[0].sample_period * exposure_time_seconds;
 
                 display_label(stations_dgv.Rows[i].Cells[1].Value.ToString(),
                     12, true, i, 0);
@@ -467,7 +467,7 @@ namespace DATALOG
                 display_label("Average Irradiance = " + get_scientific_notation((float)averages[i]),
                    10, false, i, 3);
 
-                display_label("Exposure Time = " + string.Format("{0:0.##}", (float)exposure_blueFlags[i]) + " seconds",
+                display_label("Exposure Time = " + string.Format("{0:0.##}", (float)exposure_times[i]) + " seconds",
                    10, false, i, 4);
             }
         }
@@ -607,16 +607,16 @@ namespace DATALOG
 
         private void DataFilenameBrowseButton_Click(object sender, EventArgs e)
         {
-            System.Windows.Forms.OpenFileDialog Here = new OpenFileDialog();
+            System.Windows.Forms.OpenFileDialog open_file_dialog = new OpenFileDialog();
 
-            if (Here.ShowDialog() == DialogResult.OK)
+            if (open_file_dialog.ShowDialog() == DialogResult.OK)
             {
-                DataFilenameTextBox.Text = Here.FileName;
+                DataFilenameTextBox.Text = open_file_dialog.FileName;
 
                 clear_prior_charts();
             }
 
-            Here.Dispose();
+            open_file_dialog.Dispose();
         }
 
         private void draw_charts(int total_stations)
@@ -645,14 +645,14 @@ namespace DATALOG
                 var y_values = new List<double>();
                 int k = 0;
 
-                var temp = station_chart_data[i];
+                var station = station_chart_data[i];
 
-                int length = temp.Length;
+                int length = station.Length;
                 if (0 < length)
                 {
                     do
                     {
-                        if (temp[k] == -1.0)
+                        if (station[k] == -1.0)
                             break;
                         
                         // The x value is elapsed time from the start of the station, taken from
@@ -663,9 +663,9 @@ namespace DATALOG
                         y_values.Add(station_chart_data[i][k]);
 
                         k++;
-                        temp = station_chart_data[i];
+                        station = station_chart_data[i];
                     }
-                    while (k < temp.Length);
+                    while (k < station.Length);
                 }
 
                 IEnumerable[] the_data = new IEnumerable[1];
