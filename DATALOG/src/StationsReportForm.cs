@@ -353,9 +353,7 @@ namespace DATALOG
         {
             Label temp_label = new Label();
 
-            Size temp_label_size = new Size(300, 20);
-
-            temp_label.Size = temp_label_size;
+            temp_label.Size = new Size(300, 20);
 
             if (bold)
             {
@@ -439,7 +437,7 @@ namespace DATALOG
                 maxs[i] = max_irradiance;
 
                 // One sample is counted as one time unit here; the sample period is applied below.
-                exposure_time_seconds = (double)total_samples;
+                exposure_time_seconds = total_samples;
 
                 // A station with no samples gives 0/0, which is NaN.
                 avg_irradiance = sum_of_irradiance / exposure_time_seconds;
@@ -551,7 +549,7 @@ namespace DATALOG
         {
             chart.BeginInit();
 
-            chart.Anchor = ((AnchorStyles)(AnchorStyles.Top | AnchorStyles.Left));
+            chart.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 
             chart.ChartAreas.Add(chartArea);
 
@@ -581,8 +579,7 @@ namespace DATALOG
             chartSeries.ToolTip = "Time (secs): #VALX" + "\r\n" + "Calibrated Reading: #VALY";
 
             this.Controls.Add(chart);
-            Size chart_size = new Size((int)700, 200);
-            chart.Size = chart_size;
+            chart.Size = new Size(700, 200);
 
             // Chart i sits 220 pixels below chart i - 1, starting 80 pixels under the Generate
             // Report button.
@@ -600,8 +597,7 @@ namespace DATALOG
                 left = (int)(this.Width * 0.52);
             }
 
-            Point point = new Point(left, top);
-            chart.Location = point;
+            chart.Location = new Point(left, top);
             chart.EndInit();
         }
 
@@ -660,10 +656,9 @@ namespace DATALOG
                         // timestamps.
                         x_values.Add(k * sample_period);
 
-                        y_values.Add(station_chart_data[i][k]);
+                        y_values.Add(station[k]);
 
                         k++;
-                        station = station_chart_data[i];
                     }
                     while (k < station.Length);
                 }
