@@ -108,10 +108,10 @@ namespace Renvaren.UIElements.Controls.Design
             }
 
             // Check box
-            Type iconType = objPD.PropertyType.Assembly.GetType("Renvaren.UIElements.OptionCheckBox");
-            if (iconType != null)
+            Type checkBoxType = objPD.PropertyType.Assembly.GetType("Renvaren.UIElements.OptionCheckBox");
+            if (checkBoxType != null)
             {
-                object objOption = this.CreateOption(iconType);
+                object objOption = this.CreateOption(checkBoxType);
                 if (objOption != null)
                 {
                     objOptions.Add(objOption);
@@ -183,15 +183,15 @@ namespace Renvaren.UIElements.Controls.Design
         {
             // Created through the designer host so the option is sited, named and serialized with
             // the form, and so that undo covers it.
-            IComponent objColumn = this.DesignerHost.CreateComponent(type);
-            IComponentInitializer objInitializer = this.DesignerHost.GetDesigner(objColumn) as IComponentInitializer;
+            IComponent objOption = this.DesignerHost.CreateComponent(type);
+            IComponentInitializer objInitializer = this.DesignerHost.GetDesigner(objOption) as IComponentInitializer;
             if (objInitializer != null)
             {
                 // Null default values are passed, so the option's own designer applies only its
                 // built-in defaults.
                 objInitializer.InitializeNewComponent(null);
             }
-            return objColumn;
+            return objOption;
         }
     }
 }
