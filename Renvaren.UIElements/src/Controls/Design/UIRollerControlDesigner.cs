@@ -113,12 +113,12 @@ namespace Renvaren.UIElements.Controls.Design
                 PropertyDescriptor objPD = objPDs["Rollers"];
                 if (objPD != null)
                 {
-                    IList rols = objPD.GetValue(Component) as IList;
-                    if (rols != null)
+                    IList objRollers = objPD.GetValue(Component) as IList;
+                    if (objRollers != null)
                     {
                         // The live roller list is returned, so the designer copies and deletes
                         // rollers together with the control.
-                        return rols;
+                        return objRollers;
                     }
                 }
                 return base.AssociatedComponents;
