@@ -98,10 +98,10 @@ namespace Renvaren.UIElements.Design
 		{
 			// Only a drop with an explicit Location is assigned to a cell; otherwise the child
 			// keeps its position.
-			bool isXYSeted = defaultValues != null && defaultValues.Contains("Location");
+			bool isLocationSet = defaultValues != null && defaultValues.Contains("Location");
 			if(applyDefaults)
 			{
-				if(isXYSeted)
+				if(isLocationSet)
 				{
 					Point pos = (Point)defaultValues["Location"];
 					Point index = GetGridLocation(pos);
