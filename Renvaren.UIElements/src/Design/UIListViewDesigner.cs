@@ -276,7 +276,7 @@ namespace Renvaren.UIElements.Design
 			}		
 		}
 
-		#region AssociatedTempates 
+		#region AssociatedTemplates 
 		protected virtual IList AssociatedTemplates
 		{
 			get
