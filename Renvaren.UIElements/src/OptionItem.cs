@@ -190,7 +190,7 @@ namespace Renvaren.UIElements
 				view.RecalculateAutoSizes((OptionLabel)this);
 		}
 
-        internal void UpdateViewlayout()
+        internal void UpdateViewLayout()
         {
             UIOptionView view;
             if (m_parentCollection != null && ((view = m_parentCollection.Owner) != null) && !view.IsLayoutSuspended)

@@ -233,7 +233,7 @@ namespace Renvaren.UIElements
                     m_flags &= ~(InternalOptionItemFlags.HeightSpecified | InternalOptionItemFlags.AutoHeight);
                     if (m_height > 0)
                         m_flags |= InternalOptionItemFlags.HeightSpecified;
-                    UpdateViewlayout();
+                    UpdateViewLayout();
                 }
 			}
 		}
