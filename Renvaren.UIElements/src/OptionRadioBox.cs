@@ -87,10 +87,10 @@ namespace Renvaren.UIElements
 
                         for (int i = 0; i < ParentCollection.Count; ++i)
                         {
-                            OptionLabel item = ParentCollection[i] as OptionLabel;
+                            OptionLabel item = ParentCollection[i];
                             if (item is OptionRadioBox)
                             {
-                                UIElement element = item.RightControl as UIElement;
+                                UIElement element = item.RightControl;
                                 if (element != null && element is UIButton)
                                 {
                                     // Other rows are cleared directly on their buttons, so those
