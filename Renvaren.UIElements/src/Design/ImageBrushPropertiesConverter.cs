@@ -83,8 +83,7 @@ namespace Renvaren.UIElements.Design
 				if (destinationType == typeof(string))
 				{
 					TypeConverter rect = TypeDescriptor.GetConverter(typeof(Rectangle));
-					string res = rect.ConvertToString(context, culture, new Rectangle(location, size));
-					return res;
+					return rect.ConvertToString(context, culture, new Rectangle(location, size));
 				}
 				else if (destinationType == typeof(InstanceDescriptor))
 				{

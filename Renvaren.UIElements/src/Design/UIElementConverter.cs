@@ -20,8 +20,7 @@ namespace Renvaren.UIElements.Design
 
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
 		{
-			PropertyDescriptorCollection descriptors = base.GetProperties(context, value, attributes);
-			return descriptors;
+			return base.GetProperties(context, value, attributes);
 		}
 
 		/// <summary>

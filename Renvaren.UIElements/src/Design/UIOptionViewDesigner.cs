@@ -111,8 +111,7 @@ namespace Renvaren.UIElements.Design
 		{
 			get
 			{
-				IList result = ReflectionHelper.GetProperty(this.Component, "Sections") as IList; 
-				return result;
+				return ReflectionHelper.GetProperty(this.Component, "Sections") as IList;
 			}
 		}
 
