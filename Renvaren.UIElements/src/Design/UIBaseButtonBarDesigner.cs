@@ -28,13 +28,13 @@ namespace Renvaren.UIElements.Design
 			get
 			{
 				// Returned in reverse order of the Items list, last item first.
-				IList lines = this.Items;
-				if(lines != null)
+				IList items = this.Items;
+				if(items != null)
 				{
-					object[] components = new object[lines.Count];
-					for(int index = 0; index < lines.Count; ++index)
+					object[] components = new object[items.Count];
+					for(int index = 0; index < items.Count; ++index)
 					{
-						components[index] = lines[lines.Count - index - 1];
+						components[index] = items[items.Count - index - 1];
 					}
 					return components;
 				}

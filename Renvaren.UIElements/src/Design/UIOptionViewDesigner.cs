@@ -90,15 +90,15 @@ namespace Renvaren.UIElements.Design
         {
             get
             {
-                IList lines = this.Sections;
-                if (lines != null)
+                IList sections = this.Sections;
+                if (sections != null)
                 {
                     ArrayList components = new ArrayList(base.AssociatedComponents);
-                    for (int index = 0; index < lines.Count; ++index)
+                    for (int index = 0; index < sections.Count; ++index)
                     {
                         // Base components come first, then sections in reverse order, last section
                         // first.
-                        components.Add(lines[lines.Count - index - 1]);
+                        components.Add(sections[sections.Count - index - 1]);
                     }
                     return components.ToArray();
                 }
