@@ -40,14 +40,14 @@ namespace Renvaren.UIElements
                 m_items.Clear();
             }
             m_items = null;
-            m_section = null;
+            m_owner = null;
             base.Dispose(disposing);
         }
         
         #endregion
 
         #region Properties and methods
-        private OptionSectionCollection m_section;
+        private OptionSectionCollection m_owner;
         private OptionItemCollection m_items;
         private OptionLabelType m_optionRowType;
         private int m_spacing;
@@ -64,9 +64,9 @@ namespace Renvaren.UIElements
             this.SetOwner(owner);
         }
 
-        internal void SetOwner(OptionSectionCollection section)
+        internal void SetOwner(OptionSectionCollection owner)
         {
-            m_section = section;
+            m_owner = owner;
         }
         public override void Invalidate()
         {
@@ -77,7 +77,7 @@ namespace Renvaren.UIElements
         }
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public OptionSectionCollection Owner { get { return m_section; } }
+        public OptionSectionCollection Owner { get { return m_owner; } }
 
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance")]
@@ -210,7 +210,7 @@ namespace Renvaren.UIElements
             // The sender is the section collection's view, which must already be set or this
             // throws.
             if (ItemClicked != null)
-                ItemClicked(this.m_section.Owner, new UIOptionActionEventArgs(item));
+                ItemClicked(this.m_owner.Owner, new UIOptionActionEventArgs(item));
         }
 
         #endregion
