@@ -73,7 +73,7 @@ public class DateTimePickerTests
         p.Value = v;
         bool outside = false;
         UIDateTimeForm f = Open(p);
-        f.ClickOuside += delegate { outside = true; };
+        f.ClickOutside += delegate { outside = true; };
         TurnYear(f);
         typeof(UIBaseComboBox).GetMethod("OnMouseDownOutsideDropDown", BindingFlags.NonPublic | BindingFlags.Instance)
             .Invoke(p, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });

@@ -157,12 +157,12 @@ namespace Renvaren.UIElements
 				ButtonPressed(this, new FormButtonPressedEventArgs(type));
 		}
 
-		public event EventHandler ClickOuside;
+		public event EventHandler ClickOutside;
 
-		public void OnClickOuside(EventArgs e)
+		public void OnClickOutside(EventArgs e)
 		{
-			if (ClickOuside != null)
-				ClickOuside(this, e);
+			if (ClickOutside != null)
+				ClickOutside(this, e);
 		}
 
 		/// <summary>The form closes: the rollers stop turning.</summary>

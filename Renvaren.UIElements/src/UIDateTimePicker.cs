@@ -407,17 +407,17 @@ namespace Renvaren.UIElements
             // depend on this when they decide whether to keep the form in step.
             UIDateTimeForm f = new UIDateTimeForm() { Format = Format, CustomFormat = CustomFormat };
             f.ButtonPressed += new FormButtonPressedHandler(OnButtonPressed);
-            f.ClickOuside += new EventHandler(OnClickOuside);
+            f.ClickOutside += new EventHandler(OnClickOutside);
             return f;
         }
         protected override void OnMouseDownOutsideDropDown(System.Windows.Forms.MouseEventArgs e)
         {
             UIDateTimeForm f = DateTimeForm;
             if (f != null)
-                f.OnClickOuside(EventArgs.Empty);
+                f.OnClickOutside(EventArgs.Empty);
             DroppedDown = false;
         }
-        void OnClickOuside(object sender, EventArgs e)
+        void OnClickOutside(object sender, EventArgs e)
         {
             DroppedDown = false;
         }
