@@ -290,8 +290,8 @@ namespace Renvaren.UIElements
 		internal Rectangle ItemBounds(OptionItem item)
 		{
 			Rectangle c = ContentRectangle;
-			int left = Margin + (m_showIcons ? m_iconAreaWidth : Padding6);
-			return new Rectangle(c.X + left, c.Y + item.m_position, c.Width - left - Margin - Padding6, item.m_height);
+			int left = Margin + (m_showIcons ? m_iconAreaWidth : InnerPadding);
+			return new Rectangle(c.X + left, c.Y + item.m_position, c.Width - left - Margin - InnerPadding, item.m_height);
 		}
 
 		/// <summary>Splits the item bounds b into the title and the label cell, left of the right control or arrow.</summary>
@@ -301,9 +301,9 @@ namespace Renvaren.UIElements
 			OptionBasePage page = item as OptionBasePage;
 			UIElement el = page == null ? item.RightControl : null;
 			if (page != null && page.ArrowBitmap != null)
-				right -= page.ArrowBitmap.Width + Constants.DPIScaleX(5) + Padding6;
+				right -= page.ArrowBitmap.Width + Constants.DPIScaleX(5) + InnerPadding;
 			else if (el != null && el.Layout.HorizontalAlignment != HAlignment.Stretch)
-				right -= el.Layout.Size.Width + Padding6;
+				right -= el.Layout.Size.Width + InnerPadding;
 			int lw = item.Label.Length > 0 ? Math.Min(item.ParentCollection.m_section.LabelCellWidth, right - b.X) : 0;
 			label = new Rectangle(right - lw, b.Y, lw, b.Height);
 			text = new Rectangle(b.X, b.Y, right - lw - b.X, b.Height);
@@ -341,7 +341,7 @@ namespace Renvaren.UIElements
 			Rectangle box = new Rectangle(pos.X + c.X + Margin, top + header, c.Width - 2 * Margin, section.m_height - header);
 			if (header > 0)
 				GraphicsEx.DrawString(e.Graphics, section.Text, HeaderFontOrDefault, m_headerForeColor.IsEmpty ? SystemColors.GrayText : m_headerForeColor,
-					new Rectangle(box.X + Padding6, top, box.Width - 2 * Padding6, header - Constants.DPIScaleY(3)), section.TextAlignment, TextOptions(section.WrapText));
+					new Rectangle(box.X + InnerPadding, top, box.Width - 2 * InnerPadding, header - Constants.DPIScaleY(3)), section.TextAlignment, TextOptions(section.WrapText));
 			if (section.Items.Count == 0 || !box.IntersectsWith(e.Clip.Rectangle))
 				return;
 			m_sectionBrush.SetBrush(m_rowColor, m_sectionBorderColor, m_sectionBorderThickness, false);
@@ -421,7 +421,7 @@ namespace Renvaren.UIElements
 		private Font HeaderFontOrDefault { get { return m_headerFont ?? FontOrDefault; } }
 		private Font LabelFontOrDefault { get { return m_labelFont ?? FontOrDefault; } }
 		private static int Margin { get { return Constants.DPIScaleX(8); } }
-		private static int Padding6 { get { return Constants.DPIScaleX(6); } }
+		private static int InnerPadding { get { return Constants.DPIScaleX(6); } }
 		#endregion
 
 		#region Selection and input
