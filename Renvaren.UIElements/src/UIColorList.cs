@@ -100,7 +100,7 @@ namespace Renvaren.UIElements
         {
             // The default compared here must match the value ResetColorBoxSize restores, or the
             // designer will serialize a reset size.
-            return m_colorInterface.ColorBoxSize != Constants.DPIScaleSize(30);
+            return m_colorInterface.ColorBoxSize != Constants.DPIScaleSize(ColorInterface.DefaultColorBoxSize.Width, ColorInterface.DefaultColorBoxSize.Height);
         }
 
 		/// <summary>
@@ -108,7 +108,7 @@ namespace Renvaren.UIElements
 		/// </summary>
         public virtual void ResetColorBoxSize()
         {
-            this.ColorBoxSize = Constants.DPIScaleSize(30);
+            this.ColorBoxSize = Constants.DPIScaleSize(ColorInterface.DefaultColorBoxSize.Width, ColorInterface.DefaultColorBoxSize.Height);
         }
 
 		private ColorInterface m_colorInterface;
