@@ -256,9 +256,9 @@ namespace Renvaren.UIElements
 		{
 			if (oldTemplate != null)
 			{
-				Renvaren.UIElements.Themes.UIStyle style = oldTemplate.Style, tmp = style;
-				if (style != null && (object)tmp != (object)item.Style)
-					tmp.ApplyStyle(item);
+				Renvaren.UIElements.Themes.UIStyle style = oldTemplate.Style;
+				if (style != null && style != item.Style)
+					style.ApplyStyle(item);
 			}
         }
 
