@@ -163,8 +163,7 @@ namespace Renvaren.UIElements
 					return;
 				if (value)
 				{
-					CancelEventArgs a = new CancelEventArgs();
-					OnDroppingDown(a);
+					OnDroppingDown(new CancelEventArgs());
 					if (m_droppedDown && DropDown != null)
 						DropDown(this, EventArgs.Empty);
 					return;

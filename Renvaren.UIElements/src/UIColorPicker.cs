@@ -29,7 +29,7 @@ namespace Renvaren.UIElements
         /// </summary>
         protected Templates.UIColorItem ColorLabel
         {
-            get { UIControl x = ContentElement; return x == null || !(x is Templates.UIColorItem) ? null : x as Templates.UIColorItem; }
+            get { return ContentElement as Templates.UIColorItem; }
             set { ContentElement = value; }
         }
         #endregion //Hide protected properties

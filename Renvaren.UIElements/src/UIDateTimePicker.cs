@@ -178,7 +178,7 @@ namespace Renvaren.UIElements
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public UIControl DateTimeLabel
         {
-            get { UIControl content = this.ContentElement; return content == null || content == null ? null : content; }
+            get { return this.ContentElement; }
             set { this.ContentElement = value; }
         }
         [Category("Appearance"), System.Xml.Serialization.XmlAttribute, DefaultValue(System.Windows.Forms.DateTimePickerFormat.Long),

@@ -452,8 +452,8 @@ namespace Renvaren.UIElements
 		{
 			if (index < 0)
 				return;
-			Rectangle r = GetCellBounds(index), c = ContentRectangle;
-			r.Offset(c.Location);
+			Rectangle r = GetCellBounds(index);
+			r.Offset(ContentRectangle.Location);
 			Invalidate(r);
 		}
 
@@ -461,8 +461,7 @@ namespace Renvaren.UIElements
 		internal virtual void EnsureIndexVisible(int index, int animationMs)
 		{
 			Rectangle r = GetCellBounds(index);
-			Point s = ScrollPosition;
-			r.Offset(s);
+			r.Offset(ScrollPosition);
 			ScrollIntoView(r, animationMs);
 		}
 

@@ -309,8 +309,7 @@ namespace Renvaren.UIElements
 			m_dragging = m_scrolling = true;
 			if (m_onBar)
 			{
-				Rectangle c = ContentRectangle;
-				SetScroll(new PointF(m_downScroll.X, m_downScroll.Y + dy * (float)ContentSize.Height / Math.Max(1, c.Height)), false);
+				SetScroll(new PointF(m_downScroll.X, m_downScroll.Y + dy * (float)ContentSize.Height / Math.Max(1, ContentRectangle.Height)), false);
 				return;
 			}
 			int now = Environment.TickCount;
