@@ -100,7 +100,7 @@ namespace Renvaren.UIElements
         {
             // The default compared here must match the value ResetColorBoxSize restores, or the
             // designer will serialize a reset size.
-            return m_colorInterface.ColorBoxSize != Constants.DPIScaleSize(30);
+            return m_colorInterface.ColorBoxSize != Constants.DPIScaleSize(ColorInterface.DefaultColorBoxSize.Width, ColorInterface.DefaultColorBoxSize.Height);
         }
 
 		/// <summary>
@@ -108,7 +108,7 @@ namespace Renvaren.UIElements
 		/// </summary>
         public virtual void ResetColorBoxSize()
         {
-            this.ColorBoxSize = Constants.DPIScaleSize(30);
+            this.ColorBoxSize = Constants.DPIScaleSize(ColorInterface.DefaultColorBoxSize.Width, ColorInterface.DefaultColorBoxSize.Height);
         }
 
 		private ColorInterface m_colorInterface;
@@ -256,9 +256,9 @@ namespace Renvaren.UIElements
 		{
 			if (oldTemplate != null)
 			{
-				Renvaren.UIElements.Themes.UIStyle style = oldTemplate.Style, tmp = style;
-				if (style != null && (object)tmp != (object)item.Style)
-					tmp.ApplyStyle(item);
+				Renvaren.UIElements.Themes.UIStyle style = oldTemplate.Style;
+				if (style != null && style != item.Style)
+					style.ApplyStyle(item);
 			}
         }
 
