@@ -24,7 +24,7 @@ namespace Renvaren.UIElements
 		/// Index into RoundCornerCache for the triangle bitmap; zero means none is held, so every
 		/// release is guarded by a greater-than-zero check.
 		/// </summary>
-		private short m_triangelIndex;
+		private short m_triangleIndex;
 
 		private System.Windows.Forms.Timer m_timer;
 		/// <summary>
@@ -65,8 +65,8 @@ namespace Renvaren.UIElements
 
 			// The cached triangle is released whether or not disposing is true, so the cache
 			// reference is given back even when called from a finalizer path.
-			if (m_triangelIndex > 0)
-				RoundCornerCache.DelRef(ref m_triangelIndex);
+			if (m_triangleIndex > 0)
+				RoundCornerCache.DelRef(ref m_triangleIndex);
 
 			base.Dispose(disposing);
 		}
@@ -84,8 +84,8 @@ namespace Renvaren.UIElements
                 // we need to recalculate the button size only when width or height changes and 
                 // that is when the bounds are specified
                 m_adornmentSize = (int)(m_adornmentSize * factor.Width);
-                if (m_triangelIndex > 0)
-                    RoundCornerCache.DelRef(ref m_triangelIndex);
+                if (m_triangleIndex > 0)
+                    RoundCornerCache.DelRef(ref m_triangleIndex);
             }
 
 			base.ScaleElement(factor, specified);
@@ -105,8 +105,8 @@ namespace Renvaren.UIElements
 				{
 					m_adornmentType = value;
 					// recreate triangles
-					if (m_triangelIndex > 0)
-						RoundCornerCache.DelRef(ref m_triangelIndex);
+					if (m_triangleIndex > 0)
+						RoundCornerCache.DelRef(ref m_triangleIndex);
 
 					// An arrow adornment reports an empty desired size but a Text adornment
 					// measures its content, so the auto size has to be recomputed.
@@ -137,8 +137,8 @@ namespace Renvaren.UIElements
 				if (m_adornmentSize != value)
 				{
 					// recreate triangles
-					if (m_triangelIndex > 0)
-						RoundCornerCache.DelRef(ref m_triangelIndex);
+					if (m_triangleIndex > 0)
+						RoundCornerCache.DelRef(ref m_triangleIndex);
 
 					m_adornmentSize = value;
 					Invalidate();
@@ -272,8 +272,8 @@ namespace Renvaren.UIElements
 		{
 			// The triangle bitmap is cached together with its colour, so a colour change has to
 			// drop it.
-			if (m_triangelIndex > 0)
-				RoundCornerCache.DelRef(ref m_triangelIndex);
+			if (m_triangleIndex > 0)
+				RoundCornerCache.DelRef(ref m_triangleIndex);
 			base.OnForeColorChanged();
 		}
 
@@ -282,7 +282,7 @@ namespace Renvaren.UIElements
 		/// <param name="rect">An instance of the Rectangle structure that represents the rectangle within which the element will be drawn.</param>
 		protected override void OnPaint(UIPaintEventArgs e, Rectangle rect)
 		{
-			CacheItemType triangeType = CacheItemType.Undefined;
+			CacheItemType triangleType = CacheItemType.Undefined;
 			// Text uses the base painting and returns at once. Plus and Minus draw a "+" or "-"
 			// string as text, and only the arrow types go on to the triangle bitmap.
 			switch (m_adornmentType)
@@ -291,16 +291,16 @@ namespace Renvaren.UIElements
 					base.OnPaint (e, rect);
 					return;
 				case AdornmentType.RightArrow:
-					triangeType = CacheItemType.TriangleRight;
+					triangleType = CacheItemType.TriangleRight;
 					break;
 				case AdornmentType.UpArrow:
-					triangeType = CacheItemType.TriangleUp ;
+					triangleType = CacheItemType.TriangleUp ;
 					break;
 				case AdornmentType.LeftArrow:
-					triangeType = CacheItemType.TriangleLeft;
+					triangleType = CacheItemType.TriangleLeft;
 					break;
 				case AdornmentType.DownArrow:
-					triangeType = CacheItemType.TriangleDown;
+					triangleType = CacheItemType.TriangleDown;
 					break;
 				case AdornmentType.Plus:
 				case AdornmentType.Minus:
@@ -318,56 +318,56 @@ namespace Renvaren.UIElements
 				}
 			}
 
-			if (triangeType != CacheItemType.Undefined)
+			if (triangleType != CacheItemType.Undefined)
 			{
-				Bitmap triangeBmp;
+				Bitmap triangleBmp;
 				// The colour is chosen by state, with disabled taking priority over pressed. Each
 				// colour change rebuilds the cached triangle through TriangleImage.
 				if (!Enabled)
 				{
-					triangeBmp = TriangleImage(triangeType, DisabledText.ForeColor, m_adornmentSize);
+					triangleBmp = TriangleImage(triangleType, DisabledText.ForeColor, m_adornmentSize);
 				}
 				else if (IsPressed)
 				{
-					triangeBmp = TriangleImage(triangeType, PressedText.ForeColor, m_adornmentSize);
+					triangleBmp = TriangleImage(triangleType, PressedText.ForeColor, m_adornmentSize);
 				}
 				else
 				{
-					triangeBmp = TriangleImage(triangeType, ForeColor, m_adornmentSize);
+					triangleBmp = TriangleImage(triangleType, ForeColor, m_adornmentSize);
 				}
 
 				Size z = rect.Size;
 				// The triangle is drawn only if it fits the rectangle; a bitmap that is too large
 				// is skipped, not clipped.
-				if (triangeBmp != null && triangeBmp.Width > 0 && triangeBmp.Width <= z.Width && triangeBmp.Height <= z.Height)
+				if (triangleBmp != null && triangleBmp.Width > 0 && triangleBmp.Width <= z.Width && triangleBmp.Height <= z.Height)
 				{
-					int x = rect.Left + (z.Width - triangeBmp.Width) / 2;
-					int y = rect.Top + (z.Height - triangeBmp.Height) / 2;
+					int x = rect.Left + (z.Width - triangleBmp.Width) / 2;
+					int y = rect.Top + (z.Height - triangleBmp.Height) / 2;
 
-					Renvaren.Drawing.GraphicsEx.DrawImageEx(e.Graphics, triangeBmp, x, y); 
+					Renvaren.Drawing.GraphicsEx.DrawImageEx(e.Graphics, triangleBmp, x, y); 
 				}
 
 			}
 		}
 		
 		/// <summary>Lazy initialization of the triangle bitmap. The triangle should be refresh</summary>
-		private Bitmap TriangleImage(CacheItemType type, System.Drawing.Color triangelColor, int width)
+		private Bitmap TriangleImage(CacheItemType type, System.Drawing.Color triangleColor, int width)
 		{
 			// The cache holds a single slot per button. If the size, colour or direction no longer
 			// matches, the old reference is released before a new one is taken, so each button
 			// keeps only one reference.
-			if (m_triangelIndex == 0)
+			if (m_triangleIndex == 0)
 			{
-				m_triangelIndex = RoundCornerCache.TriangleAddRef(width, triangelColor, type);
+				m_triangleIndex = RoundCornerCache.TriangleAddRef(width, triangleColor, type);
 			}
-			else if (!RoundCornerCache.IsValidTriangle(m_triangelIndex, width, triangelColor, type))
+			else if (!RoundCornerCache.IsValidTriangle(m_triangleIndex, width, triangleColor, type))
 			{
-				RoundCornerCache.DelRef(ref m_triangelIndex);
-				m_triangelIndex = RoundCornerCache.TriangleAddRef(width, triangelColor, type);
+				RoundCornerCache.DelRef(ref m_triangleIndex);
+				m_triangleIndex = RoundCornerCache.TriangleAddRef(width, triangleColor, type);
 			}
 
-			if (m_triangelIndex > 0)
-				return ((BitmapItem)RoundCornerCache.Get(m_triangelIndex)).TriangleBmp;
+			if (m_triangleIndex > 0)
+				return ((BitmapItem)RoundCornerCache.Get(m_triangleIndex)).TriangleBmp;
 			return null; 
 		}
 
