@@ -24,7 +24,7 @@ namespace Renvaren.UIElements
         private ProgressBarMarqueeStyle _marqueeStyle;
         private int _marqueePosition;
         private Timer _marqueeTimer;
-        private Region _usefulRegion;
+        private Region _blocksRegion;
         private Thickness m_BarMargins = Thickness.Empty;
         private Thickness m_BarPadding = new Thickness(1);
         private bool m_showText = true;
@@ -68,10 +68,10 @@ namespace Renvaren.UIElements
                     _marqueeTimer = null;
                 }
 
-                if (_usefulRegion != null)
+                if (_blocksRegion != null)
                 {
-                    _usefulRegion.Dispose();
-                    _usefulRegion = null;
+                    _blocksRegion.Dispose();
+                    _blocksRegion = null;
                 }
             }
             base.Dispose(disposing);
@@ -1243,10 +1243,10 @@ namespace Renvaren.UIElements
 			{
 				// The region is reused across paints to avoid allocating one per frame. It is
 				// disposed in Dispose.
-				if (_usefulRegion == null)
-					_usefulRegion = new Region();
-				_usefulRegion.MakeEmpty();
-				_usefulRegion.Union(drawRect);
+				if (_blocksRegion == null)
+					_blocksRegion = new Region();
+				_blocksRegion.MakeEmpty();
+				_blocksRegion.Union(drawRect);
 
 				if ((m_orientation == Orientation.Horizontal))
 				{
@@ -1256,14 +1256,14 @@ namespace Renvaren.UIElements
 						if (preWidth > 0)
 						{
 							blackBlock.Width = preWidth;
-							_usefulRegion.Exclude(blackBlock);
+							_blocksRegion.Exclude(blackBlock);
 							blackBlock.Width = BlockSpace;
 							offset += preWidth;
 						}
 						offset += preOffset;
 
 						blackBlock.X = drawRect.Left + offset;
-						_usefulRegion.Exclude(blackBlock);
+						_blocksRegion.Exclude(blackBlock);
 						offset += BlockSpace;
 						firstBlk++;
 					}
@@ -1275,7 +1275,7 @@ namespace Renvaren.UIElements
 						{
 							offset += BlockWidth;
 							blackBlock.X = drawRect.Left + offset;
-							_usefulRegion.Exclude(blackBlock);
+							_blocksRegion.Exclude(blackBlock);
 							if (offset + BlockSpace < clipRight)
 								offset += BlockSpace;
 							else
@@ -1293,7 +1293,7 @@ namespace Renvaren.UIElements
 					{
 						blackBlock.X = drawRect.X + offset;
 						blackBlock.Width = clipRight - offset;
-						_usefulRegion.Exclude(blackBlock);
+						_blocksRegion.Exclude(blackBlock);
 					}
 				}
 				else
@@ -1304,14 +1304,14 @@ namespace Renvaren.UIElements
 						if (preWidth > 0)
 						{
 							blackBlock.Height = preWidth;
-							_usefulRegion.Exclude(blackBlock);
+							_blocksRegion.Exclude(blackBlock);
 							blackBlock.Height = BlockSpace;
 							offset += preWidth;
 						}
 						offset += preOffset;
 
 						blackBlock.Y = drawRect.Top + offset;
-						_usefulRegion.Exclude(blackBlock);
+						_blocksRegion.Exclude(blackBlock);
 						offset += BlockSpace;
 						firstBlk++;
 					}
@@ -1323,7 +1323,7 @@ namespace Renvaren.UIElements
 						{
 							offset += BlockWidth;
 							blackBlock.Y = drawRect.Top + offset;
-							_usefulRegion.Exclude(blackBlock);
+							_blocksRegion.Exclude(blackBlock);
 							if (offset + BlockSpace < clipBottom)
 								offset += BlockSpace;
 							else
@@ -1339,14 +1339,14 @@ namespace Renvaren.UIElements
 					{
 						blackBlock.Y = drawRect.Y + offset;
 						blackBlock.Height = clipBottom - offset;
-						_usefulRegion.Exclude(blackBlock);
+						_blocksRegion.Exclude(blackBlock);
 					}
 				}
 
 				UIClip oldParentClip = e.Clip;
 				// A fill brush such as a gradient is drawn across the whole client rectangle.
 				// Clipping to the blocks keeps the gradient continuous from block to block.
-				e.SetClip(_usefulRegion);
+				e.SetClip(_blocksRegion);
 				m_progressFill.Draw(e, clientRect);
 				e.SetClip(oldParentClip);
 			}
@@ -1399,7 +1399,7 @@ namespace Renvaren.UIElements
 		/// shows only the part past the near edge, and rtl is set to true so blocks align to the
 		/// far end.
 		/// </summary>
-		private void CalculateMarqueeBar1(ref Rectangle clientRect, ref bool rtl)
+		private void CalculateMarqueeBarRectangle(ref Rectangle clientRect, ref bool rtl)
 		{
 			int width = clientRect.Width, height = clientRect.Height;
 			int xpos = 0, ypos = 0;
@@ -1457,7 +1457,7 @@ namespace Renvaren.UIElements
 					{
 						rtl = false;
 						barRect = clientRect;
-						CalculateMarqueeBar1(ref barRect, ref rtl);
+						CalculateMarqueeBarRectangle(ref barRect, ref rtl);
 
 						if (_barStyle == ProgressBarBarStyle.MarqueeContinuous)
 							DoDrawContinuous(e, clientRect, barRect, clipRegion);
@@ -1603,7 +1603,7 @@ namespace Renvaren.UIElements
 			{
 				bool rtl = false;
 				bar = barRect;
-				CalculateMarqueeBar1(ref bar, ref rtl);
+				CalculateMarqueeBarRectangle(ref bar, ref rtl);
 				return true;
 			}
 		}
