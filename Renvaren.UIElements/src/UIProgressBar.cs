@@ -1007,7 +1007,7 @@ namespace Renvaren.UIElements
 
 			//update progress-line corners by backgound
 			int progressCornerRadius = 0;
-			int cornerRadiusForNextOffset = oldClipCnt;
+			int newClipCnt = oldClipCnt;
 			if (m_progressBackground != null && m_progressBackground.m_corner != null)
 			{
 				progressCornerRadius = m_progressBackground.m_corner.m_radius;
@@ -1081,7 +1081,7 @@ namespace Renvaren.UIElements
 							e.SetClip(newClip);
 						// The counter is recorded after the rounded clip is set, so it can be
 						// decremented exactly once on exit.
-						cornerRadiusForNextOffset = e.RoundClipCounter;
+						newClipCnt = e.RoundClipCounter;
 					}
 					DoDrawBlocks(e, clientRect, barRect, _rightToLeft, newClip);
 				}
@@ -1093,7 +1093,7 @@ namespace Renvaren.UIElements
 					newClip = m_progressFill.SetClip(e, clientRect, true);
 					if (newClip.Region != null)
 						e.SetClip(newClip);
-					cornerRadiusForNextOffset = e.RoundClipCounter;
+					newClipCnt = e.RoundClipCounter;
 				}
 				DoDrawMarquee(e, clientRect, newClip);
 			}
@@ -1107,7 +1107,7 @@ namespace Renvaren.UIElements
 			if (newClip.Region != null)
 				newClip.Region.Dispose();
 			e.SetClip(oldClip);
-			if (oldClipCnt != cornerRadiusForNextOffset)
+			if (oldClipCnt != newClipCnt)
 				e.RoundClipCounter--;
 		}
 
@@ -1250,20 +1250,20 @@ namespace Renvaren.UIElements
 
 				if ((m_orientation == Orientation.Horizontal))
 				{
-					Rectangle blackBlock = new Rectangle(drawRect.Left, drawRect.Top, BlockSpace, drawRect.Height);
+					Rectangle gapRect = new Rectangle(drawRect.Left, drawRect.Top, BlockSpace, drawRect.Height);
 					if (rtl)
 					{
 						if (preWidth > 0)
 						{
-							blackBlock.Width = preWidth;
-							_blocksRegion.Exclude(blackBlock);
-							blackBlock.Width = BlockSpace;
+							gapRect.Width = preWidth;
+							_blocksRegion.Exclude(gapRect);
+							gapRect.Width = BlockSpace;
 							offset += preWidth;
 						}
 						offset += preOffset;
 
-						blackBlock.X = drawRect.Left + offset;
-						_blocksRegion.Exclude(blackBlock);
+						gapRect.X = drawRect.Left + offset;
+						_blocksRegion.Exclude(gapRect);
 						offset += BlockSpace;
 						firstBlk++;
 					}
@@ -1274,8 +1274,8 @@ namespace Renvaren.UIElements
 						if (offset + BlockWidth < clipRight)
 						{
 							offset += BlockWidth;
-							blackBlock.X = drawRect.Left + offset;
-							_blocksRegion.Exclude(blackBlock);
+							gapRect.X = drawRect.Left + offset;
+							_blocksRegion.Exclude(gapRect);
 							if (offset + BlockSpace < clipRight)
 								offset += BlockSpace;
 							else
@@ -1291,27 +1291,27 @@ namespace Renvaren.UIElements
 					// stays unfilled.
 					if (clipRight > offset)
 					{
-						blackBlock.X = drawRect.X + offset;
-						blackBlock.Width = clipRight - offset;
-						_blocksRegion.Exclude(blackBlock);
+						gapRect.X = drawRect.X + offset;
+						gapRect.Width = clipRight - offset;
+						_blocksRegion.Exclude(gapRect);
 					}
 				}
 				else
 				{
-					Rectangle blackBlock = new Rectangle(drawRect.Left, drawRect.Top, drawRect.Width, BlockSpace);
+					Rectangle gapRect = new Rectangle(drawRect.Left, drawRect.Top, drawRect.Width, BlockSpace);
 					if (rtl)
 					{
 						if (preWidth > 0)
 						{
-							blackBlock.Height = preWidth;
-							_blocksRegion.Exclude(blackBlock);
-							blackBlock.Height = BlockSpace;
+							gapRect.Height = preWidth;
+							_blocksRegion.Exclude(gapRect);
+							gapRect.Height = BlockSpace;
 							offset += preWidth;
 						}
 						offset += preOffset;
 
-						blackBlock.Y = drawRect.Top + offset;
-						_blocksRegion.Exclude(blackBlock);
+						gapRect.Y = drawRect.Top + offset;
+						_blocksRegion.Exclude(gapRect);
 						offset += BlockSpace;
 						firstBlk++;
 					}
@@ -1322,8 +1322,8 @@ namespace Renvaren.UIElements
 						if (offset + BlockWidth < clipBottom)
 						{
 							offset += BlockWidth;
-							blackBlock.Y = drawRect.Top + offset;
-							_blocksRegion.Exclude(blackBlock);
+							gapRect.Y = drawRect.Top + offset;
+							_blocksRegion.Exclude(gapRect);
 							if (offset + BlockSpace < clipBottom)
 								offset += BlockSpace;
 							else
@@ -1337,9 +1337,9 @@ namespace Renvaren.UIElements
 
 					if (clipBottom > offset)
 					{
-						blackBlock.Y = drawRect.Y + offset;
-						blackBlock.Height = clipBottom - offset;
-						_blocksRegion.Exclude(blackBlock);
+						gapRect.Y = drawRect.Y + offset;
+						gapRect.Height = clipBottom - offset;
+						_blocksRegion.Exclude(gapRect);
 					}
 				}
 
@@ -1493,13 +1493,13 @@ namespace Renvaren.UIElements
 						// the end.
 						if ((_marqueePosition + marqueeSize) < containerSize)
 						{
-							Rectangle tempRect = new Rectangle(clientRect.Left + xpos, clientRect.Top + ypos, width, height);
+							Rectangle marqueeRect = new Rectangle(clientRect.Left + xpos, clientRect.Top + ypos, width, height);
 							rtl = false;
 
 							if (_barStyle == ProgressBarBarStyle.MarqueeContinuous)
-								DoDrawContinuous(e, clientRect, tempRect, clipRegion);
+								DoDrawContinuous(e, clientRect, marqueeRect, clipRegion);
 							else if (_barStyle == ProgressBarBarStyle.MarqueeBlocks)
-								DoDrawBlocks(e, clientRect, tempRect, rtl, clipRegion);
+								DoDrawBlocks(e, clientRect, marqueeRect, rtl, clipRegion);
 						}
 						else
 						{
