@@ -873,7 +873,7 @@ namespace Renvaren.UIElements
 			if (!string.IsNullOrEmpty(txt))
 			{
 				// Padding is taken out only now, since it was added to textSz above for layout.
-				textRect.Offset((int)m_textPadding.Left, (int)m_textPadding.Top);
+				textRect.Offset(m_textPadding.Left, m_textPadding.Top);
 				textRect.Width -= m_textPadding.Horizontal;
 				textRect.Height -= m_textPadding.Vertical;
 

@@ -113,7 +113,7 @@ namespace Renvaren.UIElements
                     // zero.
                     float percent = 1.0f;
                     if (m_minimum != m_maximum)
-                        percent = (float)(m_value - m_minimum) / (float)(m_maximum - m_minimum);
+                        percent = (float)(m_value - m_minimum) / (m_maximum - m_minimum);
                     if (TextFormat != null)
                         m_displayText = String.Format(TextFormat, percent, m_value, m_minimum, m_maximum);
                     else
