@@ -1373,7 +1373,7 @@ namespace Renvaren.UIElements
 					if (oldClip.Region == null)
 					{
 						newClip = new UIClip(barRect);
-						oldClip = newClip = newClip;
+						oldClip = newClip;
 					}
 					barRect = clientArea;
 				}
