@@ -177,7 +177,7 @@ namespace Renvaren.UIElements
 			get { return m_roundedCornerStyles; }
 		}
 
-		internal int GetCornerRoundRadius
+		internal int CornerRoundRadius
 		{
 			get { return m_roundedCornerRadius; }
 		}

@@ -1035,7 +1035,7 @@ namespace Renvaren.UIElements
 			{
 				// With no background corner, the radius comes from the control's corners minus
 				// border, margins and padding, and may come out negative.
-				progressCornerRadius = this.GetCornerRoundRadius - (this.BorderOffset + this.m_BarMargins.All + this.m_BarPadding.All);
+				progressCornerRadius = this.CornerRoundRadius - (this.BorderOffset + this.m_BarMargins.All + this.m_BarPadding.All);
 				style = this.RoundedCornerStyles;
 			}
 
