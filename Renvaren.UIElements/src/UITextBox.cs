@@ -493,7 +493,7 @@ namespace Renvaren.UIElements
 			get { return ActualDrawObjects.Font ?? DefaultFont; }
 		}
 
-		private float Width(string s)
+		private float TextWidth(string s)
 		{
 			return s.Length == 0 ? 0 : s_measure.Graphics.MeasureString(s, TextFont, PointF.Empty, s_format).Width;
 		}
@@ -536,7 +536,7 @@ namespace Renvaren.UIElements
 				int next = w;
 				while (next < end && t[next] == ' ')
 					next++;
-				if (Width(t.Substring(start, w - start)) <= m_area.Width)
+				if (TextWidth(t.Substring(start, w - start)) <= m_area.Width)
 				{
 					fit = p = next;
 					continue;
@@ -544,7 +544,7 @@ namespace Renvaren.UIElements
 				if (fit == start)
 				{
 					fit = start + 1;
-					while (fit < w && Width(t.Substring(start, fit + 1 - start)) <= m_area.Width)
+					while (fit < w && TextWidth(t.Substring(start, fit + 1 - start)) <= m_area.Width)
 						fit++;
 					p = fit;
 				}
@@ -574,7 +574,7 @@ namespace Renvaren.UIElements
 		private float XOf(int index)
 		{
 			Line l = m_lines[LineOf(index)];
-			return Width(DisplayText.Substring(l.Start, Math.Min(index, l.Start + l.Length) - l.Start));
+			return TextWidth(DisplayText.Substring(l.Start, Math.Min(index, l.Start + l.Length) - l.Start));
 		}
 
 		/// <summary>The caret position of line i nearest to x.</summary>
@@ -585,7 +585,7 @@ namespace Renvaren.UIElements
 			float prev = 0;
 			for (int n = 1; start + n <= LineEnd(i); n++)
 			{
-				float w = Width(t.Substring(start, n));
+				float w = TextWidth(t.Substring(start, n));
 				if (x < (prev + w) / 2)
 					break;
 				best = start + n;
@@ -839,8 +839,8 @@ namespace Renvaren.UIElements
 					int a = Math.Max(s0, l.Start), b = Math.Min(s1, l.Start + l.Length);
 					if (!showSelection || a >= b)
 						continue;
-					float x0 = o.X + Width(s.Substring(0, a - l.Start));
-					RectangleF r = new RectangleF(x0, y, o.X + Width(s.Substring(0, b - l.Start)) - x0, m_lineHeight);
+					float x0 = o.X + TextWidth(s.Substring(0, a - l.Start));
+					RectangleF r = new RectangleF(x0, y, o.X + TextWidth(s.Substring(0, b - l.Start)) - x0, m_lineHeight);
 					g.FillRectangle(selBack, r);
 					GraphicsState st = g.Save();
 					g.IntersectClip(r);
