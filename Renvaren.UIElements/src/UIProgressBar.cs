@@ -24,7 +24,7 @@ namespace Renvaren.UIElements
         private ProgressBarMarqueeStyle _marqueeStyle;
         private int _marqueePosition;
         private Timer _marqueeTimer;
-        private Region _usefulRegion;
+        private Region _blocksRegion;
         private Thickness m_BarMargins = Thickness.Empty;
         private Thickness m_BarPadding = new Thickness(1);
         private bool m_showText = true;
@@ -68,10 +68,10 @@ namespace Renvaren.UIElements
                     _marqueeTimer = null;
                 }
 
-                if (_usefulRegion != null)
+                if (_blocksRegion != null)
                 {
-                    _usefulRegion.Dispose();
-                    _usefulRegion = null;
+                    _blocksRegion.Dispose();
+                    _blocksRegion = null;
                 }
             }
             base.Dispose(disposing);
@@ -113,7 +113,7 @@ namespace Renvaren.UIElements
                     // zero.
                     float percent = 1.0f;
                     if (m_minimum != m_maximum)
-                        percent = (float)(m_value - m_minimum) / (float)(m_maximum - m_minimum);
+                        percent = (float)(m_value - m_minimum) / (m_maximum - m_minimum);
                     if (TextFormat != null)
                         m_displayText = String.Format(TextFormat, percent, m_value, m_minimum, m_maximum);
                     else
@@ -1007,7 +1007,7 @@ namespace Renvaren.UIElements
 
 			//update progress-line corners by backgound
 			int progressCornerRadius = 0;
-			int cornerRadiusForNextOffset = oldClipCnt;
+			int newClipCnt = oldClipCnt;
 			if (m_progressBackground != null && m_progressBackground.m_corner != null)
 			{
 				progressCornerRadius = m_progressBackground.m_corner.m_radius;
@@ -1035,7 +1035,7 @@ namespace Renvaren.UIElements
 			{
 				// With no background corner, the radius comes from the control's corners minus
 				// border, margins and padding, and may come out negative.
-				progressCornerRadius = this.GetCornerRoundRadius - (this.BorderOffset + this.m_BarMargins.All + this.m_BarPadding.All);
+				progressCornerRadius = this.CornerRoundRadius - (this.BorderOffset + this.m_BarMargins.All + this.m_BarPadding.All);
 				style = this.RoundedCornerStyles;
 			}
 
@@ -1081,7 +1081,7 @@ namespace Renvaren.UIElements
 							e.SetClip(newClip);
 						// The counter is recorded after the rounded clip is set, so it can be
 						// decremented exactly once on exit.
-						cornerRadiusForNextOffset = e.RoundClipCounter;
+						newClipCnt = e.RoundClipCounter;
 					}
 					DoDrawBlocks(e, clientRect, barRect, _rightToLeft, newClip);
 				}
@@ -1093,7 +1093,7 @@ namespace Renvaren.UIElements
 					newClip = m_progressFill.SetClip(e, clientRect, true);
 					if (newClip.Region != null)
 						e.SetClip(newClip);
-					cornerRadiusForNextOffset = e.RoundClipCounter;
+					newClipCnt = e.RoundClipCounter;
 				}
 				DoDrawMarquee(e, clientRect, newClip);
 			}
@@ -1107,7 +1107,7 @@ namespace Renvaren.UIElements
 			if (newClip.Region != null)
 				newClip.Region.Dispose();
 			e.SetClip(oldClip);
-			if (oldClipCnt != cornerRadiusForNextOffset)
+			if (oldClipCnt != newClipCnt)
 				e.RoundClipCounter--;
 		}
 
@@ -1243,27 +1243,27 @@ namespace Renvaren.UIElements
 			{
 				// The region is reused across paints to avoid allocating one per frame. It is
 				// disposed in Dispose.
-				if (_usefulRegion == null)
-					_usefulRegion = new Region();
-				_usefulRegion.MakeEmpty();
-				_usefulRegion.Union(drawRect);
+				if (_blocksRegion == null)
+					_blocksRegion = new Region();
+				_blocksRegion.MakeEmpty();
+				_blocksRegion.Union(drawRect);
 
 				if ((m_orientation == Orientation.Horizontal))
 				{
-					Rectangle blackBlock = new Rectangle(drawRect.Left, drawRect.Top, BlockSpace, drawRect.Height);
+					Rectangle gapRect = new Rectangle(drawRect.Left, drawRect.Top, BlockSpace, drawRect.Height);
 					if (rtl)
 					{
 						if (preWidth > 0)
 						{
-							blackBlock.Width = preWidth;
-							_usefulRegion.Exclude(blackBlock);
-							blackBlock.Width = BlockSpace;
+							gapRect.Width = preWidth;
+							_blocksRegion.Exclude(gapRect);
+							gapRect.Width = BlockSpace;
 							offset += preWidth;
 						}
 						offset += preOffset;
 
-						blackBlock.X = drawRect.Left + offset;
-						_usefulRegion.Exclude(blackBlock);
+						gapRect.X = drawRect.Left + offset;
+						_blocksRegion.Exclude(gapRect);
 						offset += BlockSpace;
 						firstBlk++;
 					}
@@ -1274,8 +1274,8 @@ namespace Renvaren.UIElements
 						if (offset + BlockWidth < clipRight)
 						{
 							offset += BlockWidth;
-							blackBlock.X = drawRect.Left + offset;
-							_usefulRegion.Exclude(blackBlock);
+							gapRect.X = drawRect.Left + offset;
+							_blocksRegion.Exclude(gapRect);
 							if (offset + BlockSpace < clipRight)
 								offset += BlockSpace;
 							else
@@ -1291,27 +1291,27 @@ namespace Renvaren.UIElements
 					// stays unfilled.
 					if (clipRight > offset)
 					{
-						blackBlock.X = drawRect.X + offset;
-						blackBlock.Width = clipRight - offset;
-						_usefulRegion.Exclude(blackBlock);
+						gapRect.X = drawRect.X + offset;
+						gapRect.Width = clipRight - offset;
+						_blocksRegion.Exclude(gapRect);
 					}
 				}
 				else
 				{
-					Rectangle blackBlock = new Rectangle(drawRect.Left, drawRect.Top, drawRect.Width, BlockSpace);
+					Rectangle gapRect = new Rectangle(drawRect.Left, drawRect.Top, drawRect.Width, BlockSpace);
 					if (rtl)
 					{
 						if (preWidth > 0)
 						{
-							blackBlock.Height = preWidth;
-							_usefulRegion.Exclude(blackBlock);
-							blackBlock.Height = BlockSpace;
+							gapRect.Height = preWidth;
+							_blocksRegion.Exclude(gapRect);
+							gapRect.Height = BlockSpace;
 							offset += preWidth;
 						}
 						offset += preOffset;
 
-						blackBlock.Y = drawRect.Top + offset;
-						_usefulRegion.Exclude(blackBlock);
+						gapRect.Y = drawRect.Top + offset;
+						_blocksRegion.Exclude(gapRect);
 						offset += BlockSpace;
 						firstBlk++;
 					}
@@ -1322,8 +1322,8 @@ namespace Renvaren.UIElements
 						if (offset + BlockWidth < clipBottom)
 						{
 							offset += BlockWidth;
-							blackBlock.Y = drawRect.Top + offset;
-							_usefulRegion.Exclude(blackBlock);
+							gapRect.Y = drawRect.Top + offset;
+							_blocksRegion.Exclude(gapRect);
 							if (offset + BlockSpace < clipBottom)
 								offset += BlockSpace;
 							else
@@ -1337,16 +1337,16 @@ namespace Renvaren.UIElements
 
 					if (clipBottom > offset)
 					{
-						blackBlock.Y = drawRect.Y + offset;
-						blackBlock.Height = clipBottom - offset;
-						_usefulRegion.Exclude(blackBlock);
+						gapRect.Y = drawRect.Y + offset;
+						gapRect.Height = clipBottom - offset;
+						_blocksRegion.Exclude(gapRect);
 					}
 				}
 
 				UIClip oldParentClip = e.Clip;
 				// A fill brush such as a gradient is drawn across the whole client rectangle.
 				// Clipping to the blocks keeps the gradient continuous from block to block.
-				e.SetClip(_usefulRegion);
+				e.SetClip(_blocksRegion);
 				m_progressFill.Draw(e, clientRect);
 				e.SetClip(oldParentClip);
 			}
@@ -1373,7 +1373,7 @@ namespace Renvaren.UIElements
 					if (oldClip.Region == null)
 					{
 						newClip = new UIClip(barRect);
-						oldClip = newClip = newClip;
+						oldClip = newClip;
 					}
 					barRect = clientArea;
 				}
@@ -1399,7 +1399,7 @@ namespace Renvaren.UIElements
 		/// shows only the part past the near edge, and rtl is set to true so blocks align to the
 		/// far end.
 		/// </summary>
-		private void CalculateMarqueeBar1(ref Rectangle clientRect, ref bool rtl)
+		private void CalculateMarqueeBarRectangle(ref Rectangle clientRect, ref bool rtl)
 		{
 			int width = clientRect.Width, height = clientRect.Height;
 			int xpos = 0, ypos = 0;
@@ -1457,7 +1457,7 @@ namespace Renvaren.UIElements
 					{
 						rtl = false;
 						barRect = clientRect;
-						CalculateMarqueeBar1(ref barRect, ref rtl);
+						CalculateMarqueeBarRectangle(ref barRect, ref rtl);
 
 						if (_barStyle == ProgressBarBarStyle.MarqueeContinuous)
 							DoDrawContinuous(e, clientRect, barRect, clipRegion);
@@ -1493,13 +1493,13 @@ namespace Renvaren.UIElements
 						// the end.
 						if ((_marqueePosition + marqueeSize) < containerSize)
 						{
-							Rectangle tempRect = new Rectangle(clientRect.Left + xpos, clientRect.Top + ypos, width, height);
+							Rectangle marqueeRect = new Rectangle(clientRect.Left + xpos, clientRect.Top + ypos, width, height);
 							rtl = false;
 
 							if (_barStyle == ProgressBarBarStyle.MarqueeContinuous)
-								DoDrawContinuous(e, clientRect, tempRect, clipRegion);
+								DoDrawContinuous(e, clientRect, marqueeRect, clipRegion);
 							else if (_barStyle == ProgressBarBarStyle.MarqueeBlocks)
-								DoDrawBlocks(e, clientRect, tempRect, rtl, clipRegion);
+								DoDrawBlocks(e, clientRect, marqueeRect, rtl, clipRegion);
 						}
 						else
 						{
@@ -1603,7 +1603,7 @@ namespace Renvaren.UIElements
 			{
 				bool rtl = false;
 				bar = barRect;
-				CalculateMarqueeBar1(ref bar, ref rtl);
+				CalculateMarqueeBarRectangle(ref bar, ref rtl);
 				return true;
 			}
 		}
