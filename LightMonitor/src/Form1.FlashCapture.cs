@@ -14,17 +14,17 @@ namespace LightMonitor
             double
                 percent_of_range = 0.0;
             double
-                up_front_time = 0.0,
                 peak_value = 0.0,
-                average_value = 0.0,
-                flash_time = 0.0;
+                integral_value = 0.0,
+                time_over_10_percent = 0.0,
+                average_value = 0.0;
             double
                 flash_rtg_result;
             int
                 integration_seconds = 40,
                 integration_mseconds = 1,
                 flash_voltage_gain,
-                mind = 0,
+                trigger_mode = 0,
                 rsIdx;
             string[]
                 rsValue = new string[] { "1mA",
@@ -44,29 +44,29 @@ namespace LightMonitor
             FlashCaptureErrorLabel.Visible = false;
             Application.DoEvents();
 
-            int flash_in;
-            int trigger_delay = 0;
+            int only_above_min;
+            int edge_type = 0;
             int trigger_prelay = 0;
             double min_level = 0.0;
 
-            // Each trigger button checked in turn overwrites mode, delay and prelay, so if more
+            // Each trigger button checked in turn overwrites mode, edge type and prelay, so if more
             // than one is checked the last one wins: in, out, light level, manual map to modes 0
             // to 3.
             if (FlashTriggerInButton.Checked == process_trigger_as_is)      /* Use Flash Trigger setting */
                 {
-                mind = 0;
-                trigger_delay = FlashTriggerInPrelayCB.SelectedIndex;
+                trigger_mode = 0;
+                edge_type = FlashTriggerInPrelayCB.SelectedIndex;
                 trigger_prelay = (int)FlashTriggerInPrelayUD.Value;
                 }
             if (FlashTriggerOutButton.Checked == process_trigger_as_is)
                 {
-                mind = 1;
-                trigger_delay = FlashTriggerOutDelayCB.SelectedIndex;
+                trigger_mode = 1;
+                edge_type = FlashTriggerOutDelayCB.SelectedIndex;
                 trigger_prelay = (int)FlashTriggerOutDelayUD.Value;
                 }
             if (FlashTriggerLightLevelButton.Checked == process_trigger_as_is)
                 {
-                mind = 2;
+                trigger_mode = 2;
                 trigger_prelay = (int)FlashTriggerLightLevelPrelayUD.Value;
                 // If the text does not parse, TryParse leaves the minimum level at 0.0 and the
                 // capture goes ahead with that level.
@@ -80,10 +80,10 @@ namespace LightMonitor
                 }
             if (FlashTriggerManualButton.Checked == process_trigger_as_is)
                 {
-                mind = 3;
+                trigger_mode = 3;
                 }
 
-            int timeout_ms = (int)FlashTriggerTimeoutUD.Value;
+            int timeout_secs = (int)FlashTriggerTimeoutUD.Value;
 
             integration_mseconds = (int)FlashIntegrationTimeUD.Value;
             // The up-down holds milliseconds unless the seconds button is checked; for example 3
@@ -114,15 +114,15 @@ namespace LightMonitor
                 integration_mseconds = 1;
                 }
 
-            flash_in = 0;
+            only_above_min = 0;
             if (FlashSaveOnlyAboveMinCB.Checked == process_trigger_as_is)   /* Record only above level */
                 {
-                flash_in = 1;
+                only_above_min = 1;
                 }
 
             // A return value of zero means success, and the reading is fetched with getflash.
             // Negative values are error codes handled in the switch below.
-            flash_rtg_result = pr_rtg.captureflash(pr_selected_device, mind, trigger_delay, min_level, timeout_ms, 0, trigger_prelay, integration_mseconds, save_to_flash ? 1 : 0, flash_in, true);
+            flash_rtg_result = pr_rtg.captureflash(pr_selected_device, trigger_mode, edge_type, min_level, timeout_secs, 0, trigger_prelay, integration_mseconds, save_to_flash ? 1 : 0, only_above_min, true);
 
             FlashResultsDGV.Rows[0].Cells[0].Value = pr_selected_device;
 
@@ -138,12 +138,12 @@ namespace LightMonitor
                 // Trims the result grid to one row, so check_for_recording logs exactly this
                 // reading.
                 FlashResultsDGV.RowCount = 1;
-                pr_rtg.getflash(pr_selected_device, ref up_front_time, ref flash_time, ref peak_value, ref average_value, ref percent_of_range);
+                pr_rtg.getflash(pr_selected_device, ref peak_value, ref average_value, ref integral_value, ref time_over_10_percent, ref percent_of_range);
                 core tricore = new core();
-                FlashResultsDGV.Rows[0].Cells[1].Value = string.Format(tricore.get_scientific_notation(flash_time, 3));
-                FlashResultsDGV.Rows[0].Cells[2].Value = string.Format(tricore.get_scientific_notation(up_front_time, 3));
-                FlashResultsDGV.Rows[0].Cells[3].Value = string.Format(tricore.get_scientific_notation(peak_value, 3));
-                FlashResultsDGV.Rows[0].Cells[4].Value = string.Format(tricore.get_scientific_notation(average_value, 3));
+                FlashResultsDGV.Rows[0].Cells[1].Value = string.Format(tricore.get_scientific_notation(average_value, 3));
+                FlashResultsDGV.Rows[0].Cells[2].Value = string.Format(tricore.get_scientific_notation(peak_value, 3));
+                FlashResultsDGV.Rows[0].Cells[3].Value = string.Format(tricore.get_scientific_notation(integral_value, 3));
+                FlashResultsDGV.Rows[0].Cells[4].Value = string.Format(tricore.get_scientific_notation(time_over_10_percent, 3));
                 FlashResultsDGV.Rows[0].Cells[5].Value = string.Format("{0:N0}", percent_of_range);
                 if (silent)
                     {

@@ -876,11 +876,11 @@ namespace LightMonitor
         private int capture_checked_devices([MarshalAs(UnmanagedType.U1)] bool save_to_flash)
         {
 
-            double output = 0;
+            double integral_value = 0;
 
             int prelay_ctype;
             double prelay;
-            double interim_measure = 0;
+            double time_over_10_percent = 0;
 
             int trigtype;
             int trig_prelay;
@@ -890,13 +890,13 @@ namespace LightMonitor
 
             int flash_time;
 
-            double peak_collected = 0;
-            double peak_time = 0;
-            double peak_factor = 0;
+            double percent_of_range = 0;
+            double average_value = 0;
+            double peak_value = 0;
 
             int sensitivity_state;
 
-            int Limit_4_Error;
+            int feedback_res_index;
             double exit_code;
 
 
@@ -1016,34 +1016,34 @@ namespace LightMonitor
 
                 for (int I = 0; I <= pr_checked_devices.Length - 1; I++)
                 {
-                    exit_code = pr_rtg.getflash(pr_checked_devices[I], ref peak_factor, ref peak_time, ref output, ref interim_measure, ref peak_collected);
+                    exit_code = pr_rtg.getflash(pr_checked_devices[I], ref peak_value, ref average_value, ref integral_value, ref time_over_10_percent, ref percent_of_range);
 
                     // Negative exit codes are error codes, not readings; storing one in
-                    // peak_factor sends the row to the error branch below.
+                    // peak_value sends the row to the error branch below.
                     if (exit_code < 0)
                     {
-                        peak_factor = exit_code;
+                        peak_value = exit_code;
                     }
 
 
                     FlashResultsDGV.Rows[I].Cells[0].Value = pr_checked_devices[I];
                     // Feedback resistor numbers start at 1, so subtracting 1 gives the index into
                     // feedback_res_value; resistor number 1 gives "1mA" and 4 gives "100pA".
-                    Limit_4_Error = pr_rtg.get_flash_feedback_resistor_number(pr_checked_devices[I]) - 1;
+                    feedback_res_index = pr_rtg.get_flash_feedback_resistor_number(pr_checked_devices[I]) - 1;
                     sensitivity_state = pr_rtg.get_flash_voltage_sensitivity(pr_checked_devices[I]);
                     // The resistor number must lie between 1 and 4 and the sensitivity state
                     // between 0 and 2, or these array lookups throw.
-                    FlashResultsDGV.Rows[I].Cells[6].Value = String.Format(feedback_res_value[Limit_4_Error]);
+                    FlashResultsDGV.Rows[I].Cells[6].Value = String.Format(feedback_res_value[feedback_res_index]);
                     FlashResultsDGV.Rows[I].Cells[7].Value = String.Format(sens_value[sensitivity_state]);
 
 
-                    if (peak_factor >= 0)
+                    if (peak_value >= 0)
                     {
-                        FlashResultsDGV.Rows[I].Cells[1].Value = String.Format(external_code.get_scientific_notation(peak_time, 3));
-                        FlashResultsDGV.Rows[I].Cells[2].Value = String.Format(external_code.get_scientific_notation(peak_factor, 3));
-                        FlashResultsDGV.Rows[I].Cells[3].Value = String.Format(external_code.get_scientific_notation(output, 3));
-                        FlashResultsDGV.Rows[I].Cells[4].Value = String.Format(external_code.get_scientific_notation(interim_measure, 3));
-                        FlashResultsDGV.Rows[I].Cells[5].Value = String.Format("{0:N0}", peak_collected);
+                        FlashResultsDGV.Rows[I].Cells[1].Value = String.Format(external_code.get_scientific_notation(average_value, 3));
+                        FlashResultsDGV.Rows[I].Cells[2].Value = String.Format(external_code.get_scientific_notation(peak_value, 3));
+                        FlashResultsDGV.Rows[I].Cells[3].Value = String.Format(external_code.get_scientific_notation(integral_value, 3));
+                        FlashResultsDGV.Rows[I].Cells[4].Value = String.Format(external_code.get_scientific_notation(time_over_10_percent, 3));
+                        FlashResultsDGV.Rows[I].Cells[5].Value = String.Format("{0:N0}", percent_of_range);
 
 
                         // Auto-range runs after the row is filled, so the table shows the range
@@ -1051,14 +1051,14 @@ namespace LightMonitor
                         // one.
                         if (pr_auto_range == true)
                         {
-                            auto_range_next_capture(peak_collected, pr_checked_devices[I]);
+                            auto_range_next_capture(percent_of_range, pr_checked_devices[I]);
                         }
 
 
-                        // peak_collected is the peak as a percent of range; 5 and 95 are the same
+                        // percent_of_range is the peak as a percent of range; 5 and 95 are the same
                         // limits auto_range_next_capture uses, so these messages match what
                         // auto-range will do.
-                        if (peak_collected < 5)
+                        if (percent_of_range < 5)
                         {
                             FlashCaptureErrorLabel.Visible = true;
                             if (save_to_flash == true)
@@ -1078,7 +1078,7 @@ namespace LightMonitor
                         }
 
 
-                        if (peak_collected > 95)
+                        if (percent_of_range > 95)
                         {
                             FlashCaptureErrorLabel.Visible = true;
                             if (save_to_flash == true)
@@ -1101,14 +1101,14 @@ namespace LightMonitor
                     {
                         FlashCaptureErrorLabel.Visible = true;
 
-                        // A negative exit code from getflash was copied into peak_factor above, so
+                        // A negative exit code from getflash was copied into peak_value above, so
                         // this switch maps those codes to cell and label text; any other negative
                         // value falls to the default case and is shown as Error(n).
-                        switch ((int)peak_factor)
+                        switch ((int)peak_value)
                         {
                             default:
                                 {
-                                    FlashResultsDGV.Rows[I].Cells[1].Value = String.Format("Error({0:N0})", peak_factor);
+                                    FlashResultsDGV.Rows[I].Cells[1].Value = String.Format("Error({0:N0})", peak_value);
 
                                     FlashCaptureErrorLabel.Text = "Unknown error detected.";
                                     FlashProfileErrorLabel.Text = "Unknown error detected.";
