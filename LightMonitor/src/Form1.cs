@@ -774,25 +774,25 @@ namespace LightMonitor
             //  If doing auto-range, sense peak reading and select new range appropriately
             //  This routine should never get a 0% due to checks further up (presumably)
 
-            int more_resistance;
-            int new_range;
+            int resistor_number;
+            int sensitivity;
 
             int max_feedback;
 
-            new_range = pr_rtg.get_flash_voltage_sensitivity(device_id);
+            sensitivity = pr_rtg.get_flash_voltage_sensitivity(device_id);
 
 
             //  First try lowering sensitivity
 
             if (perc_of_range < 5)
             {
-                if (new_range == 0)
+                if (sensitivity == 0)
                 {
                     pr_rtg.set_flash_voltage_sensitivity(device_id, 1);
                     return;
                 }
 
-                if (new_range == 1)
+                if (sensitivity == 1)
                 {
                     pr_rtg.set_flash_voltage_sensitivity(device_id, 2);
                     return;
@@ -804,13 +804,13 @@ namespace LightMonitor
             // from 1 to 0. At 0 the code falls through and tries the feedback resistor instead.
             if (perc_of_range > 95)
             {
-                if (new_range == 1)
+                if (sensitivity == 1)
                 {
                     pr_rtg.set_flash_voltage_sensitivity(device_id, 0);
                     return;
                 }
 
-                if (new_range == 2)
+                if (sensitivity == 2)
                 {
                     pr_rtg.set_flash_voltage_sensitivity(device_id, 1);
                     return;
@@ -838,7 +838,7 @@ namespace LightMonitor
                 }
 
                 // More resistance enables lowering the output value
-                more_resistance = Convert.ToInt32(pr_rtg.get_flash_feedback_resistor_number(device_id));
+                resistor_number = Convert.ToInt32(pr_rtg.get_flash_feedback_resistor_number(device_id));
 
 
                 if (perc_of_range < 5)
@@ -846,10 +846,10 @@ namespace LightMonitor
 
                     //  Go to more resistance
 
-                    if (more_resistance < max_feedback)
+                    if (resistor_number < max_feedback)
                     {
-                        more_resistance = more_resistance + 1;
-                        pr_rtg.usefeedbackres(device_id, more_resistance, false, false, false);
+                        resistor_number = resistor_number + 1;
+                        pr_rtg.usefeedbackres(device_id, resistor_number, false, false, false);
                         pr_rtg.set_flash_voltage_sensitivity(device_id, 0);
                     }
 
@@ -860,9 +860,9 @@ namespace LightMonitor
 
                     //  Go to less resistance
 
-                    if (more_resistance > 1)
+                    if (resistor_number > 1)
                     {
-                        pr_rtg.usefeedbackres(device_id, more_resistance - 1, false, false, false);
+                        pr_rtg.usefeedbackres(device_id, resistor_number - 1, false, false, false);
                         pr_rtg.set_flash_voltage_sensitivity(device_id, 2);
                     }
 
