@@ -975,8 +975,7 @@ namespace LightMonitor
             }
             else      //Falling multiplier
             {
-                decimal temp = getpeak_factor_ud.Value;
-                result = 1 / (double)temp;
+                result = 1 / (double)getpeak_factor_ud.Value;
             }
             return result;
         }

@@ -423,7 +423,7 @@ namespace LightMonitor
                 // Runs silently, so the call returns the percent of range on success and the raw
                 // negative code on failure, with no message boxes; a result between 0 and 100 is
                 // read as a percent.
-                flash_capture_result = (int)capture_selected_device(false, true, 0);
+                flash_capture_result = capture_selected_device(false, true, 0);
 
                 // A timeout on any index other than the last (1) does not stop the sweep, so the
                 // loop moves on to the next lower index.

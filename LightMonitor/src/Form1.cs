@@ -55,8 +55,7 @@ namespace LightMonitor
                 outfile.WriteLine("Checked Devices Range Selection," + String.Format("{0:N0}", CheckedDevicesRangeSelectionCB.SelectedIndex));
 
                 //  Factor Select Menu.
-                Decimal MainFactorSelectUDValue = Convert.ToDecimal(MainFactorSelectUD.Value);
-                outfile.WriteLine("Main Factor Number," + String.Format("{0:N0}", (int)MainFactorSelectUDValue));
+                outfile.WriteLine("Main Factor Number," + String.Format("{0:N0}", (int)MainFactorSelectUD.Value));
 
 
                 if (selected_device_5V_bias_CB.Checked == true)
@@ -89,9 +88,7 @@ namespace LightMonitor
                     outfile.WriteLine("Flash Trigger In (1=true),0");
                 }
 
-                Decimal FlashTriggerInPrelayUDValue = Convert.ToDecimal(FlashTriggerInPrelayUD.Value);
-
-                outfile.WriteLine("Flash Trigger In Prelay (ms)," + String.Format("{0:N0}", (int)FlashTriggerInPrelayUDValue));
+                outfile.WriteLine("Flash Trigger In Prelay (ms)," + String.Format("{0:N0}", (int)FlashTriggerInPrelayUD.Value));
                 outfile.WriteLine("Flash Trigger In Edge Type," + String.Format("{0:N0}", FlashTriggerInPrelayCB.SelectedIndex));
 
 
@@ -104,9 +101,7 @@ namespace LightMonitor
                     outfile.WriteLine("Flash Trigger Out (1=true),0");
                 }
 
-                Decimal FlashTriggerOutDelayUDValue = Convert.ToDecimal(FlashTriggerOutDelayUD.Value);
-
-                outfile.WriteLine("Flash Trigger Out Delay (ms)," + String.Format("{0:N0}", (int)FlashTriggerOutDelayUDValue));
+                outfile.WriteLine("Flash Trigger Out Delay (ms)," + String.Format("{0:N0}", (int)FlashTriggerOutDelayUD.Value));
                 outfile.WriteLine("Flash Trigger Out Edge Type," + String.Format("{0:N0}", FlashTriggerOutDelayCB.SelectedIndex));
 
 
@@ -119,9 +114,7 @@ namespace LightMonitor
                     outfile.WriteLine("Flash Trigger Light Level (1=true),0");
                 }
 
-                Decimal FlashTriggerLightLevelPrelayUDValue = Convert.ToDecimal(FlashTriggerLightLevelPrelayUD.Value);
-
-                outfile.WriteLine("Flash Trigger Light Level Prelay (ms)," + String.Format("{0:N0}", (int)FlashTriggerLightLevelPrelayUDValue));
+                outfile.WriteLine("Flash Trigger Light Level Prelay (ms)," + String.Format("{0:N0}", (int)FlashTriggerLightLevelPrelayUD.Value));
                 // The light level is written as raw text, so a comma in the text would add an
                 // extra field to this line.
                 outfile.WriteLine("Flash Trigger Minimum Light Level," + FlashTriggerLightLevelTB.Text);
@@ -136,13 +129,9 @@ namespace LightMonitor
                     outfile.WriteLine("Flash Trigger Manual (1=true),0");
                 }
 
-                Decimal FlashTriggerTimeoutUDValue = Convert.ToDecimal(FlashTriggerTimeoutUD.Value);
+                outfile.WriteLine("Flash Trigger Timeout (sec)," + String.Format("{0:N0}", (int)FlashTriggerTimeoutUD.Value));
 
-                outfile.WriteLine("Flash Trigger Timeout (sec)," + String.Format("{0:N0}", (int)FlashTriggerTimeoutUDValue));
-
-                Decimal FlashIntegrationTimeUDValue = Convert.ToDecimal(FlashIntegrationTimeUD.Value);
-
-                outfile.WriteLine("Flash Integration Time," + String.Format("{0:N0}", (int)FlashIntegrationTimeUDValue));
+                outfile.WriteLine("Flash Integration Time," + String.Format("{0:N0}", (int)FlashIntegrationTimeUD.Value));
 
                 if (FlashIntegrationTimeSecButton.Checked == true)
                 {
@@ -175,21 +164,13 @@ namespace LightMonitor
 
                 outfile.WriteLine("Repeated Peak Type Selection," + String.Format("{0:N0}", getpeak_type_cb.SelectedIndex));
 
-                Decimal getpeak_factor_udValue = Convert.ToDecimal(getpeak_factor_ud.Value);
+                outfile.WriteLine("Repeated Peak Factor," + String.Format("{0:N0}", (int)getpeak_factor_ud.Value));
 
-                outfile.WriteLine("Repeated Peak Factor," + String.Format("{0:N0}", (int)getpeak_factor_udValue));
+                outfile.WriteLine("Repeated Peak Timeout," + String.Format("{0:N0}", (int)getpeak_timeout_secs_ud.Value));
 
-                Decimal getpeak_timeout_secs_udValue = Convert.ToDecimal(getpeak_timeout_secs_ud.Value);
+                outfile.WriteLine("Repeated Peak Count," + String.Format("{0:N0}", (int)getpeak_capture_count_ud.Value));
 
-                outfile.WriteLine("Repeated Peak Timeout," + String.Format("{0:N0}", (int)getpeak_timeout_secs_udValue));
-
-                Decimal getpeak_capture_count_udValue = Convert.ToDecimal(getpeak_capture_count_ud.Value);
-
-                outfile.WriteLine("Repeated Peak Count," + String.Format("{0:N0}", (int)getpeak_capture_count_udValue));
-
-                Decimal getpeak_capture_time_ms_udValue = Convert.ToDecimal(getpeak_capture_time_ms_ud.Value);
-
-                outfile.WriteLine("Repeated Peak Capture Time (ms)," + String.Format("{0:N0}", (int)getpeak_capture_time_ms_udValue));
+                outfile.WriteLine("Repeated Peak Capture Time (ms)," + String.Format("{0:N0}", (int)getpeak_capture_time_ms_ud.Value));
 
                 // Return codes from this method are 0 for success, 1 for file not found, and 2 for
                 // any other exception.
@@ -838,7 +819,7 @@ namespace LightMonitor
                 }
 
                 // More resistance enables lowering the output value
-                resistor_number = Convert.ToInt32(pr_rtg.get_flash_feedback_resistor_number(device_id));
+                resistor_number = pr_rtg.get_flash_feedback_resistor_number(device_id);
 
 
                 if (perc_of_range < 5)
@@ -986,13 +967,13 @@ namespace LightMonitor
             // value; 40 only makes sense if the control is in seconds.
             if (flash_time > 40000)
             {
-                this.FlashIntegrationTimeUD.Value = Convert.ToDecimal(40);
+                this.FlashIntegrationTimeUD.Value = 40;
                 MessageBox.Show("Integration time greater than 40 seconds.  Setting to 40.");
                 flash_time = 40000;
             }
             else if (flash_time < 1)
             {
-                this.FlashIntegrationTimeUD.Value = Convert.ToDecimal(1);
+                this.FlashIntegrationTimeUD.Value = 1;
                 MessageBox.Show("Integration time less than 1 milliseconds.  Setting to 1ms.");
                 flash_time = 1;
             }
