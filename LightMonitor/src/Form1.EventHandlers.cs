@@ -59,17 +59,17 @@ namespace LightMonitor
         }
         private void MainMoreSigFigButton_Click(object sender, EventArgs e)
         {
-            int temp;
-            temp = pr_sig_figs;
+            int sig_figs;
+            sig_figs = pr_sig_figs;
             // pr_sig_figs stays in the range 1 to 3.
-            if (temp < 3) pr_sig_figs = temp + 1;
+            if (sig_figs < 3) pr_sig_figs = sig_figs + 1;
         }
         private void MainLessSigFigButton_Click(object sender, EventArgs e)
         {
-            int temp;
-            temp = pr_sig_figs;
+            int sig_figs;
+            sig_figs = pr_sig_figs;
             // The lower bound of the 1 to 3 range.
-            if (temp > 1) pr_sig_figs = temp - 1;
+            if (sig_figs > 1) pr_sig_figs = sig_figs - 1;
         }
         private void MainZeroButton_Click(object sender, EventArgs e)
         {
@@ -109,7 +109,7 @@ namespace LightMonitor
         }
         private void MainZeroAllButton_Click(object sender, EventArgs e)
         {
-            int method;
+            int device_index;
             int[] fres;         // capture feedback resistor number to restore it at end of zero operation
             string[] sel;
 
@@ -140,9 +140,9 @@ namespace LightMonitor
                 // Every device's ambient level is measured, and measured counts the devices
                 // whose measurement reports nonzero. If none succeed, no user dark is applied.
                 int measured = 0;
-                for (method = 0; method < pr_checked_devices.Length; method++)
+                for (device_index = 0; device_index < pr_checked_devices.Length; device_index++)
                 {
-                    if (pr_rtg.setambientlevel(pr_checked_devices[method]) != 0) measured++;
+                    if (pr_rtg.setambientlevel(pr_checked_devices[device_index]) != 0) measured++;
                 }
                 sel = pr_checked_devices; 
                 if (measured > 0) 
@@ -236,7 +236,7 @@ namespace LightMonitor
 
             if (pr_devices_initialized)        // safety catch. may not be strictly needed
             {
-                int method;
+                int device_index;
                 bool err;
                 err = false;
 
@@ -302,23 +302,23 @@ namespace LightMonitor
 
                     if (!pr_auto_range)
                     {
-                        for (method = 0; method < pr_checked_devices.Length; method++)
+                        for (device_index = 0; device_index < pr_checked_devices.Length; device_index++)
                         {
-                            if (pr_rtg.usefeedbackres(pr_checked_devices[method], vres, false, false, false) != 0)
+                            if (pr_rtg.usefeedbackres(pr_checked_devices[device_index], vres, false, false, false) != 0)
                                 err = true;
                             else
                             {
                                 // The selected-device combo is set quietly, so its handler
                                 // neither applies the same range to the selected device again nor
                                 // sets pr_doBackgroundWorker to true in the middle of this loop.
-                                if (pr_checked_devices[method] == pr_selected_device)
+                                if (pr_checked_devices[device_index] == pr_selected_device)
                                 {
                                     // set the selected device display
                                     set_quietly(() => SelectedDeviceRangeSelectionCB.SelectedIndex = CheckedDevicesRangeSelectionCB.SelectedIndex);
                                 }
                                 // Sensitivity is set only on devices whose resistor change
                                 // returned 0.
-                                pr_rtg.set_flash_voltage_sensitivity(pr_checked_devices[method], vrange);
+                                pr_rtg.set_flash_voltage_sensitivity(pr_checked_devices[device_index], vrange);
                             }
                         }
                         if (err) System.Windows.Forms.MessageBox.Show("Error setting range on one or more devices.");
@@ -327,9 +327,9 @@ namespace LightMonitor
                     {
                         // Auto range makes no device calls and only brings the selected-device
                         // combo into line.
-                        for (method = 0; method < pr_checked_devices.Length; method++)
+                        for (device_index = 0; device_index < pr_checked_devices.Length; device_index++)
                         {
-                            if (pr_checked_devices[method] == pr_selected_device)
+                            if (pr_checked_devices[device_index] == pr_selected_device)
                             {
                                 // set the selected device display
                                 SelectedDeviceRangeSelectionCB.SelectedIndex = CheckedDevicesRangeSelectionCB.SelectedIndex;
@@ -345,7 +345,7 @@ namespace LightMonitor
         }
         private void MainFactorSelectUD_ValueChanged(object sender, EventArgs e)
         {
-            string id = null, sn = null;
+            string id = null, sensitivity = null;
             double res;
 
             if (pr_devices_initialized)        // safety catch. may not be strictly needed
@@ -362,16 +362,16 @@ namespace LightMonitor
                 int cf_num = (int)MainFactorSelectUD.Value;       // note that these are 1 based, UD control is set 1 based, 0 is non-factor
                 res = pr_rtg.usecalfactor(pr_selected_device, cf_num, false);
 
-                // id and sn are reset so getcalfactor fills them through ref.
+                // id and sensitivity are reset so getcalfactor fills them through ref.
                 id = null;
-                sn = null;
+                sensitivity = null;
 
                 if (res >= 0)
                 {
-                    pr_rtg.getcalfactor(pr_selected_device, ref id, ref sn);
+                    pr_rtg.getcalfactor(pr_selected_device, ref id, ref sensitivity);
 
                     MainFactorIDLabel.Text = id;
-                    MainFactorSensitivityLabel.Text = sn;
+                    MainFactorSensitivityLabel.Text = sensitivity;
                 }
                 else
                 {
@@ -533,9 +533,9 @@ namespace LightMonitor
             for (int n = 0; n < DeviceTreeView.Nodes.Count; n++)
             {
                 string dev = DeviceTreeView.Nodes[n].Text;
-                string ip_address, mname, fver, fname, s1;
+                string ip_address, mname, fver, fname, serial_number;
                 int com_port, udp_port;
-                s1 = pr_rtg.getserialnumber(dev);
+                serial_number = pr_rtg.getserialnumber(dev);
                 fver = pr_rtg.getfwversion(dev);
                 fname = pr_rtg.getfriendlyname(dev);
                 ip_address = pr_rtg.get_ip_address(dev);
@@ -547,11 +547,11 @@ namespace LightMonitor
                 // without group separators, so port 5001 prints as 5001.
                 if (ip_address == null)
                 {
-                    v += "COM" + string.Format("{0:N0}", com_port) + ", Serial Number=" + s1 + ", Model Name=" + mname + ", Firmware Version=" + fver + ", Friendly Name=" + fname + "\r\n";
+                    v += "COM" + string.Format("{0:N0}", com_port) + ", Serial Number=" + serial_number + ", Model Name=" + mname + ", Firmware Version=" + fver + ", Friendly Name=" + fname + "\r\n";
                 }
                 else
                 {
-                    v += "IP " + ip_address + ":" + string.Format("{0:D}", udp_port) + ", Serial Number=" + s1 + ", Model Name=" + mname + ", Firmware Version=" + fver + ", Friendly Name=" + fname + "\r\n";
+                    v += "IP " + ip_address + ":" + string.Format("{0:D}", udp_port) + ", Serial Number=" + serial_number + ", Model Name=" + mname + ", Firmware Version=" + fver + ", Friendly Name=" + fname + "\r\n";
                 }
             }
             MessageBox.Show(v);
@@ -725,7 +725,7 @@ namespace LightMonitor
                 SaveFileDialog savedlg;
                 int i;
                 string filename=null;
-                string s1;
+                string header;
 
                 defaultFilename = FlashCaptureAutoFilenameCB.Checked;
                 if (defaultFilename == true)
@@ -763,12 +763,12 @@ namespace LightMonitor
                     try
                     {
                         pr_capture_file = new StreamWriter(filename);
-                        s1 = "Date-Time";
+                        header = "Date-Time";
                         for (i = 0; i < FlashResultsDGV.ColumnCount; i++)
                         {
-                            s1 += "," + FlashResultsDGV.Columns[i].HeaderText;
+                            header += "," + FlashResultsDGV.Columns[i].HeaderText;
                         }
-                        pr_capture_file.WriteLine(s1);
+                        pr_capture_file.WriteLine(header);
                     }
                     catch (Exception ex)
                     {
@@ -907,16 +907,16 @@ namespace LightMonitor
                 pr_doBackgroundWorker = false;
                 Module1.Sleep(500);
                 int n;
-                // In this handler err starts true and becomes false on any device failure, so the
-                // error message below shows when err is false.
-                bool err = true;
+                // In this handler ok starts true and becomes false on any device failure, so the
+                // error message below shows when ok is false.
+                bool ok = true;
                 for (n = 0; n < pr_checked_devices.Length; n++)
                 {
                     if (checked_devices_5V_bias_CB.Checked == true)
                     {
                         if (pr_rtg.set5vbias(pr_checked_devices[n]) != 0)
                         {
-                            err = false;
+                            ok = false;
                         }
                         else
                         {
@@ -933,7 +933,7 @@ namespace LightMonitor
                     {
                         if (pr_rtg.set0vbias(pr_checked_devices[n]) != 0)
                         {
-                            err = false;
+                            ok = false;
                         }
                         else
                         {
@@ -946,7 +946,7 @@ namespace LightMonitor
                     }
                 }
                 pr_doBackgroundWorker = true;
-                if (!err)
+                if (!ok)
                 {
                     MessageBox.Show("Error setting bias on one or more units.  \r\nVerify that bias is supported on desired devices.");
                 }
@@ -1000,13 +1000,13 @@ namespace LightMonitor
 
             // clear and build a one string array to hold the selected device only
             string[] SingleDevice = { pr_selected_device };
-            getpeak test = new getpeak(pr_rtg, getpeak_chart_1, getpeak_dgv, getpeak_integral_tb, getpeaks_num_peaks_tb, getpeaks_frequency_tb);
-            decimal x = getpeak_capture_time_ms_ud.Value;
-            decimal y = getpeak_capture_count_ud.Value;
-            decimal z = getpeak_timeout_secs_ud.Value;
+            getpeak peak_capture = new getpeak(pr_rtg, getpeak_chart_1, getpeak_dgv, getpeak_integral_tb, getpeaks_num_peaks_tb, getpeaks_frequency_tb);
+            decimal capture_time_ms = getpeak_capture_time_ms_ud.Value;
+            decimal capture_count = getpeak_capture_count_ud.Value;
+            decimal timeout_secs = getpeak_timeout_secs_ud.Value;
             // capture_peak takes the timeout in seconds, then the count, then the capture time in
             // ms, which is the reverse of the order the values are read above.
-            status = test.capture_peak(SingleDevice, getpeak_multiplier(), (int)z, (int)y, (int)x);
+            status = peak_capture.capture_peak(SingleDevice, getpeak_multiplier(), (int)timeout_secs, (int)capture_count, (int)capture_time_ms);
 
             getpeak_selected_button.Enabled = true;
             DefaultMessagePanel.Visible = false;

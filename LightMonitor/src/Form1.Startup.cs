@@ -102,12 +102,12 @@ namespace LightMonitor
 
         private void display_cal_factor_info()
         {
-            string id = null, sn = null;
+            string id = null, sensitivity = null;
             int factor = pr_rtg.getcalfactornumber(pr_selected_device);
             set_quietly(() => MainFactorSelectUD.Value = Math.Max(0, factor));
-            pr_rtg.getcalfactor(pr_selected_device, ref id, ref sn);
+            pr_rtg.getcalfactor(pr_selected_device, ref id, ref sensitivity);
             MainFactorIDLabel.Text = id;
-            MainFactorSensitivityLabel.Text = sn;
+            MainFactorSensitivityLabel.Text = sensitivity;
         }
 
         private void update_bias_checkbox()
