@@ -270,9 +270,9 @@ namespace LightMonitor
             {
             FlashProfileDGV.RowCount = row_count;
             FlashProfileDGV.ColumnCount = device_names.Length + 1;
-            for (int deviceCount = 0; deviceCount < device_names.Length; deviceCount++)
+            for (int device_index = 0; device_index < device_names.Length; device_index++)
                 {
-                FlashProfileDGV.Columns[deviceCount + 1].HeaderText = device_names[deviceCount];
+                FlashProfileDGV.Columns[device_index + 1].HeaderText = device_names[device_index];
                 }
             return 0;
             }

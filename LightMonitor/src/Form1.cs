@@ -371,10 +371,10 @@ namespace LightMonitor
             int max_captures;
             double[][] parallel_samp_num_series;
             double[][] parallel_samp_sig_series;
-            double[] parallel_max_sample_rate;
+            double[] parallel_us_per_sample;
             int[] parallel_data_length;
             string[] devices;
-            int added_factors;
+            int series_number;
             int max_samples;
             int device_index;
             double[] samp_num_series;
@@ -388,9 +388,9 @@ namespace LightMonitor
 
             parallel_samp_sig_series = null;
             parallel_samp_num_series = null;
-            parallel_max_sample_rate = null;
+            parallel_us_per_sample = null;
             parallel_data_length = null;
-            added_factors = 1;
+            series_number = 1;
 
 
             // Stops the background worker and waits 500 ms so its device traffic does not overlap
@@ -415,12 +415,12 @@ namespace LightMonitor
             }
 
             devices = pr_checked_devices;
-            parallel_max_sample_rate = new double[devices.Length];
+            parallel_us_per_sample = new double[devices.Length];
             parallel_data_length = new int[devices.Length];
 
             double return_val;
 
-            return_val = pr_rtg.getlogdata_parallel(devices, ref parallel_samp_num_series, ref parallel_samp_sig_series, ref parallel_max_sample_rate, ref parallel_data_length, false, true, DefaultProgressBar, DefaultLabel);
+            return_val = pr_rtg.getlogdata_parallel(devices, ref parallel_samp_num_series, ref parallel_samp_sig_series, ref parallel_us_per_sample, ref parallel_data_length, false, true, DefaultProgressBar, DefaultLabel);
 
             if (return_val == 1)
             {
@@ -487,14 +487,14 @@ namespace LightMonitor
                     for (int I = 0; I <= parallel_data_length[device_index] - 1; I++)
                     {
 
-                        // The rate value is used as a sample interval in microseconds; for
+                        // The interval per sample is in microseconds; for
                         // example, 10 us at sample 500 gives 500 * 10 * 1e-6 = 0.005 s.
-                        samp_num_series[I] = (parallel_max_sample_rate[device_index] * I * 0.000001d); // Convert us to s
+                        samp_num_series[I] = (parallel_us_per_sample[device_index] * I * 0.000001d); // Convert us to s
                         samp_sig_series[I] = parallel_samp_sig_series[device_index][I];
                     }
 
-                    add_series(this.FlashProfileChart, added_factors, pr_checked_devices[device_index], samp_num_series, samp_sig_series);
-                    added_factors = added_factors + 1;
+                    add_series(this.FlashProfileChart, series_number, pr_checked_devices[device_index], samp_num_series, samp_sig_series);
+                    series_number = series_number + 1;
 
                     // Column 0 holds the time axis, taken from the first device only; device n
                     // goes in column n+1. If the first device has no data, column 0 stays empty.
@@ -546,7 +546,7 @@ namespace LightMonitor
             int success;
             double[] samp_sig_series;
             double[] samp_num_series;
-            int added_factors;
+            int series_number;
             bool created_profile_table;
 
             double[] time_axis;
@@ -568,7 +568,7 @@ namespace LightMonitor
 
             samp_sig_series = null;
             samp_num_series = null;
-            added_factors = 1;
+            series_number = 1;
 
             time_axis = null;
             y_axis = null;
@@ -612,8 +612,8 @@ namespace LightMonitor
                         samp_sig_series[I] = output_data[I];
                     }
 
-                    add_series(this.FlashProfileChart, added_factors, pr_checked_devices[con], samp_num_series, samp_sig_series);
-                    added_factors = added_factors + 1;
+                    add_series(this.FlashProfileChart, series_number, pr_checked_devices[con], samp_num_series, samp_sig_series);
+                    series_number = series_number + 1;
 
                     // The time column is written only when device 0 succeeds, so if the first
                     // device fails the table has no time axis.
@@ -681,7 +681,7 @@ namespace LightMonitor
             double[] output_channels;
             double[] factor_channels;
 
-            double selected_device_max_sample_rate = 0.0;
+            double selected_device_us_per_sample = 0.0;
             double[] samp_num_series;
             double[] samp_sig_series;
 
@@ -702,7 +702,7 @@ namespace LightMonitor
             DefaultMessagePanel.Visible = true;
 
 
-            double return_val = pr_rtg.getlogdata(pr_selected_device, ref factor_data, ref time_axis, ref x_axis, ref y_axis, ref output_channels, ref factor_channels, ref output_data, ref selected_device_max_sample_rate, ref factor_length, false, true, DefaultProgressBar, DefaultLabel);
+            double return_val = pr_rtg.getlogdata(pr_selected_device, ref factor_data, ref time_axis, ref x_axis, ref y_axis, ref output_channels, ref factor_channels, ref output_data, ref selected_device_us_per_sample, ref factor_length, false, true, DefaultProgressBar, DefaultLabel);
 
             // The panel and background worker are restored before the result is checked, so both
             // the success and failure paths leave the form usable.
@@ -722,7 +722,7 @@ namespace LightMonitor
                 {
                     // Sample time in seconds is the index times the per-sample interval in
                     // microseconds times 1e-6.
-                    samp_num_series[I] = (I * selected_device_max_sample_rate * 0.000001d); // Convert us to s
+                    samp_num_series[I] = (I * selected_device_us_per_sample * 0.000001d); // Convert us to s
                     samp_sig_series[I] = output_data[I];
                 }
 
