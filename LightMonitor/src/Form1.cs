@@ -859,7 +859,7 @@ namespace LightMonitor
 
             double integral_value = 0;
 
-            int prelay_ctype;
+            int edge_type;
             double prelay;
             double time_over_10_percent = 0;
 
@@ -882,7 +882,7 @@ namespace LightMonitor
 
 
 
-            bool no_negs;
+            bool only_above_min;
 
             string[] feedback_res_value = new string[4];
             string[] sens_value = new string[3];
@@ -912,7 +912,7 @@ namespace LightMonitor
 
 
             trigtype = 0;
-            prelay_ctype = 0;
+            edge_type = 0;
             trigignore = 0;
             prelay = 0;
 
@@ -922,14 +922,14 @@ namespace LightMonitor
             if (FlashTriggerInButton.Checked == true)
             {
                 trigtype = 0;
-                prelay_ctype = FlashTriggerInPrelayCB.SelectedIndex;
+                edge_type = FlashTriggerInPrelayCB.SelectedIndex;
                 prelay = (int)FlashTriggerInPrelayUD.Value;
             }
 
             if (FlashTriggerOutButton.Checked == true)
             {
                 trigtype = 1;
-                prelay_ctype = FlashTriggerOutDelayCB.SelectedIndex;
+                edge_type = FlashTriggerOutDelayCB.SelectedIndex;
                 prelay = (int)FlashTriggerOutDelayUD.Value;
             }
 
@@ -978,13 +978,13 @@ namespace LightMonitor
                 flash_time = 1;
             }
 
-            no_negs = false;
+            only_above_min = false;
             if (FlashSaveOnlyAboveMinCB.Checked == true)
             {
-                no_negs = true;
+                only_above_min = true;
             }
 
-            exit_code = pr_rtg.captureflash_all(pr_checked_devices, trigtype, prelay_ctype, trig_value, trig_timeout, trigignore, trig_prelay, flash_time, Convert.ToInt32(save_to_flash), Convert.ToInt32(no_negs));
+            exit_code = pr_rtg.captureflash_all(pr_checked_devices, trigtype, edge_type, trig_value, trig_timeout, trigignore, trig_prelay, flash_time, Convert.ToInt32(save_to_flash), Convert.ToInt32(only_above_min));
 
 
 
