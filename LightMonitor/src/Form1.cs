@@ -543,7 +543,7 @@ namespace LightMonitor
         private int profile_checked_devices()
         {
 
-            int success;
+            int failed;
             double[] samp_sig_series;
             double[] samp_num_series;
             int series_number;
@@ -563,7 +563,7 @@ namespace LightMonitor
 
 
 
-            success = 0;
+            failed = 0;
 
 
             samp_sig_series = null;
@@ -630,9 +630,9 @@ namespace LightMonitor
                 }
                 else
                 {
-                    // Here success is used the other way round from the parallel version: 1 means
+                    // failed is the parallel version's success the other way round: 1 means
                     // at least one device failed.
-                    success = 1;
+                    failed = 1;
                 }
 
             }
@@ -654,7 +654,7 @@ namespace LightMonitor
                 FlashProfileInfoLabel.Visible = true;
             }
 
-            if (success == 1)
+            if (failed == 1)
             {
                 FlashProfileErrorLabel.Visible = true;
                 FlashProfileErrorLabel.Text = "No data available for one or more profiles. Ensure factors are set and triggers are being sensed properly.";
