@@ -55,8 +55,7 @@ namespace LightMonitor
                 outfile.WriteLine("Checked Devices Range Selection," + String.Format("{0:N0}", CheckedDevicesRangeSelectionCB.SelectedIndex));
 
                 //  Factor Select Menu.
-                Decimal MainFactorSelectUDValue = Convert.ToDecimal(MainFactorSelectUD.Value);
-                outfile.WriteLine("Main Factor Number," + String.Format("{0:N0}", (int)MainFactorSelectUDValue));
+                outfile.WriteLine("Main Factor Number," + String.Format("{0:N0}", (int)MainFactorSelectUD.Value));
 
 
                 if (selected_device_5V_bias_CB.Checked == true)
@@ -89,9 +88,7 @@ namespace LightMonitor
                     outfile.WriteLine("Flash Trigger In (1=true),0");
                 }
 
-                Decimal FlashTriggerInPrelayUDValue = Convert.ToDecimal(FlashTriggerInPrelayUD.Value);
-
-                outfile.WriteLine("Flash Trigger In Prelay (ms)," + String.Format("{0:N0}", (int)FlashTriggerInPrelayUDValue));
+                outfile.WriteLine("Flash Trigger In Prelay (ms)," + String.Format("{0:N0}", (int)FlashTriggerInPrelayUD.Value));
                 outfile.WriteLine("Flash Trigger In Edge Type," + String.Format("{0:N0}", FlashTriggerInPrelayCB.SelectedIndex));
 
 
@@ -104,9 +101,7 @@ namespace LightMonitor
                     outfile.WriteLine("Flash Trigger Out (1=true),0");
                 }
 
-                Decimal FlashTriggerOutDelayUDValue = Convert.ToDecimal(FlashTriggerOutDelayUD.Value);
-
-                outfile.WriteLine("Flash Trigger Out Delay (ms)," + String.Format("{0:N0}", (int)FlashTriggerOutDelayUDValue));
+                outfile.WriteLine("Flash Trigger Out Delay (ms)," + String.Format("{0:N0}", (int)FlashTriggerOutDelayUD.Value));
                 outfile.WriteLine("Flash Trigger Out Edge Type," + String.Format("{0:N0}", FlashTriggerOutDelayCB.SelectedIndex));
 
 
@@ -119,9 +114,7 @@ namespace LightMonitor
                     outfile.WriteLine("Flash Trigger Light Level (1=true),0");
                 }
 
-                Decimal FlashTriggerLightLevelPrelayUDValue = Convert.ToDecimal(FlashTriggerLightLevelPrelayUD.Value);
-
-                outfile.WriteLine("Flash Trigger Light Level Prelay (ms)," + String.Format("{0:N0}", (int)FlashTriggerLightLevelPrelayUDValue));
+                outfile.WriteLine("Flash Trigger Light Level Prelay (ms)," + String.Format("{0:N0}", (int)FlashTriggerLightLevelPrelayUD.Value));
                 // The light level is written as raw text, so a comma in the text would add an
                 // extra field to this line.
                 outfile.WriteLine("Flash Trigger Minimum Light Level," + FlashTriggerLightLevelTB.Text);
@@ -136,13 +129,9 @@ namespace LightMonitor
                     outfile.WriteLine("Flash Trigger Manual (1=true),0");
                 }
 
-                Decimal FlashTriggerTimeoutUDValue = Convert.ToDecimal(FlashTriggerTimeoutUD.Value);
+                outfile.WriteLine("Flash Trigger Timeout (sec)," + String.Format("{0:N0}", (int)FlashTriggerTimeoutUD.Value));
 
-                outfile.WriteLine("Flash Trigger Timeout (sec)," + String.Format("{0:N0}", (int)FlashTriggerTimeoutUDValue));
-
-                Decimal FlashIntegrationTimeUDValue = Convert.ToDecimal(FlashIntegrationTimeUD.Value);
-
-                outfile.WriteLine("Flash Integration Time," + String.Format("{0:N0}", (int)FlashIntegrationTimeUDValue));
+                outfile.WriteLine("Flash Integration Time," + String.Format("{0:N0}", (int)FlashIntegrationTimeUD.Value));
 
                 if (FlashIntegrationTimeSecButton.Checked == true)
                 {
@@ -175,21 +164,13 @@ namespace LightMonitor
 
                 outfile.WriteLine("Repeated Peak Type Selection," + String.Format("{0:N0}", getpeak_type_cb.SelectedIndex));
 
-                Decimal getpeak_factor_udValue = Convert.ToDecimal(getpeak_factor_ud.Value);
+                outfile.WriteLine("Repeated Peak Factor," + String.Format("{0:N0}", (int)getpeak_factor_ud.Value));
 
-                outfile.WriteLine("Repeated Peak Factor," + String.Format("{0:N0}", (int)getpeak_factor_udValue));
+                outfile.WriteLine("Repeated Peak Timeout," + String.Format("{0:N0}", (int)getpeak_timeout_secs_ud.Value));
 
-                Decimal getpeak_timeout_secs_udValue = Convert.ToDecimal(getpeak_timeout_secs_ud.Value);
+                outfile.WriteLine("Repeated Peak Count," + String.Format("{0:N0}", (int)getpeak_capture_count_ud.Value));
 
-                outfile.WriteLine("Repeated Peak Timeout," + String.Format("{0:N0}", (int)getpeak_timeout_secs_udValue));
-
-                Decimal getpeak_capture_count_udValue = Convert.ToDecimal(getpeak_capture_count_ud.Value);
-
-                outfile.WriteLine("Repeated Peak Count," + String.Format("{0:N0}", (int)getpeak_capture_count_udValue));
-
-                Decimal getpeak_capture_time_ms_udValue = Convert.ToDecimal(getpeak_capture_time_ms_ud.Value);
-
-                outfile.WriteLine("Repeated Peak Capture Time (ms)," + String.Format("{0:N0}", (int)getpeak_capture_time_ms_udValue));
+                outfile.WriteLine("Repeated Peak Capture Time (ms)," + String.Format("{0:N0}", (int)getpeak_capture_time_ms_ud.Value));
 
                 // Return codes from this method are 0 for success, 1 for file not found, and 2 for
                 // any other exception.
@@ -390,10 +371,10 @@ namespace LightMonitor
             int max_captures;
             double[][] parallel_samp_num_series;
             double[][] parallel_samp_sig_series;
-            double[] parallel_max_sample_rate;
+            double[] parallel_us_per_sample;
             int[] parallel_data_length;
             string[] devices;
-            int added_factors;
+            int series_number;
             int max_samples;
             int device_index;
             double[] samp_num_series;
@@ -407,9 +388,9 @@ namespace LightMonitor
 
             parallel_samp_sig_series = null;
             parallel_samp_num_series = null;
-            parallel_max_sample_rate = null;
+            parallel_us_per_sample = null;
             parallel_data_length = null;
-            added_factors = 1;
+            series_number = 1;
 
 
             // Stops the background worker and waits 500 ms so its device traffic does not overlap
@@ -434,12 +415,12 @@ namespace LightMonitor
             }
 
             devices = pr_checked_devices;
-            parallel_max_sample_rate = new double[devices.Length];
+            parallel_us_per_sample = new double[devices.Length];
             parallel_data_length = new int[devices.Length];
 
             double return_val;
 
-            return_val = pr_rtg.getlogdata_parallel(devices, ref parallel_samp_num_series, ref parallel_samp_sig_series, ref parallel_max_sample_rate, ref parallel_data_length, false, true, DefaultProgressBar, DefaultLabel);
+            return_val = pr_rtg.getlogdata_parallel(devices, ref parallel_samp_num_series, ref parallel_samp_sig_series, ref parallel_us_per_sample, ref parallel_data_length, false, true, DefaultProgressBar, DefaultLabel);
 
             if (return_val == 1)
             {
@@ -506,14 +487,14 @@ namespace LightMonitor
                     for (int I = 0; I <= parallel_data_length[device_index] - 1; I++)
                     {
 
-                        // The rate value is used as a sample interval in microseconds; for
+                        // The interval per sample is in microseconds; for
                         // example, 10 us at sample 500 gives 500 * 10 * 1e-6 = 0.005 s.
-                        samp_num_series[I] = (parallel_max_sample_rate[device_index] * I * 0.000001d); // Convert us to s
+                        samp_num_series[I] = (parallel_us_per_sample[device_index] * I * 0.000001d); // Convert us to s
                         samp_sig_series[I] = parallel_samp_sig_series[device_index][I];
                     }
 
-                    add_series(this.FlashProfileChart, added_factors, pr_checked_devices[device_index], samp_num_series, samp_sig_series);
-                    added_factors = added_factors + 1;
+                    add_series(this.FlashProfileChart, series_number, pr_checked_devices[device_index], samp_num_series, samp_sig_series);
+                    series_number = series_number + 1;
 
                     // Column 0 holds the time axis, taken from the first device only; device n
                     // goes in column n+1. If the first device has no data, column 0 stays empty.
@@ -562,10 +543,10 @@ namespace LightMonitor
         private int profile_checked_devices()
         {
 
-            int success;
+            int failed;
             double[] samp_sig_series;
             double[] samp_num_series;
-            int added_factors;
+            int series_number;
             bool created_profile_table;
 
             double[] time_axis;
@@ -582,12 +563,12 @@ namespace LightMonitor
 
 
 
-            success = 0;
+            failed = 0;
 
 
             samp_sig_series = null;
             samp_num_series = null;
-            added_factors = 1;
+            series_number = 1;
 
             time_axis = null;
             y_axis = null;
@@ -631,8 +612,8 @@ namespace LightMonitor
                         samp_sig_series[I] = output_data[I];
                     }
 
-                    add_series(this.FlashProfileChart, added_factors, pr_checked_devices[con], samp_num_series, samp_sig_series);
-                    added_factors = added_factors + 1;
+                    add_series(this.FlashProfileChart, series_number, pr_checked_devices[con], samp_num_series, samp_sig_series);
+                    series_number = series_number + 1;
 
                     // The time column is written only when device 0 succeeds, so if the first
                     // device fails the table has no time axis.
@@ -649,9 +630,9 @@ namespace LightMonitor
                 }
                 else
                 {
-                    // Here success is used the other way round from the parallel version: 1 means
+                    // failed is the parallel version's success the other way round: 1 means
                     // at least one device failed.
-                    success = 1;
+                    failed = 1;
                 }
 
             }
@@ -673,7 +654,7 @@ namespace LightMonitor
                 FlashProfileInfoLabel.Visible = true;
             }
 
-            if (success == 1)
+            if (failed == 1)
             {
                 FlashProfileErrorLabel.Visible = true;
                 FlashProfileErrorLabel.Text = "No data available for one or more profiles. Ensure factors are set and triggers are being sensed properly.";
@@ -700,7 +681,7 @@ namespace LightMonitor
             double[] output_channels;
             double[] factor_channels;
 
-            double selected_device_max_sample_rate = 0.0;
+            double selected_device_us_per_sample = 0.0;
             double[] samp_num_series;
             double[] samp_sig_series;
 
@@ -721,7 +702,7 @@ namespace LightMonitor
             DefaultMessagePanel.Visible = true;
 
 
-            double return_val = pr_rtg.getlogdata(pr_selected_device, ref factor_data, ref time_axis, ref x_axis, ref y_axis, ref output_channels, ref factor_channels, ref output_data, ref selected_device_max_sample_rate, ref factor_length, false, true, DefaultProgressBar, DefaultLabel);
+            double return_val = pr_rtg.getlogdata(pr_selected_device, ref factor_data, ref time_axis, ref x_axis, ref y_axis, ref output_channels, ref factor_channels, ref output_data, ref selected_device_us_per_sample, ref factor_length, false, true, DefaultProgressBar, DefaultLabel);
 
             // The panel and background worker are restored before the result is checked, so both
             // the success and failure paths leave the form usable.
@@ -741,7 +722,7 @@ namespace LightMonitor
                 {
                     // Sample time in seconds is the index times the per-sample interval in
                     // microseconds times 1e-6.
-                    samp_num_series[I] = (I * selected_device_max_sample_rate * 0.000001d); // Convert us to s
+                    samp_num_series[I] = (I * selected_device_us_per_sample * 0.000001d); // Convert us to s
                     samp_sig_series[I] = output_data[I];
                 }
 
@@ -774,25 +755,25 @@ namespace LightMonitor
             //  If doing auto-range, sense peak reading and select new range appropriately
             //  This routine should never get a 0% due to checks further up (presumably)
 
-            int more_resistance;
-            int new_range;
+            int resistor_number;
+            int sensitivity;
 
             int max_feedback;
 
-            new_range = pr_rtg.get_flash_voltage_sensitivity(device_id);
+            sensitivity = pr_rtg.get_flash_voltage_sensitivity(device_id);
 
 
             //  First try lowering sensitivity
 
             if (perc_of_range < 5)
             {
-                if (new_range == 0)
+                if (sensitivity == 0)
                 {
                     pr_rtg.set_flash_voltage_sensitivity(device_id, 1);
                     return;
                 }
 
-                if (new_range == 1)
+                if (sensitivity == 1)
                 {
                     pr_rtg.set_flash_voltage_sensitivity(device_id, 2);
                     return;
@@ -804,13 +785,13 @@ namespace LightMonitor
             // from 1 to 0. At 0 the code falls through and tries the feedback resistor instead.
             if (perc_of_range > 95)
             {
-                if (new_range == 1)
+                if (sensitivity == 1)
                 {
                     pr_rtg.set_flash_voltage_sensitivity(device_id, 0);
                     return;
                 }
 
-                if (new_range == 2)
+                if (sensitivity == 2)
                 {
                     pr_rtg.set_flash_voltage_sensitivity(device_id, 1);
                     return;
@@ -838,7 +819,7 @@ namespace LightMonitor
                 }
 
                 // More resistance enables lowering the output value
-                more_resistance = Convert.ToInt32(pr_rtg.get_flash_feedback_resistor_number(device_id));
+                resistor_number = pr_rtg.get_flash_feedback_resistor_number(device_id);
 
 
                 if (perc_of_range < 5)
@@ -846,10 +827,10 @@ namespace LightMonitor
 
                     //  Go to more resistance
 
-                    if (more_resistance < max_feedback)
+                    if (resistor_number < max_feedback)
                     {
-                        more_resistance = more_resistance + 1;
-                        pr_rtg.usefeedbackres(device_id, more_resistance, false, false, false);
+                        resistor_number = resistor_number + 1;
+                        pr_rtg.usefeedbackres(device_id, resistor_number, false, false, false);
                         pr_rtg.set_flash_voltage_sensitivity(device_id, 0);
                     }
 
@@ -860,9 +841,9 @@ namespace LightMonitor
 
                     //  Go to less resistance
 
-                    if (more_resistance > 1)
+                    if (resistor_number > 1)
                     {
-                        pr_rtg.usefeedbackres(device_id, more_resistance - 1, false, false, false);
+                        pr_rtg.usefeedbackres(device_id, resistor_number - 1, false, false, false);
                         pr_rtg.set_flash_voltage_sensitivity(device_id, 2);
                     }
 
@@ -876,11 +857,11 @@ namespace LightMonitor
         private int capture_checked_devices([MarshalAs(UnmanagedType.U1)] bool save_to_flash)
         {
 
-            double output = 0;
+            double integral_value = 0;
 
-            int prelay_ctype;
+            int edge_type;
             double prelay;
-            double interim_measure = 0;
+            double time_over_10_percent = 0;
 
             int trigtype;
             int trig_prelay;
@@ -890,18 +871,18 @@ namespace LightMonitor
 
             int flash_time;
 
-            double peak_collected = 0;
-            double peak_time = 0;
-            double peak_factor = 0;
+            double percent_of_range = 0;
+            double average_value = 0;
+            double peak_value = 0;
 
             int sensitivity_state;
 
-            int Limit_4_Error;
+            int feedback_res_index;
             double exit_code;
 
 
 
-            bool no_negs;
+            bool only_above_min;
 
             string[] feedback_res_value = new string[4];
             string[] sens_value = new string[3];
@@ -931,7 +912,7 @@ namespace LightMonitor
 
 
             trigtype = 0;
-            prelay_ctype = 0;
+            edge_type = 0;
             trigignore = 0;
             prelay = 0;
 
@@ -941,14 +922,14 @@ namespace LightMonitor
             if (FlashTriggerInButton.Checked == true)
             {
                 trigtype = 0;
-                prelay_ctype = FlashTriggerInPrelayCB.SelectedIndex;
+                edge_type = FlashTriggerInPrelayCB.SelectedIndex;
                 prelay = (int)FlashTriggerInPrelayUD.Value;
             }
 
             if (FlashTriggerOutButton.Checked == true)
             {
                 trigtype = 1;
-                prelay_ctype = FlashTriggerOutDelayCB.SelectedIndex;
+                edge_type = FlashTriggerOutDelayCB.SelectedIndex;
                 prelay = (int)FlashTriggerOutDelayUD.Value;
             }
 
@@ -986,24 +967,24 @@ namespace LightMonitor
             // value; 40 only makes sense if the control is in seconds.
             if (flash_time > 40000)
             {
-                this.FlashIntegrationTimeUD.Value = Convert.ToDecimal(40);
+                this.FlashIntegrationTimeUD.Value = 40;
                 MessageBox.Show("Integration time greater than 40 seconds.  Setting to 40.");
                 flash_time = 40000;
             }
             else if (flash_time < 1)
             {
-                this.FlashIntegrationTimeUD.Value = Convert.ToDecimal(1);
+                this.FlashIntegrationTimeUD.Value = 1;
                 MessageBox.Show("Integration time less than 1 milliseconds.  Setting to 1ms.");
                 flash_time = 1;
             }
 
-            no_negs = false;
+            only_above_min = false;
             if (FlashSaveOnlyAboveMinCB.Checked == true)
             {
-                no_negs = true;
+                only_above_min = true;
             }
 
-            exit_code = pr_rtg.captureflash_all(pr_checked_devices, trigtype, prelay_ctype, trig_value, trig_timeout, trigignore, trig_prelay, flash_time, Convert.ToInt32(save_to_flash), Convert.ToInt32(no_negs));
+            exit_code = pr_rtg.captureflash_all(pr_checked_devices, trigtype, edge_type, trig_value, trig_timeout, trigignore, trig_prelay, flash_time, Convert.ToInt32(save_to_flash), Convert.ToInt32(only_above_min));
 
 
 
@@ -1016,34 +997,34 @@ namespace LightMonitor
 
                 for (int I = 0; I <= pr_checked_devices.Length - 1; I++)
                 {
-                    exit_code = pr_rtg.getflash(pr_checked_devices[I], ref peak_factor, ref peak_time, ref output, ref interim_measure, ref peak_collected);
+                    exit_code = pr_rtg.getflash(pr_checked_devices[I], ref peak_value, ref average_value, ref integral_value, ref time_over_10_percent, ref percent_of_range);
 
                     // Negative exit codes are error codes, not readings; storing one in
-                    // peak_factor sends the row to the error branch below.
+                    // peak_value sends the row to the error branch below.
                     if (exit_code < 0)
                     {
-                        peak_factor = exit_code;
+                        peak_value = exit_code;
                     }
 
 
                     FlashResultsDGV.Rows[I].Cells[0].Value = pr_checked_devices[I];
                     // Feedback resistor numbers start at 1, so subtracting 1 gives the index into
                     // feedback_res_value; resistor number 1 gives "1mA" and 4 gives "100pA".
-                    Limit_4_Error = pr_rtg.get_flash_feedback_resistor_number(pr_checked_devices[I]) - 1;
+                    feedback_res_index = pr_rtg.get_flash_feedback_resistor_number(pr_checked_devices[I]) - 1;
                     sensitivity_state = pr_rtg.get_flash_voltage_sensitivity(pr_checked_devices[I]);
                     // The resistor number must lie between 1 and 4 and the sensitivity state
                     // between 0 and 2, or these array lookups throw.
-                    FlashResultsDGV.Rows[I].Cells[6].Value = String.Format(feedback_res_value[Limit_4_Error]);
+                    FlashResultsDGV.Rows[I].Cells[6].Value = String.Format(feedback_res_value[feedback_res_index]);
                     FlashResultsDGV.Rows[I].Cells[7].Value = String.Format(sens_value[sensitivity_state]);
 
 
-                    if (peak_factor >= 0)
+                    if (peak_value >= 0)
                     {
-                        FlashResultsDGV.Rows[I].Cells[1].Value = String.Format(external_code.get_scientific_notation(peak_time, 3));
-                        FlashResultsDGV.Rows[I].Cells[2].Value = String.Format(external_code.get_scientific_notation(peak_factor, 3));
-                        FlashResultsDGV.Rows[I].Cells[3].Value = String.Format(external_code.get_scientific_notation(output, 3));
-                        FlashResultsDGV.Rows[I].Cells[4].Value = String.Format(external_code.get_scientific_notation(interim_measure, 3));
-                        FlashResultsDGV.Rows[I].Cells[5].Value = String.Format("{0:N0}", peak_collected);
+                        FlashResultsDGV.Rows[I].Cells[1].Value = String.Format(external_code.get_scientific_notation(average_value, 3));
+                        FlashResultsDGV.Rows[I].Cells[2].Value = String.Format(external_code.get_scientific_notation(peak_value, 3));
+                        FlashResultsDGV.Rows[I].Cells[3].Value = String.Format(external_code.get_scientific_notation(integral_value, 3));
+                        FlashResultsDGV.Rows[I].Cells[4].Value = String.Format(external_code.get_scientific_notation(time_over_10_percent, 3));
+                        FlashResultsDGV.Rows[I].Cells[5].Value = String.Format("{0:N0}", percent_of_range);
 
 
                         // Auto-range runs after the row is filled, so the table shows the range
@@ -1051,14 +1032,14 @@ namespace LightMonitor
                         // one.
                         if (pr_auto_range == true)
                         {
-                            auto_range_next_capture(peak_collected, pr_checked_devices[I]);
+                            auto_range_next_capture(percent_of_range, pr_checked_devices[I]);
                         }
 
 
-                        // peak_collected is the peak as a percent of range; 5 and 95 are the same
+                        // percent_of_range is the peak as a percent of range; 5 and 95 are the same
                         // limits auto_range_next_capture uses, so these messages match what
                         // auto-range will do.
-                        if (peak_collected < 5)
+                        if (percent_of_range < 5)
                         {
                             FlashCaptureErrorLabel.Visible = true;
                             if (save_to_flash == true)
@@ -1078,7 +1059,7 @@ namespace LightMonitor
                         }
 
 
-                        if (peak_collected > 95)
+                        if (percent_of_range > 95)
                         {
                             FlashCaptureErrorLabel.Visible = true;
                             if (save_to_flash == true)
@@ -1101,14 +1082,14 @@ namespace LightMonitor
                     {
                         FlashCaptureErrorLabel.Visible = true;
 
-                        // A negative exit code from getflash was copied into peak_factor above, so
+                        // A negative exit code from getflash was copied into peak_value above, so
                         // this switch maps those codes to cell and label text; any other negative
                         // value falls to the default case and is shown as Error(n).
-                        switch ((int)peak_factor)
+                        switch ((int)peak_value)
                         {
                             default:
                                 {
-                                    FlashResultsDGV.Rows[I].Cells[1].Value = String.Format("Error({0:N0})", peak_factor);
+                                    FlashResultsDGV.Rows[I].Cells[1].Value = String.Format("Error({0:N0})", peak_value);
 
                                     FlashCaptureErrorLabel.Text = "Unknown error detected.";
                                     FlashProfileErrorLabel.Text = "Unknown error detected.";
